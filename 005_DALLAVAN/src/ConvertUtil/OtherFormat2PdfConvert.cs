@@ -1,0 +1,146 @@
+#region
+
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Aspose.Pdf;
+
+#endregion
+
+namespace DALLAVAN.ConvertUtil
+{
+    /// <summary>
+    /// Loads HTML, TeX or XPS through Aspose.PDF and keeps the document until Output saves it.
+    /// </summary>
+    internal class OtherFormat2PdfConvert : AbstractConvert, IConvert
+    {
+        #region Fields
+
+        private Document _document;
+
+        private bool hasMotw;
+
+        #endregion
+
+        private List<string> _fileListBeforeConvert = new List<string>();
+
+        public OtherFormat2PdfConvert(string srcPath)
+        {
+            try
+            {
+                string fileExtension = Path.GetExtension(srcPath);
+                // The mark is read from the source before loading, so the output can carry the
+                // same zone.
+                hasMotw = MotwHelper.HasMotwZoneId3(srcPath);
+                // Matching is case-sensitive and includes the dot, so ".HTML" or ".Tex" reach the
+                // default branch and throw NotSupportedException.
+                switch (fileExtension)
+                {
+                    case ".htm":
+                    case ".html":
+                        HtmlLoadOptions htmlLoadOptions = new HtmlLoadOptions();
+                        _document = new Document(srcPath, htmlLoadOptions);
+                        break;
+
+                    case ".tex":
+                        // This is a snapshot of the files that existed before the TeX load.
+                        // RemoveIntermediateFiles uses it to delete only the files the conversion
+                        // created.
+                        DirectoryInfo directoryInfo = new DirectoryInfo(Path.GetDirectoryName(srcPath));
+                        foreach (FileInfo fileInfo in directoryInfo.GetFiles())
+                        {
+                            _fileListBeforeConvert.Add(fileInfo.FullName);
+                        }
+                        TeXLoadOptions teXLoadOptions = new TeXLoadOptions();
+                        _document = new Document(srcPath, teXLoadOptions);
+                        break;
+
+                    case ".xps":
+                        LoadOptions lo = new XpsLoadOptions();
+                        _document = new Document(srcPath, lo);
+                        break;
+
+                    default:
+                        throw new NotSupportedException();
+                }
+
+            }
+            catch (Exception e)
+            {
+                throw e;
+            }
+        }
+
+        /// <summary>
+        /// Read-only output goes through one shared temp PDF, so tempPDFMutex is held from that
+        /// save until the image-only copy is written.
+        /// </summary>
+        public override bool Output(TransParam param)
+        {
+            try
+            {
+                if (param.IsReadonly)
+                {
+                    tempPDFMutex.WaitOne();
+                    _document.Save(GetSystemTempDir() + TEMP_PDF);
+                    this.ConvertTOImageLikePDF(new Document(GetSystemTempDir() + TEMP_PDF), param.OutputFile);
+                    tempPDFMutex.ReleaseMutex();
+                }
+                else
+                {
+                    _document.Save(param.OutputFile);
+                }
+
+                // The mark is written after the PDF exists, because WriteMotw does nothing for a
+                // missing file.
+                if (hasMotw)
+                {
+                    MotwHelper.WriteMotw(param.OutputFile, MotwHelper.UrlZone.Internet);
+                }
+
+                return true;
+            }
+            catch (Exception)
+            {
+                if (param.IsReadonly)
+                {
+                    tempPDFMutex.ReleaseMutex();
+                }
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Deletes non-PDF files in outPutFilePath that share the source's base name and were
+        /// absent before the load. With an empty snapshot (any non-TeX source) nothing is deleted.
+        /// The snapshot is then cleared, so a second call deletes nothing.
+        /// </summary>
+        public void RemoveIntermediateFiles(string sourceFileName, string outPutFilePath)
+        {
+            try
+            {
+                DirectoryInfo directory = new DirectoryInfo(outPutFilePath);
+                FileInfo[] files = directory.GetFiles();
+                foreach (FileInfo file in files)
+                {
+                    if (Path.GetFileNameWithoutExtension(file.FullName).Equals(Path.GetFileNameWithoutExtension(sourceFileName)))
+                    {
+                        if (_fileListBeforeConvert.Count > 0 && !_fileListBeforeConvert.Contains(file.FullName))
+                        {
+                            if (!file.FullName.ToLower().EndsWith(".pdf", true, null))
+                            {
+                                if (File.Exists(file.FullName))
+                                    File.Delete(file.FullName);
+                            }
+                        }
+                    }
+                }
+                _fileListBeforeConvert.Clear();
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+        }
+    }
+}

@@ -1,0 +1,313 @@
+using System;
+using System.Collections.Generic;
+
+internal partial class Module1 {
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    internal static bool WzRecipientsCacheIsExclude(string s) {
+        if (s != "RecipientsSourceType" && s != "SourceId" && s != "PersonId" && s != "fIsDefault" && s != "RecipientId" && s != "ProfileId" && s != "id" && s != "RecentUsedTime" && s != "EmailItemCategory" && s != "PhoneItemCategory" && s != "fIsSelected" && s != "fIsGroup" && s != "fIsDefault")
+            return false;
+        return true;
+    }
+
+    internal static object WzRecipientsCacheEncrypt(object @in, string s) {
+        if (WzRecipientsCacheIsExclude(s))
+            return @in;
+
+        if (@in != null && @in != (object)string.Empty && @in != (object)System.DBNull.Value) {
+            byte[] array;
+            byte b;
+            if (@in as string != null) {
+                b = 1;
+                array = new System.Text.UTF8Encoding().GetBytes(@in as string);
+            } else if (@in is int) {
+                b = 2;
+                array = System.BitConverter.GetBytes((int)@in);
+            } else {
+                if (!(@in is bool))
+                    throw new System.Exception("Unsupported object type");
+                b = 3;
+                array = System.BitConverter.GetBytes((bool)@in);
+            }
+
+            System.Security.Cryptography.Rfc2898DeriveBytes Disposee0 = null;
+            System.Security.Cryptography.Aes Disposee1 = null;
+            System.Security.Cryptography.ICryptoTransform Disposee2 = null;
+            System.IO.MemoryStream Disposee3 = null;
+            System.Security.Cryptography.CryptoStream Disposee4 = null;
+            try {
+                Disposee0 = new System.Security.Cryptography.Rfc2898DeriveBytes(PassworAndSalt.Password, PassworAndSalt.Salt);
+                byte[] bytes = Disposee0.GetBytes(32), bytes2 = Disposee0.GetBytes(16);
+                Disposee1 = System.Security.Cryptography.Aes.Create();
+                Disposee1.Key = bytes;
+                Disposee1.IV = bytes2;
+                Disposee1.Mode = System.Security.Cryptography.CipherMode.CBC;
+                Disposee1.Padding = System.Security.Cryptography.PaddingMode.PKCS7;
+                Disposee2 = Disposee1.CreateEncryptor();
+                Disposee3 = new System.IO.MemoryStream();
+                Disposee3.WriteByte(b);
+                Disposee4 = new System.Security.Cryptography.CryptoStream(Disposee3, Disposee2, System.Security.Cryptography.CryptoStreamMode.Write);
+                Disposee4.Write(array, 0, array.Length);
+                Disposee4.FlushFinalBlock();
+                return Disposee3.ToArray();
+            }
+            finally {
+                System.IDisposable disposable = Disposee4;
+                if (disposable != null)
+                    disposable.Dispose();
+                System.IDisposable disposable2 = Disposee3;
+                if (disposable2 != null)
+                    disposable2.Dispose();
+                System.IDisposable disposable3 = Disposee2;
+                if (disposable3 != null)
+                    disposable3.Dispose();
+                System.IDisposable disposable4 = Disposee1;
+                if (disposable4 != null)
+                    disposable4.Dispose();
+                System.IDisposable disposable5 = Disposee0;
+                if (disposable5 != null)
+                    disposable5.Dispose();
+            }
+        }
+
+        return null;
+    }
+
+    internal static object WzRecipientsCacheDecrypt(object @in, string s) {
+        if (WzRecipientsCacheIsExclude(s))
+            return @in;
+        if (@in != null && @in != (object)System.DBNull.Value && @in is byte[] && (@in as byte[]).Length != 0) {
+            byte[] array = @in as byte[];
+            byte b = array[0];
+            System.Security.Cryptography.Rfc2898DeriveBytes Disposee0 = null;
+            System.Security.Cryptography.Aes Disposee1 = null;
+            System.Security.Cryptography.ICryptoTransform Disposee2 = null;
+            System.IO.MemoryStream Disposee3 = null;
+            System.Security.Cryptography.CryptoStream Disposee4 = null;
+            System.IO.MemoryStream Disposee5 = null;
+            byte[] result;
+            try {
+                Disposee0 = new System.Security.Cryptography.Rfc2898DeriveBytes(PassworAndSalt.Password, PassworAndSalt.Salt);
+                byte[] bytes = Disposee0.GetBytes(32), bytes2 = Disposee0.GetBytes(16);
+                Disposee1 = System.Security.Cryptography.Aes.Create();
+                Disposee1.Key = bytes;
+                Disposee1.IV = bytes2;
+                Disposee1.Mode = System.Security.Cryptography.CipherMode.CBC;
+                Disposee1.Padding = System.Security.Cryptography.PaddingMode.PKCS7;
+                Disposee2 = Disposee1.CreateDecryptor();
+                Disposee3 = new System.IO.MemoryStream(array, 1, array.Length - 1);
+                Disposee4 = new System.Security.Cryptography.CryptoStream(Disposee3, Disposee2, System.Security.Cryptography.CryptoStreamMode.Read);
+                Disposee5 = new System.IO.MemoryStream();
+                while (true) {
+                    int num = Disposee4.ReadByte();
+                    if (num == -1)
+                        break;
+                    Disposee5.WriteByte((byte)num);
+                }
+                result = Disposee5.ToArray();
+                switch (b) {
+                    case 1:
+                        return new System.Text.UTF8Encoding().GetString(result);
+                    case 2:
+                        return System.BitConverter.ToInt32(result, 0);
+                    case 3:
+                        return System.BitConverter.ToBoolean(result, 0);
+                    default:
+                        throw new System.Exception("Unsupported object type");
+                }
+            }
+            finally {
+                System.IDisposable disposable = Disposee4;
+                if (disposable != null)
+                    disposable.Dispose();
+                System.IDisposable disposable2 = Disposee3;
+                if (disposable2 != null)
+                    disposable2.Dispose();
+                System.IDisposable disposable3 = Disposee5;
+                if (disposable3 != null)
+                    disposable3.Dispose();
+                System.IDisposable disposable4 = Disposee2;
+                if (disposable4 != null)
+                    disposable4.Dispose();
+                System.IDisposable disposable5 = Disposee1;
+                if (disposable5 != null)
+                    disposable5.Dispose();
+                System.IDisposable disposable6 = Disposee0;
+                if (disposable6 != null)
+                    disposable6.Dispose();
+            }
+        }
+
+        return null;
+    }
+
+    internal static void AddWhereCondition(System.Data.SQLite.SQLiteCommand cmd, string paramName, object value) {
+        value = WzRecipientsCacheEncrypt(value, paramName.Substring(1));
+        if (cmd.CommandText.IndexOf("WHERE", System.StringComparison.OrdinalIgnoreCase) == -1)
+            cmd.CommandText += " WHERE ";
+        else
+            cmd.CommandText += " AND ";
+        if (value != null && (object)string.Empty != value) {
+            cmd.CommandText = cmd.CommandText + paramName.Substring(1) + " = " + paramName;
+            cmd.Parameters.AddWithValue(paramName, value);
+        } else
+            cmd.CommandText = cmd.CommandText + paramName.Substring(1) + " IS NULL";
+    }
+
+    internal static System.Data.SQLite.SQLiteParameter AddParameter(System.Data.SQLite.SQLiteCommand cmd, string paramName, object value) {
+        value = WzRecipientsCacheEncrypt(value, paramName.Substring(1));
+        if ((object)string.Empty == value)
+            value = System.DBNull.Value;
+        return cmd.Parameters.AddWithValue(paramName, value == null ? (object)System.DBNull.Value : value);
+    }
+
+    internal static unsafe int GetSourceId(RecipientsCache.Recipient item, System.Data.SQLite.SQLiteConnection con) {
+        System.Data.SQLite.SQLiteCommand sqLiteCommand = new System.Data.SQLite.SQLiteCommand(new string(Module1.ce), con);
+        Module1.AddWhereCondition(sqLiteCommand, "@ProfileId", (object)item.ProfileId);
+        Module1.AddWhereCondition(sqLiteCommand, "@ProfileName", item.ProfileName);
+        object obj = sqLiteCommand.ExecuteScalar();
+        if (obj == null) {
+            System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand(new string(Module1.cc), con);
+            Module1.AddParameter(cmd, "@ProfileId", (object)item.ProfileId);
+            Module1.AddParameter(cmd, "@ProfileName", item.ProfileName);
+            int num = cmd.ExecuteNonQuery();
+            obj = sqLiteCommand.ExecuteScalar();
+        }
+        return Convert.ToInt32(obj);
+    }
+
+    internal static unsafe int GetPersonId(RecipientsCache.Recipient item, System.Data.SQLite.SQLiteConnection con) {
+        System.Data.SQLite.SQLiteCommand sqLiteCommand = new System.Data.SQLite.SQLiteCommand(new string(Module1.cm), con);
+        Module1.AddWhereCondition(sqLiteCommand, "@DisplayName", item.DisplayName);
+        Module1.AddWhereCondition(sqLiteCommand, "@FirstName", item.FirstName);
+        Module1.AddWhereCondition(sqLiteCommand, "@LastName", item.LastName);
+        Module1.AddWhereCondition(sqLiteCommand, "@Organization", item.Organization);
+        Module1.AddWhereCondition(sqLiteCommand, "@Address", item.Address);
+        Module1.AddWhereCondition(sqLiteCommand, "@CompanyItemDisplayName", item.CompanyItemDisplayName);
+        Module1.AddWhereCondition(sqLiteCommand, "@CompanyItemAddress", item.CompanyItemAddress);
+        object obj = sqLiteCommand.ExecuteScalar();
+        if (obj == null) {
+            System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand(new string(Module1.cd), con);
+            Module1.AddParameter(cmd, "@DisplayName", item.DisplayName);
+            Module1.AddParameter(cmd, "@FirstName", item.FirstName);
+            Module1.AddParameter(cmd, "@LastName", item.LastName);
+            Module1.AddParameter(cmd, "@Organization", item.Organization);
+            Module1.AddParameter(cmd, "@Address", item.Address);
+            Module1.AddParameter(cmd, "@CompanyItemDisplayName", item.CompanyItemDisplayName);
+            Module1.AddParameter(cmd, "@CompanyItemAddress", item.CompanyItemAddress);
+            int num = cmd.ExecuteNonQuery();
+            obj = sqLiteCommand.ExecuteScalar();
+        }
+        return Convert.ToInt32(obj);
+    }
+
+    internal static unsafe int SaveRecipient(RecipientsCache.Recipient item, System.Data.SQLite.SQLiteConnection con, int personId, int sourceId) {
+        System.Data.SQLite.SQLiteCommand sqLiteCommand1 = new System.Data.SQLite.SQLiteCommand(new string(Module1.ch), con);
+        Module1.AddWhereCondition(sqLiteCommand1, "@PersonId", (object)personId);
+        Module1.AddWhereCondition(sqLiteCommand1, "@SourceId", (object)sourceId);
+        Module1.AddWhereCondition(sqLiteCommand1, "@EmailItemEmail", item.EmailItemEmail);
+        object obj = sqLiteCommand1.ExecuteScalar();
+        if (obj != null) {
+            int int32 = Convert.ToInt32(obj);
+            System.Data.SQLite.SQLiteCommand sqLiteCommand2 = new System.Data.SQLite.SQLiteCommand(new string(Module1.cr), con);
+            Module1.AddParameter(sqLiteCommand2, "@PersonId", (object)personId);
+            Module1.AddParameter(sqLiteCommand2, "@SourceId", (object)sourceId);
+            Module1.AddParameter(sqLiteCommand2, "@RecipientsSourceType", (object)item.RecipientsSourceType);
+            Module1.AddParameter(sqLiteCommand2, "@EmailItemDisplayName", item.EmailItemDisplayName);
+            Module1.AddParameter(sqLiteCommand2, "@EmailItemEmail", item.EmailItemEmail);
+            Module1.AddParameter(sqLiteCommand2, "@EmailItemCategory", (object)item.EmailItemCategory);
+            Module1.AddParameter(sqLiteCommand2, "@IMItemDisplayName", item.IMItemDisplayName);
+            Module1.AddParameter(sqLiteCommand2, "@IMItemEmail", item.IMItemEmail);
+            Module1.AddParameter(sqLiteCommand2, "@PhoneItemPhoneNumber", item.PhoneItemPhoneNumber);
+            Module1.AddParameter(sqLiteCommand2, "@PhoneItemCategory", (object)item.PhoneItemCategory);
+            Module1.AddParameter(sqLiteCommand2, "@fIsSelected", (object)item.fIsSelected);
+            Module1.AddParameter(sqLiteCommand2, "@fIsGroup", (object)item.fIsGroup);
+            Module1.AddParameter(sqLiteCommand2, "@fIsDefault", (object)item.fIsDefault);
+            Module1.AddParameter(sqLiteCommand2, "@Id", item.Id);
+            Module1.AddParameter(sqLiteCommand2, "@RecipientId", (object)int32);
+            sqLiteCommand2.ExecuteNonQuery();
+        } else {
+            System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand(new string(Module1.cl), con);
+            Module1.AddParameter(cmd, "@PersonId", (object)personId);
+            Module1.AddParameter(cmd, "@SourceId", (object)sourceId);
+            Module1.AddParameter(cmd, "@RecipientsSourceType", (object)item.RecipientsSourceType);
+            Module1.AddParameter(cmd, "@EmailItemDisplayName", item.EmailItemDisplayName);
+            Module1.AddParameter(cmd, "@EmailItemEmail", item.EmailItemEmail);
+            Module1.AddParameter(cmd, "@EmailItemCategory", (object)item.EmailItemCategory);
+            Module1.AddParameter(cmd, "@IMItemDisplayName", item.IMItemDisplayName);
+            Module1.AddParameter(cmd, "@IMItemEmail", item.IMItemEmail);
+            Module1.AddParameter(cmd, "@PhoneItemPhoneNumber", item.PhoneItemPhoneNumber);
+            Module1.AddParameter(cmd, "@PhoneItemCategory", (object)item.PhoneItemCategory);
+            Module1.AddParameter(cmd, "@fIsSelected", (object)item.fIsSelected);
+            Module1.AddParameter(cmd, "@fIsGroup", (object)item.fIsGroup);
+            Module1.AddParameter(cmd, "@fIsDefault", (object)item.fIsDefault);
+            Module1.AddParameter(cmd, "@Id", item.Id);
+            int num = cmd.ExecuteNonQuery();
+            obj = sqLiteCommand1.ExecuteScalar();
+        }
+        return Convert.ToInt32(obj);
+    }
+
+    internal static unsafe void ExecuteProfileCommand(System.Data.SQLite.SQLiteConnection con, int profileId, string profileName) {
+        System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand(new string(Module1.cs), con);
+        Module1.AddParameter(cmd, "@ProfileId", (object)profileId);
+        Module1.AddParameter(cmd, "@ProfileName", profileName);
+        int num = cmd.ExecuteNonQuery();
+    }
+
+    internal static System.Collections.Generic.ICollection<RecipientsCache.RecipientList> GroupByProfile(RecipientsCache.RecipientList list) {
+        Dictionary<KeyValuePair<int, string>, RecipientsCache.RecipientList> dictionary = new Dictionary<KeyValuePair<int, string>, RecipientsCache.RecipientList>();
+        foreach (RecipientsCache.Recipient recipient in (List<RecipientsCache.Recipient>)list) {
+            KeyValuePair<int, string> key = new KeyValuePair<int, string>(recipient.ProfileId, recipient.ProfileName);
+            if (!dictionary.ContainsKey(key)) {
+                RecipientsCache.RecipientList recipientList = new RecipientsCache.RecipientList();
+                KeyValuePair<int, string> keyValuePair = key;
+                dictionary.Add(keyValuePair, recipientList);
+            }
+
+            dictionary[key].Add(recipient);
+        }
+
+        return (System.Collections.Generic.ICollection<RecipientsCache.RecipientList>)dictionary.Values;
+    }
+
+    internal static unsafe void ExecuteRecipientCommand(RecipientsCache.Recipient item, System.Data.SQLite.SQLiteConnection con) {
+        System.Data.SQLite.SQLiteCommand sqLiteCommand1 = new System.Data.SQLite.SQLiteCommand(new string(Module1.cm), con);
+        Module1.AddWhereCondition(sqLiteCommand1, "@DisplayName", item.DisplayName);
+        Module1.AddWhereCondition(sqLiteCommand1, "@FirstName", item.FirstName);
+        Module1.AddWhereCondition(sqLiteCommand1, "@LastName", item.LastName);
+        Module1.AddWhereCondition(sqLiteCommand1, "@Organization", item.Organization);
+        Module1.AddWhereCondition(sqLiteCommand1, "@Address", item.Address);
+        Module1.AddWhereCondition(sqLiteCommand1, "@CompanyItemDisplayName", item.CompanyItemDisplayName);
+        Module1.AddWhereCondition(sqLiteCommand1, "@CompanyItemAddress", item.CompanyItemAddress);
+        object obj = sqLiteCommand1.ExecuteScalar();
+        if (obj == null)
+            return;
+        int int32 = Convert.ToInt32(obj);
+        System.Data.SQLite.SQLiteCommand sqLiteCommand2 = new System.Data.SQLite.SQLiteCommand(new string(Module1.ck), con);
+        Module1.AddParameter(sqLiteCommand2, "@PersonId", (object)int32);
+        Module1.AddParameter(sqLiteCommand2, "@EmailItemEmail", item.EmailItemEmail);
+        int num = sqLiteCommand2.ExecuteNonQuery();
+    }
+
+    internal static unsafe void ExecuteIdListCommand(System.Data.SQLite.SQLiteConnection con, List<int> list, int sourceId) {
+        string str = new string(Module1.cb);
+        int num1 = str.IndexOf('(');
+        foreach (int num2 in list)
+            str = str.Insert(num1 + 1, num2.ToString() + ",");
+        int num3 = str.IndexOf(')');
+        str = str.Remove(num3 - 1, 1);
+        int index = str.IndexOf('?');
+        string oldValue = sourceId.ToString();
+        str = str.Insert(index + 1, oldValue);
+        str = str.Remove(index, 1);
+        int num4 = new System.Data.SQLite.SQLiteCommand(str, con).ExecuteNonQuery();
+    }
+
+    internal static unsafe string GetCreateViewRequest(RecipientsCache.WzEncryptedRecipientsCacheDBRequestsV2* s) => "CREATE VIEW [ViewForAll] AS SELECT \r\n               [PersonsTable].[Address], [PersonsTable].[DisplayName], [PersonsTable].[FirstName], \r\n               [PersonsTable].[LastName], [PersonsTable].[Organization],[PersonsTable].[CompanyItemAddress], [PersonsTable].[CompanyItemDisplayName], \r\n               [SourcesTable].[ProfileId], [SourcesTable].[ProfileName], \r\n               [RecipientsTable].[EmailItemCategory], [RecipientsTable].[EmailItemDisplayName], \r\n               [RecipientsTable].[EmailItemEmail], [RecipientsTable].[fIsGroup], [RecipientsTable].[fIsSelected], [RecipientsTable].[fIsDefault], \r\n               [RecipientsTable].[Id], [RecipientsTable].[IMItemDisplayName], [RecipientsTable].[IMItemEmail], \r\n               [RecipientsTable].[PhoneItemCategory], [RecipientsTable].[PhoneItemPhoneNumber], [RecipientsTable].[RecipientsSourceType], \r\n               [RecipientsTable].[RecentUsedTime]  \r\n                FROM [RecipientsTable]\r\n               INNER JOIN [PersonsTable] ON [PersonsTable].[PersonId] = [RecipientsTable].[PersonId]\r\n               INNER JOIN [SourcesTable] ON [SourcesTable].[SourceId] = [RecipientsTable].[SourceId]\r\n         ";
+
+    internal static unsafe string GetCreatePersonsTableRequest(RecipientsCache.WzEncryptedRecipientsCacheDBRequestsV2* s, char* tableName) => string.Format("CREATE TABLE [{0}] ([PersonId] INTEGER UNIQUE PRIMARY KEY, [DisplayName] BLOB NULL, [FirstName] BLOB NULL, [LastName] BLOB NULL, [Organization] BLOB NULL, [Address] BLOB NULL, [CompanyItemDisplayName] BLOB NULL, [CompanyItemAddress] BLOB NULL );", (object)new string(tableName));
+
+    internal static unsafe string GetCreateSourcesTableRequest(RecipientsCache.WzEncryptedRecipientsCacheDBRequestsV2* s, char* tableName) => string.Format("CREATE TABLE [{0}] ([SourceId] INTEGER PRIMARY KEY, [ProfileId] INT NOT NULL, [ProfileName] BLOB NULL);", (object)new string(tableName));
+
+    internal static unsafe string GetCreateRecipientsTableRequest(RecipientsCache.WzEncryptedRecipientsCacheDBRequestsV2* s, char* tableName) => string.Format("CREATE TABLE [{0}] ([RecipientId] INTEGER UNIQUE PRIMARY KEY, [PersonId] INTEGER NOT NULL, [SourceId] INTEGER NOT NULL, [RecipientsSourceType] INT NOT NULL, [EmailItemDisplayName] BLOB NULL, [EmailItemEmail] BLOB NULL, [EmailItemCategory] INT NULL, [IMItemDisplayName] BLOB NULL, [IMItemEmail] BLOB NULL, [PhoneItemPhoneNumber] BLOB NULL, [PhoneItemCategory] INT  NULL, [fIsSelected] BIT  NULL, [fIsGroup] BIT  NULL, [fIsDefault] BIT  NULL, [Id] NVARCHAR NULL, [RecentUsedTime] TEXT NULL, FOREIGN KEY ([PersonId]) REFERENCES [PersonsTable] ([PersonId]) ON DELETE CASCADE, FOREIGN KEY ([SourceId]) REFERENCES [SourcesTable] ([SourceId]) ON DELETE CASCADE);", (object)new string(tableName));
+}
