@@ -54,9 +54,9 @@ namespace DraneRel.RenraVik.View
         {
             if (e.Key == Key.Escape)
             {
-                // Setting DialogResult closes a window opened with ShowDialog and returns true to
-                // the caller.
-                this.DialogResult = true;
+                // Esc leaves the user signed in, as "continue to use" does: false closes a window
+                // opened with ShowDialog and tells the caller nothing was signed out.
+                this.DialogResult = false;
                 e.Handled = true;
             }
         }
