@@ -125,7 +125,7 @@ namespace RecipientsCache
 						cmd = @"SELECT * FROM [View_ForEmail] WHERE [View_ForEmail].[RecipientsSourceType] = " + WzSDK.RecipientsSourceType.ContactItemContactMethodEmail;
 						if (spid != WzWXF.WzSvcProviderIDs.SPID_NULL)
 						{
-							cmd += @" AND [ViewForAll].[ProfileId] = " + Convert.ToString((int)spid);
+							cmd += @" AND [View_ForEmail].[ProfileId] = " + Convert.ToString((int)spid);
 						}
 						break;
 
@@ -211,6 +211,7 @@ namespace RecipientsCache
 				string connectionString = @"Data Source=" + cacheFullPath + @";Version=3;";
 				con = new SQLiteConnection(connectionString);
 				con.Open();
+				new SQLiteCommand("PRAGMA foreign_keys = ON;", con).ExecuteNonQuery();
 
 				DeleteSourceFromTableWithProfileIdAndAuthId(con, profileId, authId);
 				bool ret = UpdateSourceAndPersonTable();
@@ -412,6 +413,7 @@ namespace RecipientsCache
 				}
 
 				con.Open();
+				new SQLiteCommand("PRAGMA foreign_keys = ON;", con).ExecuteNonQuery();
 
 				tran = con.BeginTransaction();
 

@@ -1,6 +1,7 @@
 using System;
 using System.Data.SQLite;
 using WzSDK;
+using WzRecipientsCacheDBMigrations = global::Module1;
 
 namespace RecipientsCache
 {
@@ -55,7 +56,7 @@ namespace RecipientsCache
 			var readerCommand = new SQLiteCommand("SELECT * FROM PersonsTable;", con);
 			var reader = readerCommand.ExecuteReader();
 
-			string sqlString = string.Format("INSERT INTO [{0}] (DisplayName, FirstName, LastName, Organization, Address, CompanyItemDisplayName, CompanyItemAddress) VALUES (@DisplayName, @FirstName, @LastName, @Organization, @Address, @CompanyItemDisplayName, @CompanyItemAddress)", "PersonsTable_New");
+			string sqlString = string.Format("INSERT INTO [{0}] (PersonId, DisplayName, FirstName, LastName, Organization, Address, CompanyItemDisplayName, CompanyItemAddress) VALUES (@PersonId, @DisplayName, @FirstName, @LastName, @Organization, @Address, @CompanyItemDisplayName, @CompanyItemAddress)", "PersonsTable_New");
 
 			// With an empty source table nothing is inserted, and the new table stays empty.
 			if (reader.Read())

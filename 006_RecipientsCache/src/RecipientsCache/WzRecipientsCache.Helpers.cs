@@ -1,0 +1,98 @@
+namespace RecipientsCache
+{
+	using System;
+	using System.Collections.Generic;
+	using System.Data.SQLite;
+	using System.Runtime.InteropServices;
+
+	public partial class WzRecipientsCache
+	{
+		// How fIsDefault is stored.
+		private const int recipientIsDefaultEmail = 1;
+		private const int recipientIsNotDefaultEmail = 0;
+
+		/// <summary>
+		/// The cache lives in one SQLite file; nothing is opened until a call needs it.
+		/// </summary>
+		public WzRecipientsCache(string cacheFullPath)
+		{
+			this.cacheFullPath = cacheFullPath;
+		}
+
+		/// <summary>
+		/// Creates the three tables, the views the readers query, and marks the file with the
+		/// schema version the migrator expects.
+		/// </summary>
+		private unsafe bool CreateTableAndView()
+		{
+			List<string> cmds = new List<string>();
+			fixed (char* persons = "PersonsTable", sources = "SourcesTable", recipients = "RecipientsTable")
+			{
+				cmds.Add(Module1.GetCreatePersonsTableRequest(recipientsRequests, persons));
+				cmds.Add(Module1.GetCreateSourcesTableRequest(recipientsRequests, sources));
+				cmds.Add(Module1.GetCreateRecipientsTableRequest(recipientsRequests, recipients));
+			}
+			cmds.AddRange(Module1.GetCreateViewRequests(recipientsRequests));
+			cmds.Add("PRAGMA user_version = " + WzRecipientsCacheMigrator.DatabaseVersion + ";");
+
+			return ExecSql(cmds.ToArray());
+		}
+
+		private void DeleteSourceFromTableWithProfileIdAndAuthId(SQLiteConnection con, int profileId, string authId)
+		{
+			Module1.ExecuteProfileCommand(con, profileId, authId);
+		}
+
+		private ICollection<RecipientList> SplitRecipientListBySource(RecipientList list)
+		{
+			return Module1.GroupByProfile(list);
+		}
+
+		private void LoadAndUpdateRecipient(Recipient item, SQLiteConnection con)
+		{
+			Module1.ExecuteRecipientCommand(item, con);
+		}
+
+		private int GetPersonIdWithDataOrInsert(Recipient item, SQLiteConnection con)
+		{
+			return Module1.GetPersonId(item, con);
+		}
+
+		/// <summary>
+		/// Finds the item's source (profile id and name), adding it when it is new, and returns
+		/// its id.
+		/// </summary>
+		private int QueryIfExistsInRecipientTableByValueAndCategory(Recipient item, SQLiteConnection con)
+		{
+			return Module1.GetSourceId(item, con);
+		}
+
+		private int InsertRecipientTableIfNotExisted(Recipient item, SQLiteConnection con, int personId, int sourceId)
+		{
+			return Module1.SaveRecipient(item, con, personId, sourceId);
+		}
+
+		private void CleanRecipientsTableForProfileIdExceptRecipientIdList(SQLiteConnection con, List<int> recipientIds, int sourceId)
+		{
+			Module1.ExecuteIdListCommand(con, recipientIds, sourceId);
+		}
+
+		/// <summary>
+		/// True when the registered host asks the running job to stop; without a callback
+		/// nothing is aborted.
+		/// </summary>
+		private unsafe bool Aborted()
+		{
+			return callback_ != null && callback_->IsAborted != IntPtr.Zero
+				&& Marshal.GetDelegateForFunctionPointer<WzWXF.WzIsAbortedCallback>(callback_->IsAborted)() != 0;
+		}
+
+		private unsafe void SpinMainMsgLoop()
+		{
+			if (callback_ != null && callback_->SpinMainMsgLoop != IntPtr.Zero)
+			{
+				Marshal.GetDelegateForFunctionPointer<WzWXF.WzSpinMainMsgLoopCallback>(callback_->SpinMainMsgLoop)();
+			}
+		}
+	}
+}

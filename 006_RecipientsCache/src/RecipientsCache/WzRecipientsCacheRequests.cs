@@ -1,0 +1,14 @@
+namespace RecipientsCache
+{
+	/// <summary>
+	/// Native request tables of the cache, only passed on by pointer; the SQL they stood for is
+	/// built by Module1.
+	/// </summary>
+	internal struct WzEncryptedRecipientsCacheDBRequestsV2
+	{
+	}
+
+	internal struct WzRecipientsCacheDBRequestsInterface
+	{
+	}
+}
