@@ -12,6 +12,8 @@ namespace Examples
         {
             // one line a subcommand; each lives in its own file beside this one
             { "recipients", RecipientsExample.Run },
+            { "zipsend", ZipSendExample.Run },
+            { "miratia", MiraTiaExample.Run },
         };
 
         private static int Main(string[] args)

@@ -33,6 +33,7 @@ namespace WzWipe64
                         stream.Flush(true);
                     }
                     File.Delete(path);
+                    Console.WriteLine("wiped " + path);
                 }
                 catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
                 {
