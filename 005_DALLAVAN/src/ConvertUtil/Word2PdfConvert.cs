@@ -34,6 +34,51 @@ namespace DALLAVAN.ConvertUtil
             }
         }
 
+        public override bool Output(TransParam param)
+        {
+            try
+            {
+                // The effective mode comes from RegeditOperation, so it is resolved on every call.
+                InitComplianceMode(param.PDFComplianceMode);
+                if (param.AcceptAllRevisions)
+                {
+                    wordFile.AcceptAllRevisions();
+                }
+                if (param.RemoveWordComments)
+                {
+                    wordFile.GetChildNodes(NodeType.Comment, true).Clear();
+                }
+                if (param.IsReadonly)
+                {
+                    // The temp PDF path is shared by every converter, so the mutex is held until the
+                    // image-only PDF has been written from it.
+                    tempPDFMutex.WaitOne();
+                    wordFile.Save(GetSystemTempDir() + TEMP_PDF, options);
+                    ConvertTOImageLikePDF(new Aspose.Pdf.Document(GetSystemTempDir() + TEMP_PDF), param.OutputFile);
+                    tempPDFMutex.ReleaseMutex();
+                }
+                else
+                {
+                    wordFile.Save(param.OutputFile, options);
+                }
+
+                if (hasMotw)
+                {
+                    MotwHelper.WriteMotw(param.OutputFile, MotwHelper.UrlZone.Internet);
+                }
+
+                return true;
+            }
+            catch (Exception)
+            {
+                if (param.IsReadonly)
+                {
+                    tempPDFMutex.ReleaseMutex();
+                }
+                return false;
+            }
+        }
+
         /// <summary>
         /// The resolved mode may differ from the requested one. Unknown values become PDF 1.7.
         /// </summary>
