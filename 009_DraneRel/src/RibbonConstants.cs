@@ -176,14 +176,17 @@ namespace DraneRel
             Descending = 50512
         }
 
+    /// <summary>
+    /// These values equal the matching RibbonCmdId.RIB_SORT_*_FM commands.
+    /// </summary>
     public enum SortTypeFM
         {
             Name = 50503,
             DateModified = 50504,
-            CloudService = 50505,
-            Type = 50506,
-            Size = 50507,
-            Attributes = 50508
+            CloudService = 50510,
+            Type = 50507,
+            Size = 50508,
+            Attributes = 50509
         }
 
     /// <summary>
@@ -319,6 +322,63 @@ namespace DraneRel
             /// </summary>
             SingleFolder = 50426,
             AllFilesInZip = 50427
+        }
+    /// <summary>
+    /// These values equal RibbonCmdId.RIB_STYLE_TALLROWS_FM, RIB_STYLE_TABLE_FM and
+    /// RIB_STYLE_ICON_FM.
+    /// </summary>
+    public enum FilesPaneStyle
+        {
+            TallRows = 50203,
+            Table = 50204,
+            Icon = 50205
+        }
+
+    /// <summary>
+    /// These values equal RibbonCmdId.RIB_SHOW_BUTTON_LABELS and RIB_HIDE_BUTTON_LABELS.
+    /// </summary>
+    public enum ButtonLabelsVisibility
+        {
+            Show = 50211,
+            Hide = 50212
+        }
+
+    /// <summary>
+    /// One bit per zip pane column: RibbonCmdId.RIB_COL_TYPE (50416) to RIB_COL_ENCRYPTED (50424)
+    /// give 1 &lt;&lt; (id - 50415 + 1), the view tab's arithmetic.
+    /// </summary>
+    [System.Flags]
+    public enum ColumnId
+        {
+            None = 0x0000,
+            Type = 0x0004,
+            Modified = 0x0008,
+            Size = 0x0010,
+            Ratio = 0x0020,
+            Packed = 0x0040,
+            CRC = 0x0080,
+            Attributes = 0x0100,
+            Path = 0x0200,
+            Encrypted = 0x0400
+        }
+
+    /// <summary>
+    /// One bit per file pane column: RibbonCmdId.RIB_COL_TYPE_FM (50513) to RIB_COL_DATE_TAKEN_FM
+    /// (50521) give 1 &lt;&lt; (id - 50513 + 1), the view tab's arithmetic.
+    /// </summary>
+    [System.Flags]
+    public enum ColumnIdFM
+        {
+            None = 0x0000,
+            Type = 0x0002,
+            Size = 0x0004,
+            Attributes = 0x0008,
+            CloudService = 0x0010,
+            Date = 0x0020,
+            DateNone = 0x0040,
+            DateModified = 0x0080,
+            DateCreated = 0x0100,
+            DateTaken = 0x0200
         }
     #endregion WM Constants
 }

@@ -81,6 +81,14 @@ namespace DraneRelBase
         RIB_NO_OVERWRITE_OLDER = 45504,
         RIB_USE_FOLDER_NAMES = 45505,
         RIB_OPENEXPLORER = 45506,
+        /// <summary>
+        /// The unzip tab's names for the four extract options above (45503 to 45506, in order);
+        /// its 2 &lt;&lt; n arithmetic turns them into UnzipSetting's bits.
+        /// </summary>
+        RIB_UPDATE_UNZ_SET_01 = RIB_PROMPT_REPLACE_FILES,
+        RIB_UPDATE_UNZ_SET_02 = RIB_NO_OVERWRITE_OLDER,
+        RIB_UPDATE_UNZ_SET_03 = RIB_USE_FOLDER_NAMES,
+        RIB_UPDATE_UNZ_SET_04 = RIB_OPENEXPLORER,
         RIB_ZIPTYPE_ZIP = 46002,
         RIB_ZIPTYPE_ZIPX = 46003,
         RIB_ZIP_COMP_METHOD = 46004,
@@ -399,5 +407,12 @@ namespace DraneRelBase
         RIB_BUY_TooltipDescription_RESID = RIB_BUY + 3,
 
         RIB_REGISTER_TooltipTitle_RESID = 60265,
+
+        /// <summary>
+        /// The transfer controls of the email area, after the email menu's ids (55200 to 55215).
+        /// </summary>
+        RIB_TRANSFER_CTR_EMAIL_END_RECIPIENT_DROPDOWN = 55216,
+        RIB_TRANSFER_CTR_ADD_CONTACT = 55217,
+        RIB_TRANSFER_CTR_MANAGE_CONTACTS = 55218,
     }
 }

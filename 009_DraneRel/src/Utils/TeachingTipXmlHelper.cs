@@ -441,18 +441,18 @@ namespace DraneRel.Utils
         }
 
         /// <summary>
-        /// DIPUS.xml is read again from the install folder on every call. A missing file, a parse
-        /// error, or anything but one dipus element gives null. A version that is not a number
+        /// DIPUS.xml is read again from the install folder on every call. An install folder that
+        /// cannot be read, a missing file, a parse error, or anything but one dipus element gives
+        /// null. A version that is not a number
         /// becomes 1.
         /// </summary>
         private static DipusConfig LoadDipusXml()
         {
-            string DipusXmlPath = Path.Combine(RegeditOperation.GetInstallFolder(), DipusXmlName);
-
             var dipusConfig = new DipusConfig();
 
             try
             {
+                string DipusXmlPath = Path.Combine(RegeditOperation.GetInstallFolder(), DipusXmlName);
                 XmlDocument doc = new XmlDocument();
                 doc.Load(DipusXmlPath);
 

@@ -58,7 +58,7 @@ namespace DraneRel.RenraVik.ViewModel
             // Setting the result closes the dialog before sign-out starts, so the caller sees true
             // even if the sign-out call fails.
             _logoutConfirmView.DialogResult = true;
-            RibbonManager.Instance.Callback.RocSignOut();
+            _callback.RocSignOut();
         }
         #endregion
     }

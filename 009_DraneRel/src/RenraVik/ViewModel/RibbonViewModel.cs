@@ -615,7 +615,7 @@ namespace DraneRel.RenraVik.ViewModel
             switch (cmdId)
             {
                 case RibbonCmdId.RIB_QUICK_UNZIP:
-                case RibbonCmdId.RIB_UNZIP:
+                case RibbonCmdId.RIB_UNZIP_TO_ZIP_FOLDER:
                 case RibbonCmdId.RIB_UNZIP_TO_LAST_FOLDER:
                     UnzipTabViewModel.SetTooltipDescription(cmdId, tooltipDesc);
                     break;
@@ -661,10 +661,10 @@ namespace DraneRel.RenraVik.ViewModel
                 case RibbonCmdId.RIB_WATERMARK:
                 case RibbonCmdId.RIB_TAB_ZIP_GRP_MODIFY_OPTIONS_CTR_PDF_CONVERSIONS:
                 case RibbonCmdId.RIB_CONVERT_FROM_PDF:
-                case RibbonCmdId.RIB_PDF_SETTINGS:
-                case RibbonCmdId.RIB_COMBINE_PDF_SETTINGS:
-                case RibbonCmdId.RIB_SIGN_PDF_SETTINGS:
-                case RibbonCmdId.RIB_PDFSETTING_WATERMARK:
+                case RibbonCmdId.RIB_PDF:
+                case RibbonCmdId.RIB_COMBINE_PDF:
+                case RibbonCmdId.RIB_SIGN_PDF:
+                case RibbonCmdId.RIB_PDF_WATERMARK:
                     enable = ZipTabViewModel.GetEnabled(cmdId);
                     break;
                 case RibbonCmdId.RIB_COPY_PATH:
@@ -745,10 +745,10 @@ namespace DraneRel.RenraVik.ViewModel
                 case RibbonCmdId.RIB_WATERMARK:
                 case RibbonCmdId.RIB_TAB_ZIP_GRP_MODIFY_OPTIONS_CTR_PDF_CONVERSIONS:
                 case RibbonCmdId.RIB_CONVERT_FROM_PDF:
-                case RibbonCmdId.RIB_PDF_SETTINGS:
-                case RibbonCmdId.RIB_COMBINE_PDF_SETTINGS:
-                case RibbonCmdId.RIB_SIGN_PDF_SETTINGS:
-                case RibbonCmdId.RIB_PDFSETTING_WATERMARK:
+                case RibbonCmdId.RIB_PDF:
+                case RibbonCmdId.RIB_COMBINE_PDF:
+                case RibbonCmdId.RIB_SIGN_PDF:
+                case RibbonCmdId.RIB_PDF_WATERMARK:
                     ZipTabViewModel.SetEnabled(cmdId, isEnabled);
                     break;
                 case RibbonCmdId.RIB_COPY_PATH:
@@ -826,8 +826,20 @@ namespace DraneRel.RenraVik.ViewModel
                     break;
                 case RibbonCmdId.RIB_ZIPTYPE_ZIP:
                 case RibbonCmdId.RIB_ZIPTYPE_ZIPX:
-                case RibbonCmdId.RIB_ZIP_COMP_METHOD:
-                case RibbonCmdId.RIB_ZIPX_COMP_METHOD:
+                case RibbonCmdId.RIB_ZIP_MAXIMUN:
+                case RibbonCmdId.RIB_ZIP_ENHANCED:
+                case RibbonCmdId.RIB_ZIP_SUPERFAST:
+                case RibbonCmdId.RIB_ZIP_NOCOMPRESS:
+                case RibbonCmdId.RIB_ZIPX_BEST:
+                case RibbonCmdId.RIB_ZIPX_BZIP:
+                case RibbonCmdId.RIB_ZIPX_LZMA:
+                case RibbonCmdId.RIB_ZIPX_PPMD:
+                case RibbonCmdId.RIB_ZIPX_XZ:
+                case RibbonCmdId.RIB_ZIPX_ZSTD:
+                case RibbonCmdId.RIB_ZIPX_MAXIMUM:
+                case RibbonCmdId.RIB_ZIPX_ENHANCED:
+                case RibbonCmdId.RIB_ZIPX_SUPERFAST:
+                case RibbonCmdId.RIB_ZIPX_NOCOMPRESS:
                 case RibbonCmdId.RIB_FILTER_DEFAULT:
                 case RibbonCmdId.RIB_FILTER_MRU0:
                 case RibbonCmdId.RIB_FILTER_MRU1:
@@ -920,9 +932,7 @@ namespace DraneRel.RenraVik.ViewModel
         }
 
         /// <summary>
-        /// The get and set lists differ: for example the compression method ids and
-        /// RIB_USE_FOLDER_NAMES are only settable, while RIB_ZIP_COMP_METHOD and RIB_PDF are only
-        /// gettable here.
+        /// The get and set lists differ: for example RIB_USE_FOLDER_NAMES is only settable here.
         /// </summary>
         public void SetChecked(RibbonCmdId cmdId, bool isChecked)
         {
@@ -973,10 +983,10 @@ namespace DraneRel.RenraVik.ViewModel
                 case RibbonCmdId.RIB_CONVPHOTOS:
                 case RibbonCmdId.RIB_WATERMARK:
                 case RibbonCmdId.RIB_CONVERT_FROM_PDF:
-                case RibbonCmdId.RIB_PDF_SETTINGS:
-                case RibbonCmdId.RIB_COMBINE_PDF_SETTINGS:
-                case RibbonCmdId.RIB_SIGN_PDF_SETTINGS:
-                case RibbonCmdId.RIB_PDFSETTING_WATERMARK:
+                case RibbonCmdId.RIB_PDF:
+                case RibbonCmdId.RIB_COMBINE_PDF:
+                case RibbonCmdId.RIB_SIGN_PDF:
+                case RibbonCmdId.RIB_PDF_WATERMARK:
                     ZipTabViewModel.SetChecked(cmdId, isChecked);
                     break;
                 case RibbonCmdId.RIB_SPLIT_SIZE:

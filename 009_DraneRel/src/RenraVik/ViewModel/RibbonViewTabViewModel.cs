@@ -599,15 +599,14 @@ namespace DraneRel.RenraVik.ViewModel
                 case RibbonCmdId.RIB_STYLE_ICON_FM:
                     // Style, sort, show-mode and label values share their numeric values with the
                     // matching RibbonCmdId members. The cast therefore works only while both enums
-                    // keep the same numbers. A mode that differs only by extra bits would also
-                    // read as checked.
-                    isChecked = (FilesPaneViewMode & (FilesPaneStyle)cmdId) == (FilesPaneStyle)cmdId;
+                    // keep the same numbers.
+                    isChecked = FilesPaneViewMode == (FilesPaneStyle)cmdId;
                     break;
 
                 case RibbonCmdId.RIB_STYLE_TALLROWS:
                 case RibbonCmdId.RIB_STYLE_TABLE:
                 case RibbonCmdId.RIB_STYLE_ICON:
-                    isChecked = (ZipPaneViewMode & (ZipPaneStyle)cmdId) == (ZipPaneStyle)cmdId;
+                    isChecked = ZipPaneViewMode == (ZipPaneStyle)cmdId;
                     break;
 
                 case RibbonCmdId.RIB_SHOW_BUTTON_LABELS:
@@ -628,12 +627,12 @@ namespace DraneRel.RenraVik.ViewModel
                 case RibbonCmdId.RIB_SORT_ORIGINAL:
                     // A cmdId maps to its SortType by value. Only one sort type is stored at a
                     // time, because SetChecked assigns rather than combines.
-                    isChecked = (ZipPaneSortType & (SortType)cmdId) == (SortType)cmdId;
+                    isChecked = ZipPaneSortType == (SortType)cmdId;
                     break;
 
                 case RibbonCmdId.RIB_SINGLE_FOLDER:
                 case RibbonCmdId.RIB_ALL_FILES_IN_ZIP:
-                    isChecked = (ZipPaneShowMode & (ShowMode)cmdId) == (ShowMode)cmdId;
+                    isChecked = ZipPaneShowMode == (ShowMode)cmdId;
                     break;
 
                 case RibbonCmdId.RIB_COL_TYPE:
@@ -664,7 +663,7 @@ namespace DraneRel.RenraVik.ViewModel
                 case RibbonCmdId.RIB_SORT_SIZE_FM:
                 case RibbonCmdId.RIB_SORT_ATTRIBUTES_FM:
                 case RibbonCmdId.RIB_SORT_CLOUDSERVICE_FM:
-                        isChecked = (FilePaneSortType & (SortTypeFM)cmdId) == (SortTypeFM)cmdId;
+                        isChecked = FilePaneSortType == (SortTypeFM)cmdId;
                         break;
 
                 case RibbonCmdId.RIB_SORT_ASCENDING_FM:

@@ -529,9 +529,9 @@ namespace DraneRel.RenraVik.ViewModel
                 case RibbonCmdId.RIB_ZIP_SUPERFAST:
                 case RibbonCmdId.RIB_ZIP_NOCOMPRESS:
                     // The method values are cast directly from the command ids, so ZipMethod and
-                    // RibbonCmdId must share numeric values. The check requires all bits of the id
-                    // to be present in ZipMethod, not just one.
-                    isChecked = (ZipMethod & (ZipMethod)cmdId) == (ZipMethod)cmdId;
+                    // RibbonCmdId must share numeric values. Only the stored method reads as
+                    // checked.
+                    isChecked = ZipMethod == (ZipMethod)cmdId;
                     break;
 
                 case RibbonCmdId.RIB_ZIPX_BEST:
@@ -546,7 +546,7 @@ namespace DraneRel.RenraVik.ViewModel
                 case RibbonCmdId.RIB_ZIPX_NOCOMPRESS:
                     // Same shared-value rule between ZipxMethod and RibbonCmdId as for the Zip
                     // methods above.
-                    isChecked = (ZipxMethod & (ZipxMethod)cmdId) == (ZipxMethod)cmdId;
+                    isChecked = ZipxMethod == (ZipxMethod)cmdId;
                     break;
 
                 case RibbonCmdId.RIB_RESIZE:

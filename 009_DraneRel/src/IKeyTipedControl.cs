@@ -1,0 +1,10 @@
+namespace DraneRel
+{
+    /// <summary>
+    /// A control that can be reached through a key tip.
+    /// </summary>
+    public interface IKeyTipedControl
+    {
+        string KeyTip { get; set; }
+    }
+}
