@@ -59,6 +59,12 @@ namespace HomePage
         public void Init(IHomePageCallback callback)
         {
             this._callback = callback;
+            // A native host runs no WPF application of its own; the home page window needs one
+            // (Application.Current) on the host's UI thread, kept until the host process ends.
+            if (Application.Current == null)
+            {
+                new Application { ShutdownMode = ShutdownMode.OnExplicitShutdown };
+            }
         }
 
         /// <summary>

@@ -1,4 +1,3 @@
-using Common;
 using HomePage.Util;
 using HomePage.ViewModel;
 using System;
@@ -24,6 +23,7 @@ namespace HomePage.View
         private bool _isGracePeriod;
         private bool _isShowUpdateBanner;
         private bool _isMax;
+        private string _orientation;
 
         /// <summary>
         /// Used without a parent handle: the window keeps its default size and position and no
@@ -98,7 +98,8 @@ namespace HomePage.View
             Point pt = new Point((rect.left + (rect.right - rect.left) * 0.5f), (rect.top + (rect.bottom - rect.top) * 0.5f));
             // When no location is stored for that orientation, the window takes the parent's
             // rectangle. _isMax is applied later in Loaded.
-            if (RegistryOperation.GetWindowLocation(ref origRect, ref _isMax, DetectOrientation(pt)))
+            _orientation = DetectOrientation(pt);
+            if (RegistryOperation.GetWindowLocation(ref origRect, ref _isMax, _orientation))
             {
                 this.Left = origRect.X;
                 this.Top = origRect.Y;
@@ -291,6 +292,15 @@ namespace HomePage.View
             }
         }
 
+        /// <summary>
+        /// A page's host leaves the window (another page is chosen, or the window closes): it
+        /// releases the shared page view so that the next host can show it.
+        /// </summary>
+        private void PageHost_Unloaded(object sender, RoutedEventArgs e)
+        {
+            ((ContentControl)sender).Content = null;
+        }
+
         private void NagBannerFrame_ContentRendered(object sender, EventArgs e)
         {
             // The banner page gets the window's current theme dictionary each time the frame
@@ -334,11 +344,11 @@ namespace HomePage.View
                 {
                     // Adding 0.5 before the int cast rounds positive values to the nearest pixel,
                     // e.g. 100.6 becomes 101. The flag stores whether the window was maximized.
-                    RegistryOperation.SetWindowLocation(new Rect((int)(Left + 0.5), (int)(Top + 0.5), (int)(Width + 0.5), (int)(Height + 0.5)), false);
+                    RegistryOperation.SetWindowLocation(new Rect((int)(Left + 0.5), (int)(Top + 0.5), (int)(Width + 0.5), (int)(Height + 0.5)), false, _orientation);
                 }
                 else
                 {
-                    RegistryOperation.SetWindowLocation(new Rect((int)(Left + 0.5), (int)(Top + 0.5), (int)(Width + 0.5), (int)(Height + 0.5)), true);
+                    RegistryOperation.SetWindowLocation(new Rect((int)(Left + 0.5), (int)(Top + 0.5), (int)(Width + 0.5), (int)(Height + 0.5)), true, _orientation);
                 }
             }
         }

@@ -1,6 +1,4 @@
-using HomePage.Config;
 using HomePage.Util;
-using HomePage.View.OOBE.Common;
 using HomePage.ViewModel;
 using Microsoft.Web.WebView2.Core;
 using Microsoft.Web.WebView2.Wpf;

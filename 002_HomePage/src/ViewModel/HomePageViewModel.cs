@@ -208,9 +208,10 @@ namespace HomePage.ViewModel
         {
             (LazyAllAppsPageView.DataContext as AllAppsPageViewModel).IsWebViewInstall = value;
             (LazyHighlightsPageView.DataContext as HighlightsPageViewModel).IsWebViewInstall = value;
-            (LazySupportPageView.DataContext as HighlightsPageViewModel).IsWebViewInstall = value;
-            (LazyUpdatePageView.DataContext as HighlightsPageViewModel).IsWebViewInstall = value;
-            (LazySubmitIdeasPageView.DataContext as HighlightsPageViewModel).IsWebViewInstall = value;
+            (LazySupportPageView.DataContext as SupportPageViewModel).IsWebViewInstall = value;
+            (LazyUpdatePageView.DataContext as UpdatePageViewModel).IsWebViewInstall = value;
+            (LazySubmitIdeasPageView.DataContext as SubmitIdeasPageViewModel).IsWebViewInstall = value;
+            KnowledgePageViewModel.Instance.IsWebViewInstall = value;
         }
     }
 }

@@ -1,0 +1,30 @@
+using System;
+using System.Windows.Input;
+
+namespace HomePage.Command
+{
+    /// <summary>
+    /// A command that is always enabled and runs the given action with its parameter.
+    /// </summary>
+    class RelayCommand : ICommand
+    {
+        private readonly Action<object> _execute;
+
+        public RelayCommand(Action<object> execute)
+        {
+            _execute = execute;
+        }
+
+        public event EventHandler CanExecuteChanged { add { } remove { } }
+
+        public bool CanExecute(object parameter)
+        {
+            return true;
+        }
+
+        public void Execute(object parameter)
+        {
+            _execute(parameter);
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Text;
+
+namespace HomePage.Util
+{
+    internal static class NativeMethods
+    {
+        /// <summary>
+        /// The product's native module in the install folder, beside the host program; it exports
+        /// the licence type checks.
+        /// </summary>
+        private const string ProductDll = "WzProdUtil64.dll";
+
+        [StructLayout(LayoutKind.Sequential)]
+        public struct RECT
+        {
+            public int left;
+            public int top;
+            public int right;
+            public int bottom;
+        }
+
+        [DllImport("user32.dll")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        public static extern bool GetWindowRect(IntPtr hWnd, out RECT lpRect);
+
+        [DllImport("kernel32.dll", CharSet = CharSet.Unicode)]
+        public static extern uint GetPrivateProfileString(string lpAppName, string lpKeyName, string lpDefault, StringBuilder lpReturnedString, int nSize, string lpFileName);
+
+        [DllImport(ProductDll)]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        public static extern bool IsUserEnterprise64();
+
+        [DllImport(ProductDll)]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        public static extern bool IsSubscription64();
+
+        [DllImport(ProductDll)]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        public static extern bool IsMSESubscription64();
+    }
+}

@@ -1,0 +1,12 @@
+using HomePage.Util;
+
+namespace HomePage.ViewModel
+{
+    class NewPageViewModel : SubPageViewModelBase
+    {
+        public NewPageViewModel()
+        {
+            Order = (int)OrderType.OrderNew;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using HomePage.Util;
+
+namespace HomePage.ViewModel
+{
+    class SubmitIdeasPageViewModel : SubPageViewModelBase
+    {
+        public SubmitIdeasPageViewModel()
+        {
+            Order = (int)OrderType.OrderSubmitIdeas;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using HomePage.Util;
+
+namespace HomePage.ViewModel
+{
+    class SupportPageViewModel : SubPageViewModelBase
+    {
+        public SupportPageViewModel()
+        {
+            Order = (int)OrderType.OrderSupport;
+        }
+    }
+}
