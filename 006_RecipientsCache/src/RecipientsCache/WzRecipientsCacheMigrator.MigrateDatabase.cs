@@ -1,4 +1,5 @@
 using System;
+using System.Data.SQLite;
 
 namespace RecipientsCache
 {
@@ -13,14 +14,15 @@ namespace RecipientsCache
 		/// <summary>
 		/// Opens the connection and, for a file older than DatabaseVersion, moves the three tables
 		/// through encrypted *_New copies, rebuilds the views and sets the version, all in one
-		/// transaction. A current file is left as it is.
+		/// transaction. A current file, or one without the tables, is left as it is.
 		/// </summary>
 		public unsafe void MigrateDatabase()
 		{
 			con.Open();
 			try
 			{
-				if (GetDatabaseVersion() >= DatabaseVersion)
+				if (GetDatabaseVersion() >= DatabaseVersion
+					|| Convert.ToInt32(new SQLiteCommand("SELECT count(*) FROM sqlite_master WHERE name = 'PersonsTable';", con).ExecuteScalar()) == 0)
 				{
 					return;
 				}
