@@ -158,6 +158,22 @@ namespace SbkupStub
             GateThread(targetPath, args);
         }
 
+        // WinVerifyTrust on another file, such as a downloaded package. The PE certificate-table
+        // check doesn't apply, since an .msi has no such table.
+        public static bool IsFileTrusted(string path)
+        {
+            try
+            {
+                string signingTime;
+                int status = WinVerifyTrustFile(path, IsLikelyOnline() ? WTD_REVOKE_WHOLECHAIN : WTD_REVOKE_NONE, out signingTime);
+                return status == ERROR_SUCCESS || IsRevocationUnavailable(status);
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
         private static void GateThread(string path, string[] args)
         {
             bool wantRevocation = IsLikelyOnline();

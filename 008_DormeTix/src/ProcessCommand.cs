@@ -6,6 +6,7 @@ using System.Runtime.InteropServices;
 using System.Security.AccessControl;
 using System.Security.Principal;
 using DormeTix.Properties;
+using SbkupStub;
 using System.Windows.Threading;
 using System.Threading;
 
@@ -277,19 +278,20 @@ namespace DormeTix
             string appXmlPath = Path.Combine(tempLocalUpdaterDir, appXmlName);
 
             bool fromServer = true;
-            bool downloadCompData = true; //whether download new component data or use existing
+            bool downloadCompData = true; //a new AppInfo.xml needs new component data, the cached one may be of the old version
 
             if (File.Exists(appXmlPath))
             {
                 if (checkWzNeedDownload)
                 {
-                    bool loadCompDataSuccess = XmlUtil.LoadAppXml(appXmlPath, ref _appInfo); //checks whether component data is valid
+                    bool loadCompDataSuccess = XmlUtil.LoadAppXml(appXmlPath, ref _appInfo); //checks whether app data is valid
 
                     DateTime lastWriteTime = File.GetLastWriteTime(appXmlPath);
                     int compDataAgeInDays = (DateTime.Now - lastWriteTime).Days;
                     if (loadCompDataSuccess && compDataAgeInDays < _appInfo.frequency)
                     {//not expired, don't download new AppInfo.xml from server
                         fromServer = false;
+                        downloadCompData = false;
                     }
                 }
                 else
@@ -302,7 +304,7 @@ namespace DormeTix
             {
                 if (fromServer)
                 {//expired or corrupt, download from the server
-                    _appInfo = new AppInfo(); //clear corrupt component data if it exists
+                    _appInfo = new AppInfo(); //clear corrupt app data if it exists
                     File.Delete(appXmlPath);
                     if (!DownloadControlFile(appXmlUrl, appXmlPath, ref errorMsg))
                     {
@@ -311,7 +313,7 @@ namespace DormeTix
                 }
             }
             else if (!DownloadControlFile(appXmlUrl, appXmlPath, ref errorMsg))
-            {//lazy check, download from the server
+            {//full check, always download from the server
                 return false;
             }
 
@@ -342,8 +344,8 @@ namespace DormeTix
             {
                 if (checkWzNeedDownload)
                 {
-                    bool loadAppDataSuccess = XmlUtil.LoadXml(componentXmlPath, ref _componentInfo); //checks whether app data is valid
-                    if (loadAppDataSuccess)
+                    bool loadAppDataSuccess = XmlUtil.LoadXml(componentXmlPath, ref _componentInfo); //checks whether component data is valid
+                    if (loadAppDataSuccess && !downloadCompData)
                     {//don't download new package.xml from server
                         checkComp = false;
                     }
@@ -364,7 +366,7 @@ namespace DormeTix
                 }
             }
             else if (!checkWzNeedDownload && !DownloadAppInfoFromComponent(componentXmlUrl, componentXmlPath, ref errorMsg))
-            {//lazy check, download from the server
+            {//full check, always download from the server
                 return false;
             }
             _hasUpdate = FileUtil.CompareFullVersion(wzCurrentVersion, _componentInfo.componentVersion) == -1;

@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Globalization;
 using System.Runtime.InteropServices;
 using DormeTix.Properties;
+using SbkupStub;
 
 namespace DormeTix
 {

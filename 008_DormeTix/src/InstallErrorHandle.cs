@@ -1,0 +1,12 @@
+namespace DormeTix
+{
+    public enum InstallErrorHandle
+    {
+        NoError,
+        Reboot,
+        Cancelled,
+        OtherInstalling,
+        Failure,
+        UnknowError
+    }
+}
