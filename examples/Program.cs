@@ -15,6 +15,7 @@ namespace Examples
             { "recipients", RecipientsExample.Run },
             { "zipsend", ZipSendExample.Run },
             { "miratia", MiraTiaExample.Run },
+            { "homepage", HomePageExample.Run },
         };
 
         private static int Main(string[] args)
