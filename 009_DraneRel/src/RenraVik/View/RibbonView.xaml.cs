@@ -137,10 +137,12 @@ namespace DraneRel.RenraVik.View
 
         /// <summary>
         /// The ribbon control whose QuickAccessToolBarId is <paramref name="id"/>, searched through
-        /// every tab, shown or not, and the application menu.
+        /// every tab, shown or not, and the application menu. A command can sit on two tabs (the
+        /// simplified one and its own); the one shown now is preferred.
         /// </summary>
         private UIElement FindRibbonControl(string id)
         {
+            UIElement found = null;
             var pending = new Stack<object>();
             pending.Push(MainRibbon);
             while (pending.Count > 0)
@@ -153,7 +155,12 @@ namespace DraneRel.RenraVik.View
 
                 if (current is UIElement element && Equals(RibbonControlService.GetQuickAccessToolBarId(current), id))
                 {
-                    return element;
+                    if (element.IsVisible)
+                    {
+                        return element;
+                    }
+
+                    found = found ?? element;
                 }
 
                 foreach (var child in LogicalTreeHelper.GetChildren(current))
@@ -162,7 +169,7 @@ namespace DraneRel.RenraVik.View
                 }
             }
 
-            return null;
+            return found;
         }
 
         #endregion
@@ -231,6 +238,7 @@ namespace DraneRel.RenraVik.View
                 return;
             }
 
+            first.PlacementTarget = FindRibbonControl(first.Item.Target);
             if (!first.PlacementTarget.IsVisible)
             {
                 first.IsOpen = false;
