@@ -7,10 +7,11 @@ namespace HomePage.Util
     internal static class NativeMethods
     {
         /// <summary>
-        /// The product's native module in the install folder, beside the host program; it exports
-        /// the licence type checks.
+        /// The native main program that hosts the home page (the App Paths entry RegeditOperation
+        /// reads); it exports the licence type checks. Already loaded in its process, it is found
+        /// by name; in any other host these calls fail with DllNotFoundException.
         /// </summary>
-        private const string ProductDll = "WzProdUtil64.dll";
+        private const string ProductDll = "quavotor64.exe";
 
         [StructLayout(LayoutKind.Sequential)]
         public struct RECT
