@@ -11,6 +11,7 @@ namespace Examples
         private static readonly Dictionary<string, Func<string[], int>> Commands = new Dictionary<string, Func<string[], int>>
         {
             // one line a subcommand; each lives in its own file beside this one
+            { "ribbon", RibbonExample.Run },
             { "pdf", PdfExample.Run },
             { "recipients", RecipientsExample.Run },
             { "zipsend", ZipSendExample.Run },
