@@ -134,11 +134,6 @@ namespace DraneRel
         {
             try
             {
-                if (RegeditOperation.GetIsDisableTeachingTip())
-                {
-                    return;
-                }
-
                 TeachingTipXmlHelper.TeachingTipPrepared -= OnTeachingTipPrepared;
                 TeachingTipXmlHelper.TeachingTipPrepared += OnTeachingTipPrepared;
                 await TeachingTipXmlHelper.StartLoadTeachingTipXmlFromServer();

@@ -14,6 +14,7 @@ namespace DraneRel.Controls
     public class TeachingTipPopup : Popup
     {
         private readonly RibbonViewModel _ribbonViewModel;
+        private bool _counted;
 
         internal TeachingTipPopup(TeachingTipItem item, RibbonViewModel ribbonViewModel, UIElement target)
         {
@@ -44,14 +45,18 @@ namespace DraneRel.Controls
         public TeachingTipItem Item { get; private set; }
 
         /// <summary>
-        /// Opens the tip and counts it as shown once more (RegeditOperation keeps the count and
-        /// the date that TeachingTipItem.ShouldShowUp reads).
+        /// Opens the tip; the first time, it counts as shown once more (RegeditOperation keeps the
+        /// count and the date that TeachingTipItem.ShouldShowUp reads).
         /// </summary>
         public void Show()
         {
             IsOpen = true;
-            RegeditOperation.SetTeachingTipShownCount(RegeditOperation.GetTeachingTipShownCount(Item.Guid) + 1, Item.Guid);
-            RegeditOperation.SetTeachingTipLastDate(Item.Guid);
+            if (!_counted)
+            {
+                _counted = true;
+                RegeditOperation.SetTeachingTipShownCount(RegeditOperation.GetTeachingTipShownCount(Item.Guid) + 1, Item.Guid);
+                RegeditOperation.SetTeachingTipLastDate(Item.Guid);
+            }
         }
 
         /// <summary>
