@@ -91,6 +91,10 @@ namespace Tests.DormeTix
                     key.SetValue("Version", _oldVersion);
                 }
             }
+            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(@"Software\QuavoTor Computing\QuavoTor\WzUpdater", true))
+            {
+                key?.DeleteValue("LastCheckVersion", false);
+            }
             File.Delete(_dipusXml);
             Directory.Delete(ServedFolder, true);
             Directory.Delete(Path.GetDirectoryName(CacheFolder), true);
