@@ -55,11 +55,8 @@ namespace Examples
                 });
 
                 window.SizeChanged += (s, e) => manager.SetRibbonWidth((int)(window.ActualWidth * DpiScale(window)));
-                window.Closed += (s, e) =>
-                {
-                    manager.SaveRibbonState();
-                    Dispatcher.CurrentDispatcher.InvokeShutdown();
-                };
+                window.Closing += (s, e) => manager.SaveRibbonState();
+                window.Closed += (s, e) => Dispatcher.CurrentDispatcher.InvokeShutdown();
                 window.Show();
                 // The native host pumps its own messages; here the dispatcher does.
                 Dispatcher.Run();
