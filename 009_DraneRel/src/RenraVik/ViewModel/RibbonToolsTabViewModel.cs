@@ -373,6 +373,8 @@ namespace DraneRel.RenraVik.ViewModel
             // CommandParameter does nothing.
             if (obj is SplitSizeId splitSizeId)
             {
+                // The chosen size is the checked one, and SaveStatus keeps it.
+                SplitSize = splitSizeId;
                 // The SplitSizeId value is cast straight to a RibbonCmdId, so each SplitSizeId
                 // member must share its numeric value with the matching split-size command id;
                 // renumbering either enum silently sends a different command.
