@@ -43,8 +43,7 @@ namespace Tests.DormeTix
         [Fact]
         public void LazyCheck_FreshCachedFiles_FindsTheUpdate()
         {
-            _fixture.Cache(UpdateFixture.AppXml("8.1.0.0", 7, ComponentId), UpdateFixture.ComponentXml("8.1.0.0", ""));
-            _fixture.SetInstalledVersion("8.0.2.0");
+            _fixture.Cache(UpdateFixture.AppXml("99.1.0.0", 7, ComponentId), UpdateFixture.ComponentXml("99.1.0.0", ""));
             ProcessCommand command = new ProcessCommand();
             string error = string.Empty;
 
@@ -53,32 +52,26 @@ namespace Tests.DormeTix
         }
 
         [Fact]
-        public void LazyCheck_FreshCachedFiles_NoUpdateWhenInstalledIsLatestOrComponentNotListed()
+        public void LazyCheck_FreshCachedFiles_NoUpdateWhenComponentNotListed()
         {
-            _fixture.Cache(UpdateFixture.AppXml("8.1.0.0", 7, ComponentId), UpdateFixture.ComponentXml("8.1.0.0", ""));
-            _fixture.SetInstalledVersion("8.1.0.0");
-            ProcessCommand latest = new ProcessCommand();
+            _fixture.Cache(UpdateFixture.AppXml("99.1.0.0", 7, "{00000000-0000-0000-0000-000000000000}"), UpdateFixture.ComponentXml("99.1.0.0", ""));
+            ProcessCommand command = new ProcessCommand();
             string error = string.Empty;
-            Assert.True(latest.DoCheckForUpdateLazy(ref error), error);
-            Assert.False(latest.HasUpdate);
 
-            _fixture.Cache(UpdateFixture.AppXml("8.1.0.0", 7, "{00000000-0000-0000-0000-000000000000}"), UpdateFixture.ComponentXml("8.1.0.0", ""));
-            _fixture.SetInstalledVersion("8.0.2.0");
-            ProcessCommand notListed = new ProcessCommand();
-            Assert.True(notListed.DoCheckForUpdateLazy(ref error), error);
-            Assert.False(notListed.HasUpdate);
+            Assert.True(command.DoCheckForUpdateLazy(ref error), error);
+            Assert.False(command.HasUpdate);
         }
 
         [Fact]
         public void GetMsiPackageDownloadUrl_FromCachedFiles_WithUninstallOption()
         {
-            _fixture.Cache(UpdateFixture.AppXml("8.1.0.0", 7, ComponentId), UpdateFixture.ComponentXml("8.1.0.0", "uninstall"));
+            _fixture.Cache(UpdateFixture.AppXml("99.1.0.0", 7, ComponentId), UpdateFixture.ComponentXml("99.1.0.0", "uninstall"));
             ProcessCommand command = new ProcessCommand();
 
             Assert.Equal("http://" + _fixture.Server.HostAndPort + "/packages/" + UpdateFixture.PackageName, command.GetMsiPackageDownloadUrl());
             Assert.True(GetMsiPackageUninstall(command));
 
-            _fixture.Cache(UpdateFixture.AppXml("8.1.0.0", 7, ComponentId), UpdateFixture.ComponentXml("8.1.0.0", ""));
+            _fixture.Cache(UpdateFixture.AppXml("99.1.0.0", 7, ComponentId), UpdateFixture.ComponentXml("99.1.0.0", ""));
             ProcessCommand keep = new ProcessCommand();
             keep.GetMsiPackageDownloadUrl();
             Assert.False(GetMsiPackageUninstall(keep));

@@ -8,15 +8,14 @@ using Xunit;
 namespace Tests.DormeTix
 {
     // The update server stand-in on a free port, DIPUS.xml beside WzUpdater.exe pointing at it,
-    // and the DIPUS cache folder the updater uses. Registry values the tests write are put back.
+    // and the DIPUS cache folder the updater uses. The installed version in HKLM is left as it
+    // is (other parts' tests write it): the served versions are above any real one.
     public sealed class UpdateFixture : IDisposable
     {
         public const string Parent = "WzUpdaterTests";
         public const string AppFileName = "AppInfo.xml";
         public const string PackageName = "QuavoTor.msi";
 
-        private const string InstallKey = @"SOFTWARE\QuavoTor Computing\QuavoTor";
-        private readonly object _oldVersion;
         private readonly string _dipusXml;
 
         public string ServedFolder { get; }
@@ -34,10 +33,6 @@ namespace Tests.DormeTix
                 "<dipus version=\"1\"><appPath>" + baseUrl + "/" + AppFileName + "</appPath><parent>" + Parent + "</parent>" +
                 "<compBasePath>" + baseUrl + "</compBasePath><pkgBasePath>" + baseUrl + "/packages</pkgBasePath></dipus>");
             CacheFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Parent, "DIPUS");
-            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(InstallKey))
-            {
-                _oldVersion = key?.GetValue("Version");
-            }
         }
 
         public string ComponentFileName
@@ -69,28 +64,9 @@ namespace Tests.DormeTix
             File.WriteAllText(Path.Combine(CacheFolder, ComponentFileName), componentXml);
         }
 
-        public void SetInstalledVersion(string version)
-        {
-            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(InstallKey))
-            {
-                key.SetValue("Version", version);
-            }
-        }
-
         public void Dispose()
         {
             Server.Dispose();
-            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(InstallKey))
-            {
-                if (_oldVersion == null)
-                {
-                    key.DeleteValue("Version", false);
-                }
-                else
-                {
-                    key.SetValue("Version", _oldVersion);
-                }
-            }
             using (RegistryKey key = Registry.CurrentUser.OpenSubKey(@"Software\QuavoTor Computing\QuavoTor\WzUpdater", true))
             {
                 key?.DeleteValue("LastCheckVersion", false);
