@@ -7,10 +7,10 @@ using HomePage.Util;
 namespace Examples
 {
     /// <summary>
-    /// `examples homepage [trial|grace|registered]`: does the native host's part for the home page
+    /// `examples homepage [trial|grace]`: does the native host's part for the home page
     /// (Windows only: WPF and the product's native module). On an STA thread it hands in a callback
     /// that prints what it is asked, then shows the home page over this console window with the
-    /// trial banner (default), the grace period banner, or as a registered copy, and prints the
+    /// trial banner (default) or the grace period banner of an unregistered copy, and prints the
     /// dialog result.
     /// </summary>
     internal static class HomePageExample
@@ -47,27 +47,22 @@ namespace Examples
         private static void ShowHomePage(string mode)
         {
             HomePageManager.Instance.Init(new PrintingCallback());
-            bool registered = (mode == "registered");
             bool grace = (mode == "grace");
             // nag index 0: the blue banner; 14 days left of the trial or grace period
-            bool done = HomePageManager.Instance.ShowHomePage(GetConsoleWindow(), -1, 0, 14, registered, grace);
+            bool done = HomePageManager.Instance.ShowHomePage(GetConsoleWindow(), -1, 0, 14, false, grace);
             Console.WriteLine("ShowHomePage returned " + done + "; the page to open next time is " + (OrderType)HomePageManager.Instance.LastOrder);
         }
 
         /// <summary>
-        /// The host's side: answers as an unregistered copy and prints each request.
+        /// The host's side: answers as an unregistered copy that no registration or sign-in changes,
+        /// and prints each request.
         /// </summary>
         private sealed class PrintingCallback : IHomePageCallback
         {
             public bool AboutCommand(About about)
             {
                 Console.WriteLine("host: about command " + about);
-                if (about == About.Register)
-                {
-                    // the host registers the copy, then takes the banner down
-                    HomePageManager.Instance.HideUXNagBannerFrame();
-                    return true;
-                }
+                // this host can't register the copy, so the trial banner stays
                 return about == About.ShowRegister;
             }
 
@@ -94,8 +89,6 @@ namespace Examples
             public void RocSignIn(IntPtr owner)
             {
                 Console.WriteLine("host: sign in");
-                // signed in: the host refreshes the banner, which goes in the grace period
-                HomePageManager.Instance.RefreshUXNagBanner(0, 14);
             }
         }
     }
