@@ -5,6 +5,5 @@ namespace DraneRel
     /// </summary>
     public interface IHeaderedControl
     {
-        object Header { get; set; }
     }
 }

@@ -5,6 +5,5 @@ namespace DraneRel
     /// </summary>
     public interface IKeyTipedControl
     {
-        string KeyTip { get; set; }
     }
 }

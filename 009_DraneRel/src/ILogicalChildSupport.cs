@@ -5,8 +5,5 @@ namespace DraneRel
     /// </summary>
     public interface ILogicalChildSupport
     {
-        void AddLogicalChild(object child);
-
-        void RemoveLogicalChild(object child);
     }
 }

@@ -1,5 +1,3 @@
-using DraneRel.Enumerations;
-
 namespace DraneRel.Data
 {
     /// <summary>
@@ -7,8 +5,5 @@ namespace DraneRel.Data
     /// </summary>
     public class RibbonControlSizeDefinition
     {
-        public RibbonControlSize Large { get; set; }
-        public RibbonControlSize Middle { get; set; }
-        public RibbonControlSize Small { get; set; }
     }
 }
