@@ -20,7 +20,6 @@ namespace Aspose
     internal sealed class PdfSettings
     {
         public string Title;
-        public bool Compress = true;
         public bool Accessible;
     }
 
@@ -113,7 +112,7 @@ namespace Aspose
                 }
                 byte[] raw = Latin1.GetBytes(content.ToString());
                 int contentNo = next++;
-                objects[contentNo] = settings.Compress ? Stream("/Filter /FlateDecode", Deflate(raw)) : Stream("", raw);
+                objects[contentNo] = Stream("/Filter /FlateDecode", Deflate(raw));
                 int pageNo = next++;
                 objects[pageNo] = Latin1.GetBytes("<< /Type /Page /Parent 2 0 R /MediaBox [0 0 " + N(page.Rect.Width) + " " + N(page.Rect.Height)
                     + "] /Resources << /Font << /F1 3 0 R >> /XObject << " + xobjects + ">> >> /Contents " + contentNo + " 0 R >>");

@@ -74,7 +74,6 @@ namespace Aspose.Slides
             PdfFile.Write(pages, fname, new PdfSettings
             {
                 Title = Path.GetFileNameWithoutExtension(fileName),
-                Compress = options.TextCompression == PdfTextCompression.Flate,
                 Accessible = options.Compliance == PdfCompliance.PdfUa
             });
         }
@@ -90,7 +89,6 @@ namespace Aspose.Slides.Export
 
     public enum PdfTextCompression
     {
-        None,
         Flate
     }
 
@@ -103,7 +101,7 @@ namespace Aspose.Slides.Export
     public class PdfOptions
     {
         public byte JpegQuality { get; set; } = 100;
-        public PdfTextCompression TextCompression { get; set; } = PdfTextCompression.Flate;
+        public PdfTextCompression TextCompression { get; set; }
         public bool SaveMetafilesAsPng { get; set; }
         public PdfCompliance Compliance { get; set; } = PdfCompliance.Pdf17;
     }

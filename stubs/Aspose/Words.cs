@@ -34,8 +34,6 @@ namespace Aspose.Words
             this.nodes = nodes;
         }
 
-        public int Count => nodes.Count;
-
         public void Clear()
         {
             nodes.Clear();
@@ -125,7 +123,6 @@ namespace Aspose.Words
             PdfFile.Write(PdfFile.Layout(lines, pageWidth, pageHeight), fileName, new PdfSettings
             {
                 Title = Path.GetFileNameWithoutExtension(this.fileName),
-                Compress = saveOptions.TextCompression == PdfTextCompression.Flate,
                 Accessible = saveOptions.Compliance == PdfCompliance.PdfUa1
             });
         }
@@ -136,7 +133,6 @@ namespace Aspose.Words.Saving
 {
     public enum PdfTextCompression
     {
-        None,
         Flate
     }
 
@@ -149,7 +145,7 @@ namespace Aspose.Words.Saving
     public class PdfSaveOptions
     {
         public int JpegQuality { get; set; } = 100;
-        public PdfTextCompression TextCompression { get; set; } = PdfTextCompression.Flate;
+        public PdfTextCompression TextCompression { get; set; }
         public PdfCompliance Compliance { get; set; } = PdfCompliance.Pdf17;
     }
 }
