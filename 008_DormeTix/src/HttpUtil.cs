@@ -14,7 +14,6 @@ namespace DormeTix
             bool created = false;
             try
             {
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
                 using (WebResponse response = request.GetResponse())
                 using (Stream input = response.GetResponseStream())
