@@ -25,15 +25,10 @@ namespace UpdateServer
             _thread.Start();
         }
 
-        public int Port
-        {
-            get { return ((IPEndPoint)_listener.LocalEndpoint).Port; }
-        }
-
         // host:port, the form DIPUS.xml paths start with.
         public string HostAndPort
         {
-            get { return "127.0.0.1:" + Port; }
+            get { return "127.0.0.1:" + ((IPEndPoint)_listener.LocalEndpoint).Port; }
         }
 
         public void Dispose()
