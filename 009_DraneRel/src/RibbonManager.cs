@@ -93,11 +93,6 @@ namespace DraneRel
             return _source.Handle;
         }
 
-        public IntPtr RibbonHandle
-        {
-            get { return _source == null ? IntPtr.Zero : _source.Handle; }
-        }
-
         /// <summary>
         /// The ribbon's height in device pixels.
         /// </summary>

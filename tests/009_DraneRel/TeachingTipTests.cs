@@ -111,7 +111,6 @@ namespace Tests.DraneRel
             Assert.Equal(_new, item.Guid);
             Assert.Equal("Unzip", item.Title);
             Assert.Equal("One click", item.Content);
-            Assert.Same(operation, item.Operation);
         }
 
         [Fact]

@@ -15,7 +15,6 @@ namespace DraneRel.Data
     {
         public TeachingTipItem(XmlNode node, TeachingTipLoadOperation operation)
         {
-            Operation = operation;
             Guid = node.Attributes?.GetNamedItem("guid")?.Value;
             Target = node.Attributes?.GetNamedItem("target")?.Value;
             MaxShowCount = ReadInt(node, "maxCount", 1);
@@ -24,7 +23,6 @@ namespace DraneRel.Data
             Content = node["content"]?.InnerText;
         }
 
-        public TeachingTipLoadOperation Operation { get; private set; }
         public string Guid { get; private set; }
         public string Target { get; private set; }
         public string Title { get; private set; }

@@ -10,12 +10,10 @@ namespace DraneRelBase
     {
         public GalleryCmdItem(GalleryCmdDef command, string categoryLabel)
         {
-            CmdId = command.cmdId;
             Label = command.label;
             CategoryLabel = categoryLabel;
         }
 
-        public RibbonCmdId CmdId { get; private set; }
         public string Label { get; private set; }
         public string CategoryLabel { get; private set; }
         public ICommand Command { get; private set; }
