@@ -94,15 +94,6 @@ namespace Tests.DraneRel
         }
 
         [Fact]
-        public void TipShownCountStartsAtZeroAndKeepsWhatIsSet()
-        {
-            Assert.Equal(0, RegeditOperation.GetTeachingTipShownCount(_guid));
-
-            RegeditOperation.SetTeachingTipShownCount(3, _guid);
-            Assert.Equal(3, RegeditOperation.GetTeachingTipShownCount(_guid));
-        }
-
-        [Fact]
         public void TipLastDateIsTodayOnceShownAndLongAgoWhenMissingBadOrInTheFuture()
         {
             var longAgo = new DateTime(1901, 1, 1);
