@@ -15,7 +15,7 @@ namespace DraneRel.Command
 
         public ModelCommand(Action<object> execute, Func<object, bool> canExecute)
         {
-            _execute = execute ?? throw new ArgumentNullException(nameof(execute));
+            _execute = execute;
             _canExecute = canExecute;
         }
 
