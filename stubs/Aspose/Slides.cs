@@ -68,7 +68,6 @@ namespace Aspose.Slides
         /// <summary>Each slide becomes a page of the slide size with its paragraphs laid out.</summary>
         public void Save(string fname, SaveFormat format, PdfOptions options)
         {
-            if (format != SaveFormat.Pdf) throw new NotSupportedException();
             var pages = slides.SelectMany(s => PdfFile.Layout(s, slideWidth, slideHeight)).ToList();
             if (pages.Count == 0) pages = PdfFile.Layout(new string[0], slideWidth, slideHeight);
             PdfFile.Write(pages, fname, new PdfSettings
