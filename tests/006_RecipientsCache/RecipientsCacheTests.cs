@@ -217,7 +217,6 @@ namespace Tests.RecipientsCache
             var stored = (byte[])Scalar("SELECT EmailItemEmail FROM RecipientsTable;");
             Assert.Equal(1, stored[0]);
             Assert.DoesNotContain("ada@", Encoding.UTF8.GetString(stored));
-            Assert.Equal(stored, (byte[])Scalar("SELECT EmailItemEmail FROM RecipientsTable;"));
             Assert.Equal("blob", Scalar("SELECT typeof(ProfileName) FROM SourcesTable;"));
             Assert.Equal("id-7", Scalar("SELECT Id FROM RecipientsTable;"));
             Assert.Equal(SourceType.ContactItemContactMethodEmail, Convert.ToInt32(Scalar("SELECT RecipientsSourceType FROM RecipientsTable;")));
