@@ -5,7 +5,7 @@ namespace DraneRel.Command
 {
     /// <summary>
     /// The command the view models hand to the ribbon's controls: Execute runs the given action
-    /// and CanExecute asks the given predicate (always true when none is given). WPF re-queries
+    /// and CanExecute asks the given predicate. WPF re-queries
     /// CanExecute whenever its CommandManager suggests it.
     /// </summary>
     public class ModelCommand : ICommand
@@ -27,7 +27,7 @@ namespace DraneRel.Command
 
         public bool CanExecute(object parameter)
         {
-            return _canExecute == null || _canExecute(parameter);
+            return _canExecute(parameter);
         }
 
         public void Execute(object parameter)
