@@ -33,6 +33,7 @@ namespace Tests.DormeTix
                 "<dipus version=\"1\"><appPath>" + baseUrl + "/" + AppFileName + "</appPath><parent>" + Parent + "</parent>" +
                 "<compBasePath>" + baseUrl + "</compBasePath><pkgBasePath>" + baseUrl + "/packages</pkgBasePath></dipus>");
             CacheFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Parent, "DIPUS");
+            Directory.CreateDirectory(CacheFolder);
         }
 
         public string ComponentFileName
@@ -55,7 +56,6 @@ namespace Tests.DormeTix
         // Writes the cached app and component files as a check of today left them.
         public void Cache(string appXml, string componentXml)
         {
-            Directory.CreateDirectory(CacheFolder);
             foreach (string file in Directory.GetFiles(CacheFolder))
             {
                 File.Delete(file);
