@@ -66,7 +66,7 @@ namespace DraneRel.Utils
         {
             get => LoadStringValue(nameof(QuickAccessToolItems), string.Empty)
                 .Split(new[] { ItemSeparator }, StringSplitOptions.RemoveEmptyEntries).ToList();
-            set => SaveStringValue(nameof(QuickAccessToolItems), string.Join(ItemSeparator.ToString(), value ?? new List<string>()));
+            set => SaveStringValue(nameof(QuickAccessToolItems), string.Join(ItemSeparator.ToString(), value));
         }
 
         public void SaveStringValue(string key, string value)
