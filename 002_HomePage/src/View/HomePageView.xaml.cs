@@ -306,7 +306,7 @@ namespace HomePage.View
             // The banner page gets the window's current theme dictionary each time the frame
             // renders its content.
             ResourceDictionary theme = this.Resources.MergedDictionaries[0].MergedDictionaries[0];
-            ((NagBannerFrame.Content as Page).Resources).MergedDictionaries.Add(theme);
+            (NagBannerFrame.Content as Page)?.Resources.MergedDictionaries.Add(theme);
         }
 
         /// <summary>
@@ -330,6 +330,9 @@ namespace HomePage.View
             // LastOrder records the page shown at close so it can be restored next time.
             WebView2Service.DisposeWebViewPages();
             HomePageManager.Instance.LastOrder = (DataContext as HomePageViewModel).CurrentViewModel.Order;
+            // The about page view model is shared and outlives this window, so this window's view
+            // model stops listening to it.
+            ((DataContext as HomePageViewModel).LazyAboutPageView.DataContext as AboutPageViewModel).NotifyChanged -= (DataContext as HomePageViewModel).AboutPageListener;
 
             // DialogResult is null only when the window was closed other than through
             // ExitButton_Click or CloseButton_Click. That case reports true and does not store the
