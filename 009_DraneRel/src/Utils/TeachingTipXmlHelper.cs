@@ -96,7 +96,7 @@ namespace DraneRel.Utils
             if (TeachingTipXmlAvailable)
             {
                 TeachingTipLoadOperation teachingTipLoadOperation = LoadTeachingTipXmlFromLocal();
-                if (teachingTipLoadOperation.Items.Count > 0)
+                if (teachingTipLoadOperation != null && teachingTipLoadOperation.Items.Count > 0)
                 {
                     // The sender is null because the helper is static. The event only fires when
                     // at least one item passed ShouldShowUp.
