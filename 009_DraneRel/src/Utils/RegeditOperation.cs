@@ -75,10 +75,12 @@ namespace DraneRel.Utils
 
         private static object GetRegistryValue(RegistryHive hive, RegistryView view, string regPath, string valueName = null)
         {
-            var baseKey = RegistryKey.OpenBaseKey(hive, view);
-            var registryKey = baseKey.OpenSubKey(regPath);
-            var value = registryKey?.GetValue(valueName ?? "");
-            return value;
+            using (var baseKey = RegistryKey.OpenBaseKey(hive, view))
+            using (var registryKey = baseKey.OpenSubKey(regPath))
+            {
+                var value = registryKey?.GetValue(valueName ?? "");
+                return value;
+            }
         }
 
         /// <summary>
@@ -252,7 +254,8 @@ namespace DraneRel.Utils
 
         /// <summary>
         /// Reads the default value of the App Paths entry for quavotor64.exe from the 64-bit view
-        /// of HKLM, with read rights. Gives null when the key cannot be opened.
+        /// of HKLM, with read rights. Gives null when the key cannot be opened or its default value
+        /// cannot be read.
         /// </summary>
         public static string GetQuavoTorExecutePath()
         {
@@ -263,8 +266,8 @@ namespace DraneRel.Utils
 
         public static string GetInstallFolder()
         {
-            // Path.GetDirectoryName returns null for a null path, so a missing install key gives
-            // null here as well.
+            // Path.GetDirectoryName returns null for a null path, so a missing install key or value
+            // gives null here as well.
             return Path.GetDirectoryName(GetQuavoTorExecutePath());
         }
 
@@ -279,9 +282,9 @@ namespace DraneRel.Utils
                 UInt32 maxLen = 520;    //quavotor max len
                 var path = new StringBuilder(260);
                 // A null value name reads the key's default value.
-                RegQueryValueEx(appPathValue, null, 0, ref pType, path, ref maxLen);
+                int result = RegQueryValueEx(appPathValue, null, 0, ref pType, path, ref maxLen);
                 RegCloseKey(appPathValue);
-                return path.ToString();
+                return result == 0 ? path.ToString() : null;
             }
             return null;
         }
@@ -460,17 +463,21 @@ namespace DraneRel.Utils
         /// </summary>
         public static void SetEnableHomeTeachingTip(bool enable)
         {
-            var regeditWzCautionKey = Registry.CurrentUser.OpenSubKey(WzCautionKey, true);
-            if (regeditWzCautionKey != null)
+            using (var regeditWzCautionKey = Registry.CurrentUser.OpenSubKey(WzCautionKey, true))
             {
-                regeditWzCautionKey.SetValue(WzHomeTeachingTipKey, enable ? "1" : "0", RegistryValueKind.String);
-            }
-            else
-            {
-                var regeditWzPolicyKey = Registry.CurrentUser.CreateSubKey(WzCautionKey, true);
-                if (regeditWzPolicyKey != null)
+                if (regeditWzCautionKey != null)
                 {
-                    regeditWzPolicyKey.SetValue(WzHomeTeachingTipKey, enable ? "1" : "0", RegistryValueKind.String);
+                    regeditWzCautionKey.SetValue(WzHomeTeachingTipKey, enable ? "1" : "0", RegistryValueKind.String);
+                }
+                else
+                {
+                    using (var regeditWzPolicyKey = Registry.CurrentUser.CreateSubKey(WzCautionKey, true))
+                    {
+                        if (regeditWzPolicyKey != null)
+                        {
+                            regeditWzPolicyKey.SetValue(WzHomeTeachingTipKey, enable ? "1" : "0", RegistryValueKind.String);
+                        }
+                    }
                 }
             }
         }
@@ -497,17 +504,21 @@ namespace DraneRel.Utils
         /// </summary>
         public static void SetEnableHomeDiscover(bool enable)
         {
-            var regeditWzCautionKey = Registry.CurrentUser.OpenSubKey(WzCautionKey, true);
-            if (regeditWzCautionKey != null)
+            using (var regeditWzCautionKey = Registry.CurrentUser.OpenSubKey(WzCautionKey, true))
             {
-                regeditWzCautionKey.SetValue(WzDisableHomeDiscoverKey, enable ? "0" : "1", RegistryValueKind.String);
-            }
-            else
-            {
-                var regeditWzPolicyKey = Registry.CurrentUser.CreateSubKey(WzCautionKey, true);
-                if (regeditWzPolicyKey != null)
+                if (regeditWzCautionKey != null)
                 {
-                    regeditWzPolicyKey.SetValue(WzDisableHomeDiscoverKey, enable ? "0" : "1", RegistryValueKind.String);
+                    regeditWzCautionKey.SetValue(WzDisableHomeDiscoverKey, enable ? "0" : "1", RegistryValueKind.String);
+                }
+                else
+                {
+                    using (var regeditWzPolicyKey = Registry.CurrentUser.CreateSubKey(WzCautionKey, true))
+                    {
+                        if (regeditWzPolicyKey != null)
+                        {
+                            regeditWzPolicyKey.SetValue(WzDisableHomeDiscoverKey, enable ? "0" : "1", RegistryValueKind.String);
+                        }
+                    }
                 }
             }
         }
