@@ -108,7 +108,7 @@ namespace DormeTix
                 using (WindowsIdentity user = WindowsIdentity.GetCurrent())
                 {
                     SecurityIdentifier localSystemSid = new SecurityIdentifier(WellKnownSidType.LocalSystemSid, null);
-                    if (user.Owner == localSystemSid)
+                    if (user.User == localSystemSid)
                     {
                         return;
                     }
