@@ -169,9 +169,10 @@ namespace DormeTix
                         if (CommonUtil.FindRunningProcess(Assembly.GetExecutingAssembly().GetName().Name))
                         {
                             CommonUtil.DisplayWarningMessage(CommonUtil.QuavoTorHandle, string.Format(Resources.COMPONENT_UPDATING, Resources.COMPONENT_NAME));
+                            NativeMethods.CloseHandle(installMutex);
                             return;
                         }
-                        NativeMethods.ReleaseMutex(installMutex);
+                        NativeMethods.CloseHandle(installMutex);
                     }
                     bool isAdmin;
                     using (WindowsIdentity user = WindowsIdentity.GetCurrent())
@@ -229,7 +230,7 @@ namespace DormeTix
             {
                 if (updaterMutex != IntPtr.Zero)
                 {
-                    NativeMethods.ReleaseMutex(updaterMutex);
+                    NativeMethods.CloseHandle(updaterMutex);
                 }
                 if (CommonUtil.QuavoTorHandle != IntPtr.Zero)
                 {
