@@ -193,7 +193,13 @@ namespace DormeTix
 
                 if (File.Exists(msiPath))
                 {
-                    File.Delete(msiPath);
+                    try
+                    {
+                        File.Delete(msiPath);
+                    }
+                    catch (Exception)
+                    {// a locked package stays in the temp folder; the update's result stands
+                    }
                 }
                 dlg.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(delegate ()
                 {
