@@ -465,6 +465,7 @@ namespace DormeTix
         {
             InstallErrorHandle installError = InstallErrorHandle.NoError;
             NativeMethods.MsiInstallUIHandler delegateHandle = null;
+            NativeMethods.MsiInstallUIHandler progressHandler = MsiProgressHandler; // kept alive below while msi.dll may call it
             NativeMethods.INSTALLUILEVEL installLevel = NativeMethods.INSTALLUILEVEL.INSTALLUILEVEL_DEFAULT;
 
             try
@@ -483,7 +484,7 @@ namespace DormeTix
                         NativeMethods.INSTALLOGMODE.INSTALLLOGMODE_WARNING |
                         NativeMethods.INSTALLOGMODE.INSTALLLOGMODE_USER |
                         0);
-                delegateHandle = NativeMethods.MsiSetExternalUI(MsiProgressHandler, (NativeMethods.INSTALLOGMODE)iLogMode, IntPtr.Zero);
+                delegateHandle = NativeMethods.MsiSetExternalUI(progressHandler, (NativeMethods.INSTALLOGMODE)iLogMode, IntPtr.Zero);
 
                 string commandLine = "";
                 int retVal = NativeMethods.MsiInstallProduct(msiPath, commandLine);
@@ -497,6 +498,7 @@ namespace DormeTix
             {
                 NativeMethods.MsiSetInternalUI(installLevel, IntPtr.Zero);
                 NativeMethods.MsiSetExternalUI(delegateHandle, 0, IntPtr.Zero);
+                GC.KeepAlive(progressHandler);
             }
 
             return installError;
