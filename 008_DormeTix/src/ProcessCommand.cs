@@ -135,7 +135,7 @@ namespace DormeTix
             {
                 if (ex is System.ComponentModel.Win32Exception)
                 {
-                    if (ex.HResult == -2147467259)
+                    if (((System.ComponentModel.Win32Exception)ex).NativeErrorCode == 1223) // ERROR_CANCELLED
                     { // user cancled admin prompt and canceled updating
                         return;
                     }
