@@ -290,5 +290,33 @@ namespace Tests.RecipientsCache
             Assert.Empty(Read(WzRecipientViews.wzrvAll));
             Assert.Equal(0L, Scalar("SELECT count(*) FROM SourcesTable;"));
         }
+
+        [Fact]
+        public void AbortInsideOneSourceLeavesTheSourcesAfterItAlone()
+        {
+            Created();
+            Assert.True(cache.SaveRecipientList(new RecipientList
+            {
+                Email(ProfileID.Other, "home", "Ada", "ada@example.org"),
+                Email(ProfileID.MicrosoftOutlook, "work", "Grace", "grace@example.org"),
+            }));
+            int calls = 0;
+            // Asked once for the home source and once per item: the abort comes at its second item.
+            WzIsAbortedCallback aborted = () => ++calls >= 3 ? 1 : 0;
+            IntPtr link = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(WzWxfCloudCallback)));
+            Marshal.StructureToPtr(new WzWxfCloudCallback { IsAborted = Marshal.GetFunctionPointerForDelegate(aborted) }, link, false);
+            typeof(WzRecipientsCache).GetMethod("RegisterCallback").Invoke(cache, new object[] { link });
+            cache.SaveRecipientList(new RecipientList
+            {
+                Email(ProfileID.Other, "home", "Ada", "ada@example.org"),
+                Email(ProfileID.Other, "home", "Alan", "alan@example.org"),
+                Email(ProfileID.MicrosoftOutlook, "work", "Grace", "grace@example.org"),
+            });
+            cache.UnregisterCallback();
+            Marshal.FreeHGlobal(link);
+            GC.KeepAlive(aborted);
+
+            Assert.Equal(new[] { "Grace" }, Read(WzRecipientViews.wzrvAll).Select(r => r.DisplayName));
+        }
     }
 }

@@ -401,6 +401,7 @@ namespace RecipientsCache
 			SQLiteTransaction tran = null;
 			List<int> newRecipientIds = new List<int>(list.Count);
 			int recipientId = 0;
+			bool aborted = false;
 
 			try
 			{
@@ -452,6 +453,7 @@ namespace RecipientsCache
 									var profileId = recipientList[0].ProfileId;
 									DeleteSourceFromTableWithProfileIdAndAuthId(con, profileId, profileName);
 								}
+								aborted = true;
 								break;
 							}
 							if (item is null)
@@ -471,6 +473,13 @@ namespace RecipientsCache
 
 							newRecipientIds.Add(nextRecipientId);
 							SpinMainMsgLoop();
+						}
+
+						// An abort inside this source ends the whole job, so the sources after it
+						// stay as they are.
+						if (aborted)
+						{
+							break;
 						}
 
 						// For saves only, recipients of this profile that are not in the new id
