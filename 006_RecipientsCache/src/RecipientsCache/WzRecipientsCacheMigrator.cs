@@ -53,8 +53,8 @@ namespace RecipientsCache
 		/// </summary>
 		private void MigratePersonsTable()
 		{
-			var readerCommand = new SQLiteCommand("SELECT * FROM PersonsTable;", con);
-			var reader = readerCommand.ExecuteReader();
+			using var readerCommand = new SQLiteCommand("SELECT * FROM PersonsTable;", con);
+			using var reader = readerCommand.ExecuteReader();
 
 			string sqlString = string.Format("INSERT INTO [{0}] (PersonId, DisplayName, FirstName, LastName, Organization, Address, CompanyItemDisplayName, CompanyItemAddress) VALUES (@PersonId, @DisplayName, @FirstName, @LastName, @Organization, @Address, @CompanyItemDisplayName, @CompanyItemAddress)", "PersonsTable_New");
 
@@ -63,7 +63,7 @@ namespace RecipientsCache
 			{
 				do
 				{
-					var writeCommand = new SQLiteCommand(sqlString, con);
+					using var writeCommand = new SQLiteCommand(sqlString, con);
 					writeCommand.Parameters.AddWithValue("@PersonId", reader["PersonId"]);
 					writeCommand.Parameters.AddWithValue("@DisplayName", WzRecipientsCacheDBMigrations.WzRecipientsCacheEncrypt(reader["DisplayName"], "DisplayName"));
 					writeCommand.Parameters.AddWithValue("@FirstName", WzRecipientsCacheDBMigrations.WzRecipientsCacheEncrypt(reader["FirstName"], "FirstName"));
@@ -82,8 +82,8 @@ namespace RecipientsCache
 
 		private void MigrateRecipientsTable()
 		{
-			var readerCommand = new SQLiteCommand("SELECT * FROM RecipientsTable;", con);
-			var reader = readerCommand.ExecuteReader();
+			using var readerCommand = new SQLiteCommand("SELECT * FROM RecipientsTable;", con);
+			using var reader = readerCommand.ExecuteReader();
 
 			// RecipientId is copied unchanged so that links from other tables stay valid; every
 			// other column is encrypted.
@@ -93,7 +93,7 @@ namespace RecipientsCache
 			{
 				do
 				{
-					var writeCommand = new SQLiteCommand(sqlString, con);
+					using var writeCommand = new SQLiteCommand(sqlString, con);
 					writeCommand.Parameters.AddWithValue("@RecipientId", reader["RecipientId"]);
 					writeCommand.Parameters.AddWithValue("@PersonId", WzRecipientsCacheDBMigrations.WzRecipientsCacheEncrypt(reader["PersonId"], "PersonId"));
 					writeCommand.Parameters.AddWithValue("@SourceId", WzRecipientsCacheDBMigrations.WzRecipientsCacheEncrypt(reader["SourceId"], "SourceId"));
@@ -120,8 +120,8 @@ namespace RecipientsCache
 
 		private void MigrateSourcesTable()
 		{
-			var readerCommand = new SQLiteCommand("SELECT * FROM SourcesTable;", con);
-			var reader = readerCommand.ExecuteReader();
+			using var readerCommand = new SQLiteCommand("SELECT * FROM SourcesTable;", con);
+			using var reader = readerCommand.ExecuteReader();
 
 			string sqlString = string.Format("INSERT INTO [{0}] (SourceId, ProfileId, ProfileName) VALUES (@SourceId, @ProfileId, @ProfileName)", "SourcesTable_New");
 
@@ -129,7 +129,7 @@ namespace RecipientsCache
 			{
 				do
 				{
-					var writeCommand = new SQLiteCommand(sqlString, con);
+					using var writeCommand = new SQLiteCommand(sqlString, con);
 					// SourceId is copied unchanged so that recipients still point to their source
 					// after the move.
 					writeCommand.Parameters.AddWithValue("@SourceId", reader["SourceId"]);
