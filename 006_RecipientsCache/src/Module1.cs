@@ -161,12 +161,12 @@ internal partial class Module1 {
     }
 
     internal static unsafe int GetSourceId(RecipientsCache.Recipient item, System.Data.SQLite.SQLiteConnection con) {
-        System.Data.SQLite.SQLiteCommand sqLiteCommand = new System.Data.SQLite.SQLiteCommand(new string(Module1.ce), con);
+        using System.Data.SQLite.SQLiteCommand sqLiteCommand = new System.Data.SQLite.SQLiteCommand(new string(Module1.ce), con);
         Module1.AddWhereCondition(sqLiteCommand, "@ProfileId", (object)item.ProfileId);
         Module1.AddWhereCondition(sqLiteCommand, "@ProfileName", item.ProfileName);
         object obj = sqLiteCommand.ExecuteScalar();
         if (obj == null) {
-            System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand(new string(Module1.cc), con);
+            using System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand(new string(Module1.cc), con);
             Module1.AddParameter(cmd, "@ProfileId", (object)item.ProfileId);
             Module1.AddParameter(cmd, "@ProfileName", item.ProfileName);
             int num = cmd.ExecuteNonQuery();
@@ -176,7 +176,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe int GetPersonId(RecipientsCache.Recipient item, System.Data.SQLite.SQLiteConnection con) {
-        System.Data.SQLite.SQLiteCommand sqLiteCommand = new System.Data.SQLite.SQLiteCommand(new string(Module1.cm), con);
+        using System.Data.SQLite.SQLiteCommand sqLiteCommand = new System.Data.SQLite.SQLiteCommand(new string(Module1.cm), con);
         Module1.AddWhereCondition(sqLiteCommand, "@DisplayName", item.DisplayName);
         Module1.AddWhereCondition(sqLiteCommand, "@FirstName", item.FirstName);
         Module1.AddWhereCondition(sqLiteCommand, "@LastName", item.LastName);
@@ -186,7 +186,7 @@ internal partial class Module1 {
         Module1.AddWhereCondition(sqLiteCommand, "@CompanyItemAddress", item.CompanyItemAddress);
         object obj = sqLiteCommand.ExecuteScalar();
         if (obj == null) {
-            System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand(new string(Module1.cd), con);
+            using System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand(new string(Module1.cd), con);
             Module1.AddParameter(cmd, "@DisplayName", item.DisplayName);
             Module1.AddParameter(cmd, "@FirstName", item.FirstName);
             Module1.AddParameter(cmd, "@LastName", item.LastName);
@@ -201,14 +201,14 @@ internal partial class Module1 {
     }
 
     internal static unsafe int SaveRecipient(RecipientsCache.Recipient item, System.Data.SQLite.SQLiteConnection con, int personId, int sourceId) {
-        System.Data.SQLite.SQLiteCommand sqLiteCommand1 = new System.Data.SQLite.SQLiteCommand(new string(Module1.ch), con);
+        using System.Data.SQLite.SQLiteCommand sqLiteCommand1 = new System.Data.SQLite.SQLiteCommand(new string(Module1.ch), con);
         Module1.AddWhereCondition(sqLiteCommand1, "@PersonId", (object)personId);
         Module1.AddWhereCondition(sqLiteCommand1, "@SourceId", (object)sourceId);
         Module1.AddWhereCondition(sqLiteCommand1, "@EmailItemEmail", item.EmailItemEmail);
         object obj = sqLiteCommand1.ExecuteScalar();
         if (obj != null) {
             int int32 = Convert.ToInt32(obj);
-            System.Data.SQLite.SQLiteCommand sqLiteCommand2 = new System.Data.SQLite.SQLiteCommand(new string(Module1.cr), con);
+            using System.Data.SQLite.SQLiteCommand sqLiteCommand2 = new System.Data.SQLite.SQLiteCommand(new string(Module1.cr), con);
             Module1.AddParameter(sqLiteCommand2, "@PersonId", (object)personId);
             Module1.AddParameter(sqLiteCommand2, "@SourceId", (object)sourceId);
             Module1.AddParameter(sqLiteCommand2, "@RecipientsSourceType", (object)item.RecipientsSourceType);
@@ -226,7 +226,7 @@ internal partial class Module1 {
             Module1.AddParameter(sqLiteCommand2, "@RecipientId", (object)int32);
             sqLiteCommand2.ExecuteNonQuery();
         } else {
-            System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand(new string(Module1.cl), con);
+            using System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand(new string(Module1.cl), con);
             Module1.AddParameter(cmd, "@PersonId", (object)personId);
             Module1.AddParameter(cmd, "@SourceId", (object)sourceId);
             Module1.AddParameter(cmd, "@RecipientsSourceType", (object)item.RecipientsSourceType);
@@ -248,7 +248,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe void ExecuteProfileCommand(System.Data.SQLite.SQLiteConnection con, int profileId, string profileName) {
-        System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand(new string(Module1.cs), con);
+        using System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand(new string(Module1.cs), con);
         Module1.AddParameter(cmd, "@ProfileId", (object)profileId);
         Module1.AddParameter(cmd, "@ProfileName", profileName);
         int num = cmd.ExecuteNonQuery();
@@ -271,7 +271,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe void ExecuteRecipientCommand(RecipientsCache.Recipient item, System.Data.SQLite.SQLiteConnection con) {
-        System.Data.SQLite.SQLiteCommand sqLiteCommand1 = new System.Data.SQLite.SQLiteCommand(new string(Module1.cm), con);
+        using System.Data.SQLite.SQLiteCommand sqLiteCommand1 = new System.Data.SQLite.SQLiteCommand(new string(Module1.cm), con);
         Module1.AddWhereCondition(sqLiteCommand1, "@DisplayName", item.DisplayName);
         Module1.AddWhereCondition(sqLiteCommand1, "@FirstName", item.FirstName);
         Module1.AddWhereCondition(sqLiteCommand1, "@LastName", item.LastName);
@@ -283,7 +283,7 @@ internal partial class Module1 {
         if (obj == null)
             return;
         int int32 = Convert.ToInt32(obj);
-        System.Data.SQLite.SQLiteCommand sqLiteCommand2 = new System.Data.SQLite.SQLiteCommand(new string(Module1.ck), con);
+        using System.Data.SQLite.SQLiteCommand sqLiteCommand2 = new System.Data.SQLite.SQLiteCommand(new string(Module1.ck), con);
         Module1.AddParameter(sqLiteCommand2, "@PersonId", (object)int32);
         Module1.AddParameter(sqLiteCommand2, "@EmailItemEmail", item.EmailItemEmail);
         int num = sqLiteCommand2.ExecuteNonQuery();
@@ -300,7 +300,8 @@ internal partial class Module1 {
         string oldValue = sourceId.ToString();
         str = str.Insert(index + 1, oldValue);
         str = str.Remove(index, 1);
-        int num4 = new System.Data.SQLite.SQLiteCommand(str, con).ExecuteNonQuery();
+        using System.Data.SQLite.SQLiteCommand command = new System.Data.SQLite.SQLiteCommand(str, con);
+        int num4 = command.ExecuteNonQuery();
     }
 
     internal static unsafe string GetCreateViewRequest(RecipientsCache.WzEncryptedRecipientsCacheDBRequestsV2* s) => "CREATE VIEW [View_ForAll] AS SELECT \r\n               [PersonsTable].[Address], [PersonsTable].[DisplayName], [PersonsTable].[FirstName], \r\n               [PersonsTable].[LastName], [PersonsTable].[Organization],[PersonsTable].[CompanyItemAddress], [PersonsTable].[CompanyItemDisplayName], \r\n               [SourcesTable].[ProfileId], [SourcesTable].[ProfileName], \r\n               [RecipientsTable].[EmailItemCategory], [RecipientsTable].[EmailItemDisplayName], \r\n               [RecipientsTable].[EmailItemEmail], [RecipientsTable].[fIsGroup], [RecipientsTable].[fIsSelected], [RecipientsTable].[fIsDefault], \r\n               [RecipientsTable].[Id], [RecipientsTable].[IMItemDisplayName], [RecipientsTable].[IMItemEmail], \r\n               [RecipientsTable].[PhoneItemCategory], [RecipientsTable].[PhoneItemPhoneNumber], [RecipientsTable].[RecipientsSourceType], \r\n               [RecipientsTable].[RecentUsedTime]  \r\n                FROM [RecipientsTable]\r\n               INNER JOIN [PersonsTable] ON [PersonsTable].[PersonId] = [RecipientsTable].[PersonId]\r\n               INNER JOIN [SourcesTable] ON [SourcesTable].[SourceId] = [RecipientsTable].[SourceId]\r\n         ";
