@@ -207,6 +207,22 @@ namespace Tests.DALLAVAN
         }
 
         [Fact]
+        public void TeX_CleanupKeepsASameNamedFileInAnotherOutputFolder()
+        {
+            string tex = Path.Combine(dir, "paper.tex");
+            File.WriteAllText(tex, "\\begin{document}\nTyped text.\n\\end{document}\n");
+            string output = Directory.CreateDirectory(Path.Combine(dir, "out")).FullName;
+            string log = Path.Combine(output, "paper.log");
+            File.WriteAllText(log, "kept");
+
+            // The TeX converter is internal; it is driven as the COM class drives it, with an output folder.
+            object converter = Activator.CreateInstance(typeof(DALLAVANClass).Assembly.GetType("DALLAVAN.ConvertUtil.OtherFormat2PdfConvert"), tex);
+            converter.GetType().GetMethod("RemoveIntermediateFiles").Invoke(converter, new object[] { tex, output });
+
+            Assert.True(File.Exists(log));
+        }
+
+        [Fact]
         public void Motw_UnmarkedWhereNoZoneCanBeRead()
         {
             string file = Path.Combine(dir, "plain.txt");

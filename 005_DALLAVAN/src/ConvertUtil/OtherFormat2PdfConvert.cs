@@ -32,9 +32,9 @@ namespace DALLAVAN.ConvertUtil
                 // The mark is read from the source before loading, so the output can carry the
                 // same zone.
                 hasMotw = MotwHelper.HasMotwZoneId3(srcPath);
-                // Matching is case-sensitive and includes the dot, so ".HTML" or ".Tex" reach the
-                // default branch and throw NotSupportedException.
-                switch (fileExtension)
+                // Matching ignores case and includes the dot, so ".HTML" or ".Tex" load as well; any
+                // other extension reaches the default branch and throws NotSupportedException.
+                switch (fileExtension.ToLowerInvariant())
                 {
                     case ".htm":
                     case ".html":
@@ -112,7 +112,8 @@ namespace DALLAVAN.ConvertUtil
 
         /// <summary>
         /// Deletes non-PDF files in outPutFilePath that share the source's base name and were
-        /// absent before the load. With an empty snapshot (any non-TeX source) nothing is deleted.
+        /// absent before the load. The snapshot lists the source's folder only, so nothing is deleted
+        /// in any other folder, nor with an empty snapshot (any non-TeX source).
         /// The snapshot is then cleared, so a second call deletes nothing.
         /// </summary>
         public void RemoveIntermediateFiles(string sourceFileName, string outPutFilePath)
@@ -125,7 +126,7 @@ namespace DALLAVAN.ConvertUtil
                 {
                     if (Path.GetFileNameWithoutExtension(file.FullName).Equals(Path.GetFileNameWithoutExtension(sourceFileName)))
                     {
-                        if (_fileListBeforeConvert.Count > 0 && !_fileListBeforeConvert.Contains(file.FullName))
+                        if (_fileListBeforeConvert.Exists(f => Path.GetDirectoryName(f) == file.DirectoryName) && !_fileListBeforeConvert.Contains(file.FullName))
                         {
                             if (!file.FullName.ToLower().EndsWith(".pdf", true, null))
                             {
