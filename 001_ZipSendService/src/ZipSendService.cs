@@ -467,10 +467,20 @@ namespace ZipSendService {
         }
         
         /// <summary>
-        /// Only suppresses finalization. Advised sinks stay connected until each handler is
-        /// removed.
+        /// Unadvises every sink still connected and releases the connection point, as removing the
+        /// last handler does.
         /// </summary>
         public void Dispose() {
+            lock (this) {
+                if ((this.m_ConnectionPoint != null)) {
+                    foreach (IUploadTaskEvents_SinkHelper sinkHelper in this.m_aEventSinkHelpers) {
+                        this.m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
+                    }
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                    this.m_ConnectionPoint = null;
+                    this.m_aEventSinkHelpers = null;
+                }
+            }
             System.GC.SuppressFinalize(this);
         }
     }
@@ -760,9 +770,20 @@ namespace ZipSendService {
         }
         
         /// <summary>
-        /// Does not unadvise; handlers have to be removed one by one to disconnect their sinks.
+        /// Unadvises every sink still connected and releases the connection point, as removing the
+        /// last handler does.
         /// </summary>
         public void Dispose() {
+            lock (this) {
+                if ((this.m_ConnectionPoint != null)) {
+                    foreach (IUploadQueueEvents_SinkHelper sinkHelper in this.m_aEventSinkHelpers) {
+                        this.m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
+                    }
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                    this.m_ConnectionPoint = null;
+                    this.m_aEventSinkHelpers = null;
+                }
+            }
             System.GC.SuppressFinalize(this);
         }
     }
