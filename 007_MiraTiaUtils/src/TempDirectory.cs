@@ -160,10 +160,15 @@ namespace MiraTia.Utils
 
         // Wait for the wipe tool to exit so that the folder is deleted only after wiping has
         // finished.
-        using (Process process = Process.Start(wipeExePath, arguments))
-          process.WaitForExit();
-
-        File.Delete(tempFile); // Cleanup temp file
+        try
+        {
+          using (Process process = Process.Start(wipeExePath, arguments))
+            process.WaitForExit();
+        }
+        finally
+        {
+          File.Delete(tempFile); // Cleanup temp file, even when the wipe tool failed to run
+        }
       }
       catch (UnauthorizedAccessException ex)
       {

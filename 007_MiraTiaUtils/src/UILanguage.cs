@@ -68,7 +68,7 @@ namespace MiraTia.Utils
     }
 
     /// <summary>
-    /// Destructor.
+    /// Destructor. It runs on the finalizer thread, so it restores no culture: only Dispose can.
     /// </summary>
     ~UILanguage()
     {
@@ -81,7 +81,7 @@ namespace MiraTia.Utils
     /// <param name="disposing">Should be true, if disposing has been called.</param>
     private void Dispose(bool disposing)
     {
-      if (null != oldCultureInfo)
+      if (disposing && null != oldCultureInfo)
       {
         try
         {
