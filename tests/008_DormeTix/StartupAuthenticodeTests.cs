@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests.DormeTix
 {
-    // 003's checks that need no Windows API, on PE files made here.
+    // SbkupStub's checks that need no Windows API, on PE files made here.
     public class StartupAuthenticodeTests : IDisposable
     {
         private static readonly Type Authenticode = typeof(ProcessCommand).Assembly.GetType("SbkupStub.WzStartupAuthenticode", true);
