@@ -3,7 +3,7 @@
  * DALLAVAN's MotwHelper calls (FindFirstStreamW, FindNextStreamW, FindClose, CreateFileW,
  * WriteFile), which Mono lacks on Linux. It answers as a volume without stream support does:
  * no stream is found and no stream can be opened, so every file counts as unmarked.
- * 005_DALLAVAN/DALLAVAN.csproj builds it with gcc; DALLAVAN.dll.config maps kernel32.dll to it.
+ * DALLAVAN/DALLAVAN.csproj builds it with gcc; DALLAVAN.dll.config maps kernel32.dll to it.
  */
 #include <stdint.h>
 #include <string.h>
