@@ -11,7 +11,7 @@ using DraneRelBase;
 namespace Examples
 {
     /// <summary>
-    /// `examples ribbon`: the native host's part for 009 DraneRel, played by a small WPF window
+    /// `examples ribbon`: the native host's part for DraneRel, played by a small WPF window
     /// (Windows only). It hands RibbonManager a callback that prints every call, puts the ribbon in
     /// the window, pushes a little state (app modes, a label, the filter gallery) and saves the
     /// ribbon's state when the window closes.

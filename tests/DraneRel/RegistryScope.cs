@@ -6,7 +6,7 @@ using Xunit;
 namespace Tests.DraneRel
 {
     /// <summary>
-    /// The 009 tests that touch the registry run one at a time; each undoes the values it wrote.
+    /// The DraneRel tests that touch the registry run one at a time; each undoes the values it wrote.
     /// </summary>
     [CollectionDefinition("DraneRel registry", DisableParallelization = true)]
     public class DraneRelRegistryCollection
