@@ -1,3 +1,4 @@
+using HomePage.Util;
 using System;
 
 namespace HomePage.ViewModel
@@ -6,7 +7,7 @@ namespace HomePage.ViewModel
     {
         public KnowledgePageViewModel()
         {
-            Order = 5;
+            Order = (int)OrderType.OrderKnowledge;
         }
 
         /// <summary>
