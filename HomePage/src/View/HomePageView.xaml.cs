@@ -174,8 +174,8 @@ namespace HomePage.View
         private List<T> GetButtonsList<T>(List<string> lst, string parent)
         {
             var stackPanel = this.GetByUid(this.HomePageWindow, parent);
-            return lst.Select((Func<string, T>)(d => GetChildListButton<T>(stackPanel, d)))
-                .Where((Func<T, bool>)(button => button != null)).ToList<T>();
+            return lst.Select(d => GetChildListButton<T>(stackPanel, d))
+                .Where(button => button != null).ToList<T>();
         }
         #endregion
 
