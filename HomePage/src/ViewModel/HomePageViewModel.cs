@@ -45,7 +45,7 @@ namespace HomePage.ViewModel
         private bool _isUpdateButtonVisible;
         private ISubPageViewModel _currentViewModel;
         private bool _isShowSafeShareApplet;
-        private bool _isShowPDFutilApplet;
+        private bool _isShowPDFUtilApplet;
         private bool _isShowBGDDApplet;
         private bool _isShowImageUtilApplet;
         private bool _isShowSbkupUtilApplet;
@@ -86,8 +86,8 @@ namespace HomePage.ViewModel
 
         public bool IsShowPDFUtilApplet
         {
-            get { return _isShowPDFutilApplet; }
-            set { _isShowPDFutilApplet = value; Notify("IsShowPDFUtilApplet"); }
+            get { return _isShowPDFUtilApplet; }
+            set { _isShowPDFUtilApplet = value; Notify("IsShowPDFUtilApplet"); }
         }
 
         public bool IsShowBGDDApplet
