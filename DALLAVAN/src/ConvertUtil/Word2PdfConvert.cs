@@ -84,7 +84,7 @@ namespace DALLAVAN.ConvertUtil
         /// </summary>
         private void InitComplianceMode(PDFComplianceMode mode)
         {
-            PDFComplianceMode _mode = RegeditOperation.GetAdminPdfCompalianceMode(mode);
+            PDFComplianceMode _mode = RegeditOperation.GetAdminPdfComplianceMode(mode);
 
             switch (_mode)
             {

@@ -17,7 +17,7 @@ namespace DALLAVAN.Util
         /// names a known mode by its number, as a string or a DWORD, overrides the requested mode;
         /// a missing key or any other value leaves the requested mode.
         /// </summary>
-        public static PDFComplianceMode GetAdminPdfCompalianceMode(PDFComplianceMode mode)
+        public static PDFComplianceMode GetAdminPdfComplianceMode(PDFComplianceMode mode)
         {
             using (var regeditWzPolicyKey = Registry.LocalMachine.OpenSubKey(WzPolicyKey))
             {
