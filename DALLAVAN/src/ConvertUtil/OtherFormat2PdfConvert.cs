@@ -111,16 +111,16 @@ namespace DALLAVAN.ConvertUtil
         }
 
         /// <summary>
-        /// Deletes non-PDF files in outPutFilePath that share the source's base name and were
+        /// Deletes non-PDF files in outputFolder that share the source's base name and were
         /// absent before the load. The snapshot lists the source's folder only, so nothing is deleted
         /// in any other folder, nor with an empty snapshot (any non-TeX source).
         /// The snapshot is then cleared, so a second call deletes nothing.
         /// </summary>
-        public void RemoveIntermediateFiles(string sourceFileName, string outPutFilePath)
+        public void RemoveIntermediateFiles(string sourceFileName, string outputFolder)
         {
             try
             {
-                DirectoryInfo directory = new DirectoryInfo(outPutFilePath);
+                DirectoryInfo directory = new DirectoryInfo(outputFolder);
                 FileInfo[] files = directory.GetFiles();
                 foreach (FileInfo file in files)
                 {
