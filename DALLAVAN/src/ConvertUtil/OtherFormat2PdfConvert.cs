@@ -28,18 +28,16 @@ namespace DALLAVAN.ConvertUtil
         {
             try
             {
-                string fileExtension = Path.GetExtension(srcPath);
                 // The mark is read from the source before loading, so the output can carry the
                 // same zone.
                 hasMotw = MotwHelper.HasMotwZoneId3(srcPath);
                 // Matching ignores case and includes the dot, so ".HTML" or ".Tex" load as well; any
                 // other extension reaches the default branch and throws NotSupportedException.
-                switch (fileExtension.ToLowerInvariant())
+                switch (Path.GetExtension(srcPath).ToLowerInvariant())
                 {
                     case ".htm":
                     case ".html":
-                        HtmlLoadOptions htmlLoadOptions = new HtmlLoadOptions();
-                        _document = new Document(srcPath, htmlLoadOptions);
+                        _document = new Document(srcPath, new HtmlLoadOptions());
                         break;
 
                     case ".tex":
@@ -51,13 +49,11 @@ namespace DALLAVAN.ConvertUtil
                         {
                             _fileListBeforeConvert.Add(fileInfo.FullName);
                         }
-                        TeXLoadOptions teXLoadOptions = new TeXLoadOptions();
-                        _document = new Document(srcPath, teXLoadOptions);
+                        _document = new Document(srcPath, new TeXLoadOptions());
                         break;
 
                     case ".xps":
-                        LoadOptions lo = new XpsLoadOptions();
-                        _document = new Document(srcPath, lo);
+                        _document = new Document(srcPath, new XpsLoadOptions());
                         break;
 
                     default:

@@ -84,9 +84,7 @@ namespace DALLAVAN.ConvertUtil
         /// </summary>
         private void InitComplianceMode(PDFComplianceMode mode)
         {
-            PDFComplianceMode _mode = RegeditOperation.GetAdminPdfComplianceMode(mode);
-
-            switch (_mode)
+            switch (RegeditOperation.GetAdminPdfComplianceMode(mode))
             {
                 case PDFComplianceMode.PDF_17:
                     options.Compliance = PdfCompliance.Pdf17;
