@@ -14,10 +14,10 @@ namespace DraneRel.Internal
                 return true;
             }
             // Tolerance grows with magnitude: for 1 and 2 it is (1 + 2 + 10) × 2.22e-16 ≈ 2.9e-15.
-            double num = (Math.Abs(value1) + Math.Abs(value2) + 10.0) * DBL_EPSILON;
-            double num2 = value1 - value2;
-            return (-num < num2)
-                && (num > num2);
+            double tolerance = (Math.Abs(value1) + Math.Abs(value2) + 10.0) * DBL_EPSILON;
+            double delta = value1 - value2;
+            return (-tolerance < delta)
+                && (tolerance > delta);
         }
 
         public static bool GreaterThan(double value1, double value2)
