@@ -224,11 +224,11 @@ namespace DraneRel.Utils
                     var quavotorConfigFilePath = Path.Combine(dipusFolder, quavotorConfigFileName);
                     if (File.Exists(quavotorConfigFilePath))
                     {
-                        var tettingTipPath = GetTeachingTipUrlPathFromXml(quavotorConfigFilePath);
-                        if (!string.IsNullOrEmpty(tettingTipPath))
+                        var teachingTipUrlPath = GetTeachingTipUrlPathFromXml(quavotorConfigFilePath);
+                        if (!string.IsNullOrEmpty(teachingTipUrlPath))
                         {
                             var teachingTipXmlFileName =
-                                GetDownloadFileNameFromUrl(string.Format(HttpsFormat, tettingTipPath));
+                                GetDownloadFileNameFromUrl(string.Format(HttpsFormat, teachingTipUrlPath));
                             var teachingTipXmlFilePath = Path.Combine(dipusFolder, teachingTipXmlFileName);
                             if (File.Exists(teachingTipXmlFilePath))
                             {
@@ -263,13 +263,13 @@ namespace DraneRel.Utils
                 return false;
             }
 
-            string quavotorConfigPath = TryGetTeachingTipXmlPath();
-            if (!File.Exists(quavotorConfigPath))
+            string teachingTipXmlPath = TryGetTeachingTipXmlPath();
+            if (!File.Exists(teachingTipXmlPath))
             {
                 return true;
             }
 
-            var fileLastWriteTime = File.GetLastWriteTime(quavotorConfigPath);
+            var fileLastWriteTime = File.GetLastWriteTime(teachingTipXmlPath);
             // Days truncates. A file 29 days and 23 hours old counts as 29, which is still fresh
             // with the default of 30.
             int diffDays = (DateTime.Now - fileLastWriteTime).Days;
@@ -467,10 +467,10 @@ namespace DraneRel.Utils
                 var version = dipus.Attributes.GetNamedItem("version")?.InnerText;
                 if (!string.IsNullOrEmpty(version))
                 {
-                    int temp;
-                    if (int.TryParse(version, out temp))
+                    int parsedVersion;
+                    if (int.TryParse(version, out parsedVersion))
                     {
-                        dipusConfig.version = temp;
+                        dipusConfig.version = parsedVersion;
                     }
                     else
                     {
@@ -593,10 +593,10 @@ namespace DraneRel.Utils
             var dipusFolder = GetDipusFolder();
             if (File.Exists(quavotorConfigFilePath))
             {
-                var tettingTipPath = GetTeachingTipUrlPathFromXml(quavotorConfigFilePath);
-                if (!string.IsNullOrEmpty(tettingTipPath))
+                var teachingTipUrlPath = GetTeachingTipUrlPathFromXml(quavotorConfigFilePath);
+                if (!string.IsNullOrEmpty(teachingTipUrlPath))
                 {
-                    var teachingTipXmlFileName = GetDownloadFileNameFromUrl(string.Format(HttpsFormat, tettingTipPath));
+                    var teachingTipXmlFileName = GetDownloadFileNameFromUrl(string.Format(HttpsFormat, teachingTipUrlPath));
                     return Path.Combine(dipusFolder, teachingTipXmlFileName);
                 }
             }
