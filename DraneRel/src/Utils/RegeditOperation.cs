@@ -273,17 +273,17 @@ namespace DraneRel.Utils
 
         private static string GetQuavoTorExecutePath(string quavoTorInstallKey, int samDesired)
         {
-            IntPtr appPathValue;
+            IntPtr appPathKey;
             // RegOpenKeyEx returns 0 on success; the handle is closed before the path is returned.
-            if ((RegOpenKeyEx(RegistryHive.LocalMachine, quavoTorInstallKey, 0, samDesired, out appPathValue) == 0))
+            if ((RegOpenKeyEx(RegistryHive.LocalMachine, quavoTorInstallKey, 0, samDesired, out appPathKey) == 0))
             {
                 UInt32 pType = 0;
                 // Size in bytes: 260 UTF-16 chars × 2 = 520, matching the StringBuilder capacity.
                 UInt32 maxLen = 520;    //quavotor max len
                 var path = new StringBuilder(260);
                 // A null value name reads the key's default value.
-                int result = RegQueryValueEx(appPathValue, null, 0, ref pType, path, ref maxLen);
-                RegCloseKey(appPathValue);
+                int result = RegQueryValueEx(appPathKey, null, 0, ref pType, path, ref maxLen);
+                RegCloseKey(appPathKey);
                 return result == 0 ? path.ToString() : null;
             }
             return null;
@@ -332,13 +332,13 @@ namespace DraneRel.Utils
         public static void SetTeachingTipLastDate(string guid)
         {
             // Date only, no time, in the invariant form that GetTeachingTipLastRunDate parses.
-            var lastData = DateTime.Now.ToString(LastDateFormat, CultureInfo.InvariantCulture);
+            var lastDate = DateTime.Now.ToString(LastDateFormat, CultureInfo.InvariantCulture);
 
             using (var registryKey = GetTeachingTipItemKey(guid))
             {
                 if (registryKey != null)
                 {
-                    registryKey.SetValue(WzTeachingTipLastRunKey, lastData, RegistryValueKind.String);
+                    registryKey.SetValue(WzTeachingTipLastRunKey, lastDate, RegistryValueKind.String);
                 }
             }
         }
@@ -353,7 +353,7 @@ namespace DraneRel.Utils
             using (var registryKey = GetTeachingTipItemKey(guid))
             {
                 // by default return something older than today
-                DateTime lastData = DateTime.Parse(DefaultLastDate);
+                DateTime lastDate = DateTime.Parse(DefaultLastDate);
                 if (registryKey != null)
                 {
                     // Unparsable text and dates later than now both reset to DefaultLastDate, so a
@@ -362,12 +362,12 @@ namespace DraneRel.Utils
                         LastDateFormat,
                         CultureInfo.InvariantCulture,
                         DateTimeStyles.None,
-                        out lastData) || lastData > DateTime.Now)
+                        out lastDate) || lastDate > DateTime.Now)
                     {
-                        lastData = DateTime.Parse(DefaultLastDate);
+                        lastDate = DateTime.Parse(DefaultLastDate);
                     }
                 }
-                return lastData;
+                return lastDate;
             }
         }
 
@@ -471,11 +471,11 @@ namespace DraneRel.Utils
                 }
                 else
                 {
-                    using (var regeditWzPolicyKey = Registry.CurrentUser.CreateSubKey(WzCautionKey, true))
+                    using (var newCautionKey = Registry.CurrentUser.CreateSubKey(WzCautionKey, true))
                     {
-                        if (regeditWzPolicyKey != null)
+                        if (newCautionKey != null)
                         {
-                            regeditWzPolicyKey.SetValue(WzHomeTeachingTipKey, enable ? "1" : "0", RegistryValueKind.String);
+                            newCautionKey.SetValue(WzHomeTeachingTipKey, enable ? "1" : "0", RegistryValueKind.String);
                         }
                     }
                 }
@@ -512,11 +512,11 @@ namespace DraneRel.Utils
                 }
                 else
                 {
-                    using (var regeditWzPolicyKey = Registry.CurrentUser.CreateSubKey(WzCautionKey, true))
+                    using (var newCautionKey = Registry.CurrentUser.CreateSubKey(WzCautionKey, true))
                     {
-                        if (regeditWzPolicyKey != null)
+                        if (newCautionKey != null)
                         {
-                            regeditWzPolicyKey.SetValue(WzDisableHomeDiscoverKey, enable ? "0" : "1", RegistryValueKind.String);
+                            newCautionKey.SetValue(WzDisableHomeDiscoverKey, enable ? "0" : "1", RegistryValueKind.String);
                         }
                     }
                 }
