@@ -484,7 +484,7 @@ namespace DraneRel.Utils
                     var node = (XmlNode) enumerator.Current;
                     // Names are matched case-insensitively. An empty element keeps any earlier
                     // value, and a later non-empty duplicate overwrites it.
-                    switch (node.Name.ToLower().ToLower())
+                    switch (node.Name.ToLower())
                     {
                         case "apppath":
                             if (string.IsNullOrEmpty(node.InnerText))
@@ -551,7 +551,7 @@ namespace DraneRel.Utils
                 while (enumerator.MoveNext())
                 {
                     var node = (XmlNode) enumerator.Current;
-                    if (node.Name.ToLower().ToLower().Equals("teachingtippath"))
+                    if (node.Name.ToLower().Equals("teachingtippath"))
                     {
                         return node.InnerText;
                     }
