@@ -21,8 +21,7 @@ namespace DraneRel.Internal
                 return null;
             }
 
-            var result = (string)removeAccessKeyMarkerMethodInfo.Invoke(null, new object[] { input });
-            return result;
+            return (string)removeAccessKeyMarkerMethodInfo.Invoke(null, new object[] { input });
         }
     }
 }

@@ -78,8 +78,7 @@ namespace DraneRel.Utils
             using (var baseKey = RegistryKey.OpenBaseKey(hive, view))
             using (var registryKey = baseKey.OpenSubKey(regPath))
             {
-                var value = registryKey?.GetValue(valueName ?? "");
-                return value;
+                return registryKey?.GetValue(valueName ?? "");
             }
         }
 
