@@ -330,7 +330,7 @@ namespace DraneRelBase
         /// <summary>
         /// 50604 + 1 = 50605, the value right after RIB_SWITCH_WINDOWS.
         /// </summary>
-        RIB_SWITCH_WINDOW1 = 50604 + 1,
+        RIB_SWITCH_WINDOW1 = RIB_SWITCH_WINDOWS + 1,
         RIB_GOTO_HOMEPAGE = 47641,
         RIB_GOTO_HOMEPAGE_UPDATE = 47642,
 

@@ -229,7 +229,7 @@ namespace DraneRel.Utils
             {
                 case 1031:      // German - Germany;
                     return "DE";
-                case 1033:       // English US
+                case EnglishLangID:       // English US
                     return "EN";
                 case 1034:        // Spanish
                 case 2058:        // Spanish_Mexico
