@@ -10,8 +10,6 @@ namespace DraneRel.RenraVik.ViewModel
     using Utils;
     using View;
     using DraneRelBase;
-    using Int32 = System.Int32;
-    using String = System.String;
 
     /// <summary>
     /// View model behind the whole ribbon. It owns one child view model per tab and routes command
