@@ -648,7 +648,7 @@ namespace DraneRel.RenraVik.ViewModel
                     // example, an id of 50415 gives 1 << 1 = 2, and an id of 50417 gives 1 << 3 =
                     // 8. The RIB_COL_* ids must therefore be consecutive from 50415, or the
                     // checked state will read the wrong bit.
-                    int id = 1 << ((int)cmdId - 50415 + 1);
+                    int id = 1 << ((int)cmdId - (int)RibbonCmdId.RIB_LV_COLUMNS + 1);
                     isChecked = ((int)ZipPaneColumnType & id) == id;
                     break;
 
@@ -685,7 +685,7 @@ namespace DraneRel.RenraVik.ViewModel
                     // Same bit mapping as the zip pane, but offset from 50513. For example, an id
                     // of 50513 gives bit value 2, and an id of 50520 gives 1 << 8 = 256. The
                     // RIB_COL_*_FM ids must stay consecutive from that base.
-                    int idFM = 1 << ((int)cmdId - 50513 + 1);
+                    int idFM = 1 << ((int)cmdId - (int)RibbonCmdId.RIB_COL_TYPE_FM + 1);
                     isChecked = ((int)FilePaneColumnType & idFM) == idFM;
                     break;
 
@@ -773,7 +773,7 @@ namespace DraneRel.RenraVik.ViewModel
                 case RibbonCmdId.RIB_COL_ENCRYPTED:
                     // Columns are independent flags. Checking sets this bit and unchecking clears
                     // it, and the other columns are left as they are.
-                    int id = 1 << ((int)cmdId - 50415 + 1);
+                    int id = 1 << ((int)cmdId - (int)RibbonCmdId.RIB_LV_COLUMNS + 1);
                     if (isChecked)
                     {
                         this.ZipPaneColumnType = (ColumnId)((int)this.ZipPaneColumnType | id);
@@ -820,7 +820,7 @@ namespace DraneRel.RenraVik.ViewModel
                 case RibbonCmdId.RIB_COL_DATE_TAKEN_FM:
                     // The FM columns use the same set-or-clear flag handling as the zip pane
                     // columns, with the 50513 base.
-                    int idFM = 1 << ((int)cmdId - 50513 + 1);
+                    int idFM = 1 << ((int)cmdId - (int)RibbonCmdId.RIB_COL_TYPE_FM + 1);
                     if (isChecked)
                     {
                         this.FilePaneColumnType = (ColumnIdFM)((int)this.FilePaneColumnType | idFM);
@@ -1074,7 +1074,7 @@ namespace DraneRel.RenraVik.ViewModel
                 // log2(column value) - 1. For example, a value of 8 gives log2 = 3, so the id is
                 // 50417. The column value must be a single power of two; a combined or zero value
                 // would give a wrong or meaningless id.
-                RibbonManager.Instance.Callback.ViewTabCommand((RibbonCmdId)(50415 + (int)Math.Log((int)columnId, 2) - 1));
+                RibbonManager.Instance.Callback.ViewTabCommand((RibbonCmdId)((int)RibbonCmdId.RIB_LV_COLUMNS + (int)Math.Log((int)columnId, 2) - 1));
             }
         }
 
@@ -1157,7 +1157,7 @@ namespace DraneRel.RenraVik.ViewModel
                 // This is the inverse of the FM bit mapping: 50513 + log2(value) - 1. For example,
                 // a value of 256 gives 50520. It only works when one column flag is passed at a
                 // time.
-                RibbonManager.Instance.Callback.ViewTabCommand((RibbonCmdId)(50513 + (int)Math.Log((int)columnId, 2) - 1));
+                RibbonManager.Instance.Callback.ViewTabCommand((RibbonCmdId)((int)RibbonCmdId.RIB_COL_TYPE_FM + (int)Math.Log((int)columnId, 2) - 1));
             }
         }
 

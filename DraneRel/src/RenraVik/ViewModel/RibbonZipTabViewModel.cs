@@ -270,7 +270,7 @@ namespace DraneRel.RenraVik.ViewModel
                     // change all three together. Callback may be null, and then no share update is
                     // sent.
                     RibbonManager.Instance.Callback?.SetRibbonShareButtonEnable(!_encryptOnAddChecked &&
-                        PdfConversions == 0 &&
+                        PdfConversions == PDFConversionsEnum.None &&
                         ImageConversions == ImageConversionsEnum.None
                         );
 
@@ -288,10 +288,10 @@ namespace DraneRel.RenraVik.ViewModel
                 {
                     _pdfConversions = value;
 
-                    // Same share-button rule as in ImageConversions. PdfConversions == 0 means no
-                    // PDF conversion bit is set.
+                    // Same share-button rule as in ImageConversions. PdfConversions ==
+                    // PDFConversionsEnum.None means no PDF conversion bit is set.
                     RibbonManager.Instance.Callback?.SetRibbonShareButtonEnable(!_encryptOnAddChecked &&
-                        PdfConversions == 0 &&
+                        PdfConversions == PDFConversionsEnum.None &&
                         ImageConversions == ImageConversionsEnum.None
                         );
 
@@ -325,7 +325,7 @@ namespace DraneRel.RenraVik.ViewModel
                     // The share-button state also depends on encrypt-on-add, so it is recomputed
                     // here as well, after the field is updated.
                     RibbonManager.Instance.Callback?.SetRibbonShareButtonEnable(!_encryptOnAddChecked &&
-                        PdfConversions == 0 &&
+                        PdfConversions == PDFConversionsEnum.None &&
                         ImageConversions == ImageConversionsEnum.None
                         );
 
@@ -420,7 +420,7 @@ namespace DraneRel.RenraVik.ViewModel
                     // Image items map to consecutive ids, with one bit per item. For example, id
                     // 46203 gives 2 << 0 = 2, 46204 gives 4, and 46206 gives 16. Bit 1 is never
                     // used. ExecuteImageConversions applies the inverse of this mapping.
-                    int flag = 2 << ((int)cmdId - 46203);
+                    int flag = 2 << ((int)cmdId - (int)RibbonCmdId.RIB_TAB_ZIP_GRP_MODIFY_OPTIONS_CTR_IMG_CONVERSIONS);
                     isEnabled = (ImageConvItemsEnabled & (ImageConversionsEnum)flag) != 0;
                     break;
 
@@ -436,7 +436,7 @@ namespace DraneRel.RenraVik.ViewModel
                     // PDF items use the same scheme starting at id 46208. For example, 46208 gives
                     // 2 and 46212 gives 32. The case variable flag is declared in the image case
                     // above and reused here.
-                    flag = 2 << ((int)cmdId - 46208);
+                    flag = 2 << ((int)cmdId - (int)RibbonCmdId.RIB_TAB_ZIP_GRP_MODIFY_OPTIONS_CTR_PDF_CONVERSIONS);
                     isEnabled = (PDFConvItemsEnabled & (PDFConversionsEnum)flag) != 0;
                     break;
 
@@ -473,7 +473,7 @@ namespace DraneRel.RenraVik.ViewModel
                 case RibbonCmdId.RIB_WATERMARK:
                     // Sets or clears only this item's bit, so the other items' enabled bits are
                     // kept. The same id-to-bit mapping is used in GetEnabled.
-                    int flag = 2 << ((int)cmdId - 46203);
+                    int flag = 2 << ((int)cmdId - (int)RibbonCmdId.RIB_TAB_ZIP_GRP_MODIFY_OPTIONS_CTR_IMG_CONVERSIONS);
                     if (isEnabled)
                         ImageConvItemsEnabled = ImageConvItemsEnabled | (ImageConversionsEnum)flag;
                     else
@@ -490,7 +490,7 @@ namespace DraneRel.RenraVik.ViewModel
                 case RibbonCmdId.RIB_SIGN_PDF:
                 case RibbonCmdId.RIB_PDF_WATERMARK:
                     // Same id-to-bit mapping as in GetEnabled for the PDF items.
-                    flag = 2 << ((int)cmdId - 46208);
+                    flag = 2 << ((int)cmdId - (int)RibbonCmdId.RIB_TAB_ZIP_GRP_MODIFY_OPTIONS_CTR_PDF_CONVERSIONS);
                     if (isEnabled)
                         PDFConvItemsEnabled = PDFConvItemsEnabled | (PDFConversionsEnum)flag;
                     else
@@ -553,7 +553,7 @@ namespace DraneRel.RenraVik.ViewModel
                 case RibbonCmdId.RIB_REMOVEPERSDATA:
                 case RibbonCmdId.RIB_CONVPHOTOS:
                 case RibbonCmdId.RIB_WATERMARK:
-                    int flag = 2 << ((int)cmdId - 46203);
+                    int flag = 2 << ((int)cmdId - (int)RibbonCmdId.RIB_TAB_ZIP_GRP_MODIFY_OPTIONS_CTR_IMG_CONVERSIONS);
                     isChecked = (ImageConversions & (ImageConversionsEnum)flag) != 0;
                     break;
                 case RibbonCmdId.RIB_CONVERT_FROM_PDF:
@@ -561,7 +561,7 @@ namespace DraneRel.RenraVik.ViewModel
                 case RibbonCmdId.RIB_COMBINE_PDF:
                 case RibbonCmdId.RIB_SIGN_PDF:
                 case RibbonCmdId.RIB_PDF_WATERMARK:
-                    flag = 2 << ((int)cmdId - 46208);
+                    flag = 2 << ((int)cmdId - (int)RibbonCmdId.RIB_TAB_ZIP_GRP_MODIFY_OPTIONS_CTR_PDF_CONVERSIONS);
                     isChecked = (PdfConversions & (PDFConversionsEnum)flag) != 0;
                     break;
             }
@@ -619,7 +619,7 @@ namespace DraneRel.RenraVik.ViewModel
                 case RibbonCmdId.RIB_WATERMARK:
                     // Conversions are independent check items. Each call toggles only its own bit,
                     // and the setter then re-evaluates the share button.
-                    int flag = 2 << ((int)cmdId - 46203);
+                    int flag = 2 << ((int)cmdId - (int)RibbonCmdId.RIB_TAB_ZIP_GRP_MODIFY_OPTIONS_CTR_IMG_CONVERSIONS);
                     if (isChecked)
                         ImageConversions = ImageConversions | (ImageConversionsEnum)flag;
                     else
@@ -633,7 +633,7 @@ namespace DraneRel.RenraVik.ViewModel
                 case RibbonCmdId.RIB_PDF_WATERMARK:
                     // Same as the image case: only this item's bit changes, and setting
                     // PdfConversions updates the share button.
-                    flag = 2 << ((int)cmdId - 46208);
+                    flag = 2 << ((int)cmdId - (int)RibbonCmdId.RIB_TAB_ZIP_GRP_MODIFY_OPTIONS_CTR_PDF_CONVERSIONS);
                     if (isChecked)
                         PdfConversions = PdfConversions | (PDFConversionsEnum)flag;
                     else
@@ -870,7 +870,7 @@ namespace DraneRel.RenraVik.ViewModel
                 // then an offset from 46203. For example, flag 2 gives log2 = 1 and id 46203; flag
                 // 16 gives log2 = 4 and id 46206. The parameter must hold exactly one bit. A
                 // combined value has a fractional log, which the int cast truncates.
-                RibbonManager.Instance.Callback.ZipTabCommand((RibbonCmdId)(46203 + (int)(Math.Log((int)convFlags, 2) - 1)));
+                RibbonManager.Instance.Callback.ZipTabCommand((RibbonCmdId)((int)RibbonCmdId.RIB_TAB_ZIP_GRP_MODIFY_OPTIONS_CTR_IMG_CONVERSIONS + (int)(Math.Log((int)convFlags, 2) - 1)));
             }
         }
 
@@ -898,7 +898,7 @@ namespace DraneRel.RenraVik.ViewModel
 
                 // Same inverse mapping from the PDF base id 46208. For example, flag 32 gives log2
                 // = 5 and id 46212. The parameter must hold exactly one bit.
-                RibbonManager.Instance.Callback.ZipTabCommand((RibbonCmdId)(46208 + (int)(Math.Log((int)convFlags, 2) - 1)));
+                RibbonManager.Instance.Callback.ZipTabCommand((RibbonCmdId)((int)RibbonCmdId.RIB_TAB_ZIP_GRP_MODIFY_OPTIONS_CTR_PDF_CONVERSIONS + (int)(Math.Log((int)convFlags, 2) - 1)));
             }
         }
 
