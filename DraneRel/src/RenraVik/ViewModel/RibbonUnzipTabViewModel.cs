@@ -797,7 +797,7 @@ namespace DraneRel.RenraVik.ViewModel
                 // are not an UnzipSetting are silently ignored.
                 var unziptSetting = (UnzipSetting)obj;
                 // 処理を抽出メニューに丸投げする
-                RibbonManager.Instance.Callback.UnzipTabCommand((RibbonCmdId)(RibbonCmdId.RIB_UPDATE_UNZ_SET_01 - 1 + (int)Math.Log((int)unziptSetting, 2) - 1));
+                RibbonManager.Instance.Callback.UnzipTabCommand(RibbonCmdId.RIB_UPDATE_UNZ_SET_01 - 1 + (int)Math.Log((int)unziptSetting, 2) - 1);
             }
         }
         #endregion

@@ -670,7 +670,7 @@ namespace DraneRel.RenraVik.ViewModel
                 case RibbonCmdId.RIB_SORT_DESCENDING_FM:
                     // The sort order holds a single value set by SetChecked, and ascending and
                     // descending map to it by value.
-                    isChecked = ((SortOrder)FilePaneSortOrder & (SortOrder)cmdId) == (SortOrder)cmdId;
+                    isChecked = (FilePaneSortOrder & (SortOrder)cmdId) == (SortOrder)cmdId;
                     break;
 
                 case RibbonCmdId.RIB_COL_TYPE_FM:
