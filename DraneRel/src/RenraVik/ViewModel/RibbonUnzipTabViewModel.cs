@@ -334,10 +334,10 @@ namespace DraneRel.RenraVik.ViewModel
                     // Maps SET_01..SET_04 to the masks 4, 8, 16 and 32. The offset makes SET_01
                     // count as 1, so 2 << 1 = 4 and SET_04 gives 2 << 4 = 32. The four ids must
                     // stay consecutive in RibbonCmdId, or the shift lands on the wrong bit.
-                    var tmpUnzipSettinngChecked = (2 << (cmdId - (RibbonCmdId.RIB_UPDATE_UNZ_SET_01 - 1)));
+                    var settingMask = (2 << (cmdId - (RibbonCmdId.RIB_UPDATE_UNZ_SET_01 - 1)));
                     // Checked only when this option's bit is set in UnzipSettings. Other bits are
                     // ignored, so several options can be checked at once.
-                    ret = ((int)UnzipSettings & tmpUnzipSettinngChecked) == tmpUnzipSettinngChecked;
+                    ret = ((int)UnzipSettings & settingMask) == settingMask;
                     break;
             }
             // Ids outside the cases above always report unchecked.
@@ -362,19 +362,19 @@ namespace DraneRel.RenraVik.ViewModel
                 case RibbonCmdId.RIB_UPDATE_UNZ_SET_04:
                     // Uses the same mask as GetChecked, so a value set here reads back the same
                     // there. Keep the two formulas in step.
-                    var tmpUnzipSettinngChecked = (2 << (cmdId - (RibbonCmdId.RIB_UPDATE_UNZ_SET_01 - 1)));
+                    var settingMask = (2 << (cmdId - (RibbonCmdId.RIB_UPDATE_UNZ_SET_01 - 1)));
                     if (isChecked)
                     {
                         // Changes only this option's bit and leaves the others alone.
                         // UnzipSettings is assigned only when the result differs, so setting a bit
                         // that is already set sends no notification.
-                        UnzipSettings |= ((UnzipSetting)tmpUnzipSettinngChecked);
+                        UnzipSettings |= ((UnzipSetting)settingMask);
                     }
                     else
                     {
                         // Clears just this option's bit. Clearing a bit that is already clear
                         // leaves the value unchanged and sends nothing.
-                        UnzipSettings &= ~((UnzipSetting)tmpUnzipSettinngChecked);
+                        UnzipSettings &= ~((UnzipSetting)settingMask);
                     }
                     break;
             }
@@ -795,9 +795,9 @@ namespace DraneRel.RenraVik.ViewModel
                 // 32 gives 5 and maps to SET_04. With several bits set, the int cast truncates the
                 // logarithm, so the highest bit wins: 12 gives 3, which is SET_02. Objects that
                 // are not an UnzipSetting are silently ignored.
-                var unziptSetting = (UnzipSetting)obj;
+                var unzipSetting = (UnzipSetting)obj;
                 // 処理を抽出メニューに丸投げする
-                RibbonManager.Instance.Callback.UnzipTabCommand(RibbonCmdId.RIB_UPDATE_UNZ_SET_01 - 1 + (int)Math.Log((int)unziptSetting, 2) - 1);
+                RibbonManager.Instance.Callback.UnzipTabCommand(RibbonCmdId.RIB_UPDATE_UNZ_SET_01 - 1 + (int)Math.Log((int)unzipSetting, 2) - 1);
             }
         }
         #endregion
