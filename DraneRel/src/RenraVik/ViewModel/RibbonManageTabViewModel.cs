@@ -523,18 +523,18 @@ namespace DraneRel.RenraVik.ViewModel
         private ModelCommand _pasteShortcutCommand = null;
         private void ExecutePasteShortcut(object obj) => RibbonManager.Instance.Callback.ManageTabCommand(RibbonCmdId.RIB_PASTE_SHORTCUT);
 
-        public ModelCommand SearchCommand
+        public ModelCommand SelectCommand
         {
             get
             {
-                return _searchCommand ?? (_searchCommand = new ModelCommand(new Action<object>(ExecuteSearch), p => true));
+                return _selectCommand ?? (_selectCommand = new ModelCommand(new Action<object>(ExecuteSelect), p => true));
             }
         }
-        private ModelCommand _searchCommand = null;
+        private ModelCommand _selectCommand = null;
         /// <summary>
         /// Sends RIB_SELECT, an id that has no enabled flag in GetEnabled or SetEnabled.
         /// </summary>
-        private void ExecuteSearch(object obj) => RibbonManager.Instance.Callback.ManageTabCommand(RibbonCmdId.RIB_SELECT);
+        private void ExecuteSelect(object obj) => RibbonManager.Instance.Callback.ManageTabCommand(RibbonCmdId.RIB_SELECT);
 
         public ModelCommand MoveToCommand
         {
