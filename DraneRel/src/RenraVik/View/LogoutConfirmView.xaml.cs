@@ -141,8 +141,7 @@ namespace DraneRel.RenraVik.View
         /// <param name="callback">callback method</param>
         public void InitDatacontext(IRibbonCallback callback)
         {
-            var dataContent = new LogoutConfirmViewModel(this, callback);
-            this.DataContext = dataContent;
+            this.DataContext = new LogoutConfirmViewModel(this, callback);
         }
     }
 }

@@ -211,9 +211,7 @@ namespace DraneRel.RenraVik.ViewModel
         /// </summary>
         public bool GetChecked(RibbonCmdId cmdId)
         {
-            bool result = false;
-
-            return result;
+            return false;
         }
 
         /// <summary>
