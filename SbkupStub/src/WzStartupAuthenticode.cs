@@ -426,7 +426,7 @@ namespace SbkupStub
                 // FILETIME is split into two 32-bit halves. They are rejoined as high << 32 | low.
                 // Zero means no time was recorded.
                 long fileTime = ((long)signer.sftVerifyAsOf.dwHighDateTime << 32)
-                                | (long)signer.sftVerifyAsOf.dwLowDateTime;
+                                | signer.sftVerifyAsOf.dwLowDateTime;
                 if (fileTime == 0)
                 {
                     return string.Empty;
@@ -530,7 +530,7 @@ namespace SbkupStub
                 }
 
                 // Bound-check the SIZED CERT REGION.
-                if ((long)certOffset + (long)certSize > b.Length)
+                if ((long)certOffset + certSize > b.Length)
                 {
                     return false;
                 }
@@ -538,8 +538,8 @@ namespace SbkupStub
                 // Walk the WIN_CERTIFICATE chain (entries aligned to 8) and reject any
                 // PKCS entry with more than 7 bytes after its DER SEQUENCE.
                 int found = 0;
-                long offLeft = (long)certOffset;
-                long End = (long)certOffset + (long)certSize;
+                long offLeft = certOffset;
+                long End = (long)certOffset + certSize;
                 while (offLeft + 8 <= End)
                 {
                     uint dwLength = BitConverter.ToUInt32(b, (int)offLeft);
@@ -548,7 +548,7 @@ namespace SbkupStub
                     // An entry shorter than its own 8-byte header, or one that runs past the sized
                     // region, ends the walk with a failure. This also keeps the copy below inside
                     // the array.
-                    if (dwLength < 8 || offLeft + (long)dwLength > End)
+                    if (dwLength < 8 || offLeft + dwLength > End)
                     {
                         return false;
                     }
