@@ -538,17 +538,17 @@ namespace SbkupStub
                 // Walk the WIN_CERTIFICATE chain (entries aligned to 8) and reject any
                 // PKCS entry with more than 7 bytes after its DER SEQUENCE.
                 int found = 0;
-                long offLeft = certOffset;
+                long entryOffset = certOffset;
                 long End = (long)certOffset + certSize;
-                while (offLeft + 8 <= End)
+                while (entryOffset + 8 <= End)
                 {
-                    uint dwLength = BitConverter.ToUInt32(b, (int)offLeft);
-                    ushort wCertType = BitConverter.ToUInt16(b, (int)offLeft + 6);
+                    uint dwLength = BitConverter.ToUInt32(b, (int)entryOffset);
+                    ushort wCertType = BitConverter.ToUInt16(b, (int)entryOffset + 6);
 
                     // An entry shorter than its own 8-byte header, or one that runs past the sized
                     // region, ends the walk with a failure. This also keeps the copy below inside
                     // the array.
-                    if (dwLength < 8 || offLeft + dwLength > End)
+                    if (dwLength < 8 || entryOffset + dwLength > End)
                     {
                         return false;
                     }
@@ -557,7 +557,7 @@ namespace SbkupStub
                     {
                         int certBytes = (int)dwLength - 8;
                         byte[] cert = new byte[certBytes];
-                        Array.Copy(b, (int)offLeft + 8, cert, 0, certBytes);
+                        Array.Copy(b, (int)entryOffset + 8, cert, 0, certBytes);
 
                         // The kept length is the declared DER length plus its header. A value of 0
                         // means unparseable, and a value larger than the blob means truncated.
@@ -584,7 +584,7 @@ namespace SbkupStub
 
                     // Entries start on 8-byte boundaries, so each step rounds the length up to a
                     // multiple of 8. For example, a dwLength of 0x1235 advances by 0x1238.
-                    offLeft += ((dwLength + 7u) & ~7u);
+                    entryOffset += ((dwLength + 7u) & ~7u);
                 }
 
                 // A directory that holds only non-PKCS entries still counts as found. A region too
