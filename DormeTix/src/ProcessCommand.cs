@@ -290,11 +290,11 @@ namespace DormeTix
             {
                 if (checkWzNeedDownload)
                 {
-                    bool loadCompDataSuccess = XmlUtil.LoadAppXml(appXmlPath, ref _appInfo); //checks whether app data is valid
+                    bool loadAppDataSuccess = XmlUtil.LoadAppXml(appXmlPath, ref _appInfo); //checks whether app data is valid
 
                     DateTime lastWriteTime = File.GetLastWriteTime(appXmlPath);
-                    int compDataAgeInDays = (DateTime.Now - lastWriteTime).Days;
-                    if (loadCompDataSuccess && compDataAgeInDays < _appInfo.frequency)
+                    int appDataAgeInDays = (DateTime.Now - lastWriteTime).Days;
+                    if (loadAppDataSuccess && appDataAgeInDays < _appInfo.frequency)
                     {//not expired, don't download new AppInfo.xml from server
                         fromServer = false;
                         downloadCompData = false;
@@ -350,8 +350,8 @@ namespace DormeTix
             {
                 if (checkWzNeedDownload)
                 {
-                    bool loadAppDataSuccess = XmlUtil.LoadXml(componentXmlPath, ref _componentInfo); //checks whether component data is valid
-                    if (loadAppDataSuccess && !downloadCompData)
+                    bool loadCompDataSuccess = XmlUtil.LoadXml(componentXmlPath, ref _componentInfo); //checks whether component data is valid
+                    if (loadCompDataSuccess && !downloadCompData)
                     {//don't download new package.xml from server
                         checkComp = false;
                     }
