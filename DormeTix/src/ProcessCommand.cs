@@ -249,8 +249,8 @@ namespace DormeTix
             //package.xml not download when check update, load from local, user uses an old updater and old frontend to do update
             try
             {
-                string ad = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), CommonUtil.GetAppName());
-                string tempLocalUpdaterDir = Path.Combine(ad, DipusFolderName);
+                string appDataDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), CommonUtil.GetAppName());
+                string tempLocalUpdaterDir = Path.Combine(appDataDir, DipusFolderName);
                 string appXmlName = FileUtil.GetDownloadFileNameFromUrl(CommonUtil.GetAppdownloadUrl());
                 XmlUtil.LoadAppXml(Path.Combine(tempLocalUpdaterDir, appXmlName), ref _appInfo);
 
@@ -274,8 +274,8 @@ namespace DormeTix
         //frontend call update and get _appInfo part tag information，then use AppInfo.xml and component{GUID}.xml get component based information
         private bool DoCheckForUpdate(ref string errorMsg, bool checkWzNeedDownload)
         {
-            string ad = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), CommonUtil.GetAppName());
-            string tempLocalUpdaterDir = CommonUtil.CreateDirectory(Path.Combine(ad, DipusFolderName));
+            string appDataDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), CommonUtil.GetAppName());
+            string tempLocalUpdaterDir = CommonUtil.CreateDirectory(Path.Combine(appDataDir, DipusFolderName));
             string wzCurrentVersion = RegeditUtil.GetVersion();
 
             //download AppInfo.xml
