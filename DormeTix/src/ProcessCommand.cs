@@ -478,13 +478,13 @@ namespace DormeTix
                         NativeMethods.INSTALLOGMODE.INSTALLLOGMODE_VERBOSE,
                         logPath, 0);
                 installLevel = NativeMethods.MsiSetInternalUI(NativeMethods.INSTALLUILEVEL.INSTALLUILEVEL_NONE, IntPtr.Zero);
-                uint iLogMode = (int)(
+                NativeMethods.INSTALLOGMODE logMode = (
                         NativeMethods.INSTALLOGMODE.INSTALLLOGMODE_FATALEXIT |
                         NativeMethods.INSTALLOGMODE.INSTALLLOGMODE_ERROR |
                         NativeMethods.INSTALLOGMODE.INSTALLLOGMODE_WARNING |
                         NativeMethods.INSTALLOGMODE.INSTALLLOGMODE_USER |
                         0);
-                delegateHandle = NativeMethods.MsiSetExternalUI(progressHandler, (NativeMethods.INSTALLOGMODE)iLogMode, IntPtr.Zero);
+                delegateHandle = NativeMethods.MsiSetExternalUI(progressHandler, logMode, IntPtr.Zero);
 
                 string commandLine = "";
                 int retVal = NativeMethods.MsiInstallProduct(msiPath, commandLine);
