@@ -122,7 +122,7 @@ namespace DormeTix
                     string errMsg = string.Empty;
                     if (RegeditUtil.NoSnoozeOrSnoozeExpired() && processCommand.DoCheckForUpdateLazy(ref errMsg))
                     {
-                        RegeditUtil.SetLastCheckResultLazy(processCommand.HasUpdate ? true : false);
+                        RegeditUtil.SetLastCheckResultLazy(processCommand.HasUpdate);
                     }
                     else
                     {
@@ -139,7 +139,7 @@ namespace DormeTix
                     string errMsg = string.Empty;
                     if (processCommand.DoCheckForUpdate(ref errMsg))
                     {
-                        RegeditUtil.SetLastCheckResult(processCommand.HasUpdate ? true : false);
+                        RegeditUtil.SetLastCheckResult(processCommand.HasUpdate);
                         if (processCommand.PromptUserIfNoUpdate && !processCommand.HasUpdate)
                         {
                             CommonUtil.DisplayInformationMessage(CommonUtil.QuavoTorHandle, Resources.QUAVOTOR_UP_TO_DATE);
