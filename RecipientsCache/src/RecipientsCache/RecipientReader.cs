@@ -36,7 +36,7 @@ namespace RecipientsCache
 
 		private static object Column(SQLiteDataReader reader, string name)
 		{
-			object value = Module1.WzRecipientsCacheDecrypt(reader[name], name);
+			object value = WzRecipientsCacheDB.WzRecipientsCacheDecrypt(reader[name], name);
 			return value == DBNull.Value ? null : value;
 		}
 

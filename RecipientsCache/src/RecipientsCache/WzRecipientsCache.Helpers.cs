@@ -28,11 +28,11 @@ namespace RecipientsCache
 			List<string> cmds = new List<string>();
 			fixed (char* persons = "PersonsTable", sources = "SourcesTable", recipients = "RecipientsTable")
 			{
-				cmds.Add(Module1.GetCreatePersonsTableRequest(recipientsRequests, persons));
-				cmds.Add(Module1.GetCreateSourcesTableRequest(recipientsRequests, sources));
-				cmds.Add(Module1.GetCreateRecipientsTableRequest(recipientsRequests, recipients));
+				cmds.Add(WzRecipientsCacheDB.GetCreatePersonsTableRequest(recipientsRequests, persons));
+				cmds.Add(WzRecipientsCacheDB.GetCreateSourcesTableRequest(recipientsRequests, sources));
+				cmds.Add(WzRecipientsCacheDB.GetCreateRecipientsTableRequest(recipientsRequests, recipients));
 			}
-			cmds.AddRange(Module1.GetCreateViewRequests(recipientsRequests));
+			cmds.AddRange(WzRecipientsCacheDB.GetCreateViewRequests(recipientsRequests));
 			cmds.Add("PRAGMA user_version = " + WzRecipientsCacheMigrator.DatabaseVersion + ";");
 
 			return ExecSql(cmds.ToArray());
@@ -40,22 +40,22 @@ namespace RecipientsCache
 
 		private void DeleteSourceFromTableWithProfileIdAndAuthId(SQLiteConnection con, int profileId, string authId)
 		{
-			Module1.ExecuteProfileCommand(con, profileId, authId);
+			WzRecipientsCacheDB.ExecuteProfileCommand(con, profileId, authId);
 		}
 
 		private ICollection<RecipientList> SplitRecipientListBySource(RecipientList list)
 		{
-			return Module1.GroupByProfile(list);
+			return WzRecipientsCacheDB.GroupByProfile(list);
 		}
 
 		private void LoadAndUpdateRecipient(Recipient item, SQLiteConnection con)
 		{
-			Module1.ExecuteRecipientCommand(item, con);
+			WzRecipientsCacheDB.ExecuteRecipientCommand(item, con);
 		}
 
 		private int GetPersonIdWithDataOrInsert(Recipient item, SQLiteConnection con)
 		{
-			return Module1.GetPersonId(item, con);
+			return WzRecipientsCacheDB.GetPersonId(item, con);
 		}
 
 		/// <summary>
@@ -64,17 +64,17 @@ namespace RecipientsCache
 		/// </summary>
 		private int QueryIfExistsInRecipientTableByValueAndCategory(Recipient item, SQLiteConnection con)
 		{
-			return Module1.GetSourceId(item, con);
+			return WzRecipientsCacheDB.GetSourceId(item, con);
 		}
 
 		private int InsertRecipientTableIfNotExisted(Recipient item, SQLiteConnection con, int personId, int sourceId)
 		{
-			return Module1.SaveRecipient(item, con, personId, sourceId);
+			return WzRecipientsCacheDB.SaveRecipient(item, con, personId, sourceId);
 		}
 
 		private void CleanRecipientsTableForProfileIdExceptRecipientIdList(SQLiteConnection con, List<int> recipientIds, int sourceId)
 		{
-			Module1.ExecuteIdListCommand(con, recipientIds, sourceId);
+			WzRecipientsCacheDB.ExecuteIdListCommand(con, recipientIds, sourceId);
 		}
 
 		/// <summary>

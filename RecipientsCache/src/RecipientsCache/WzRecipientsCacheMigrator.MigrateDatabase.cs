@@ -38,9 +38,9 @@ namespace RecipientsCache
 					fixed (char* persons = "PersonsTable", sources = "SourcesTable", recipients = "RecipientsTable",
 						personsNew = "PersonsTable_New", sourcesNew = "SourcesTable_New", recipientsNew = "RecipientsTable_New")
 					{
-						ExecuteNonQuery(Module1.GetCreatePersonsTableRequest(requests, personsNew));
-						ExecuteNonQuery(Module1.GetCreateSourcesTableRequest(requests, sourcesNew));
-						ExecuteNonQuery(Module1.GetCreateRecipientsTableRequest(requests, recipientsNew));
+						ExecuteNonQuery(WzRecipientsCacheDB.GetCreatePersonsTableRequest(requests, personsNew));
+						ExecuteNonQuery(WzRecipientsCacheDB.GetCreateSourcesTableRequest(requests, sourcesNew));
+						ExecuteNonQuery(WzRecipientsCacheDB.GetCreateRecipientsTableRequest(requests, recipientsNew));
 
 						MigratePersonsTable();
 						MigrateSourcesTable();
@@ -55,7 +55,7 @@ namespace RecipientsCache
 						RenameTable(recipientsNew, recipients);
 					}
 
-					foreach (string view in Module1.GetCreateViewRequests(requests))
+					foreach (string view in WzRecipientsCacheDB.GetCreateViewRequests(requests))
 					{
 						ExecuteNonQuery(view);
 					}

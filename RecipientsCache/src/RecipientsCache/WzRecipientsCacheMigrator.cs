@@ -1,7 +1,7 @@
 using System;
 using System.Data.SQLite;
 using WzSDK;
-using WzRecipientsCacheDBMigrations = global::Module1;
+using WzRecipientsCacheDBMigrations = global::WzRecipientsCacheDB;
 
 namespace RecipientsCache
 {

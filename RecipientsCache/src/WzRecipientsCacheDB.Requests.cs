@@ -1,8 +1,8 @@
 /// <summary>
-/// The SQL that Module1's helpers run. The SELECTs get their WHERE from AddWhereCondition;
+/// The SQL that WzRecipientsCacheDB's helpers run. The SELECTs get their WHERE from AddWhereCondition;
 /// cb gets its id list between the parentheses and its source id in place of the '?'.
 /// </summary>
-internal partial class Module1 {
+internal partial class WzRecipientsCacheDB {
     // GetSourceId
     internal static readonly char[] ce = "SELECT [SourceId] FROM [SourcesTable]".ToCharArray();
     internal static readonly char[] cc = "INSERT INTO [SourcesTable] ([ProfileId], [ProfileName]) VALUES (@ProfileId, @ProfileName)".ToCharArray();

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-internal partial class Module1 {
+internal partial class WzRecipientsCacheDB {
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static bool WzRecipientsCacheIsExclude(string s) {
         if (s != "RecipientsSourceType" && s != "SourceId" && s != "PersonId" && s != "fIsDefault" && s != "RecipientId" && s != "ProfileId" && s != "Id" && s != "RecentUsedTime" && s != "EmailItemCategory" && s != "PhoneItemCategory" && s != "fIsSelected" && s != "fIsGroup" && s != "fIsDefault")
@@ -161,14 +161,14 @@ internal partial class Module1 {
     }
 
     internal static unsafe int GetSourceId(RecipientsCache.Recipient item, System.Data.SQLite.SQLiteConnection con) {
-        using System.Data.SQLite.SQLiteCommand sqLiteCommand = new System.Data.SQLite.SQLiteCommand(new string(Module1.ce), con);
-        Module1.AddWhereCondition(sqLiteCommand, "@ProfileId", (object)item.ProfileId);
-        Module1.AddWhereCondition(sqLiteCommand, "@ProfileName", item.ProfileName);
+        using System.Data.SQLite.SQLiteCommand sqLiteCommand = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.ce), con);
+        WzRecipientsCacheDB.AddWhereCondition(sqLiteCommand, "@ProfileId", (object)item.ProfileId);
+        WzRecipientsCacheDB.AddWhereCondition(sqLiteCommand, "@ProfileName", item.ProfileName);
         object obj = sqLiteCommand.ExecuteScalar();
         if (obj == null) {
-            using System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand(new string(Module1.cc), con);
-            Module1.AddParameter(cmd, "@ProfileId", (object)item.ProfileId);
-            Module1.AddParameter(cmd, "@ProfileName", item.ProfileName);
+            using System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.cc), con);
+            WzRecipientsCacheDB.AddParameter(cmd, "@ProfileId", (object)item.ProfileId);
+            WzRecipientsCacheDB.AddParameter(cmd, "@ProfileName", item.ProfileName);
             int num = cmd.ExecuteNonQuery();
             obj = sqLiteCommand.ExecuteScalar();
         }
@@ -176,24 +176,24 @@ internal partial class Module1 {
     }
 
     internal static unsafe int GetPersonId(RecipientsCache.Recipient item, System.Data.SQLite.SQLiteConnection con) {
-        using System.Data.SQLite.SQLiteCommand sqLiteCommand = new System.Data.SQLite.SQLiteCommand(new string(Module1.cm), con);
-        Module1.AddWhereCondition(sqLiteCommand, "@DisplayName", item.DisplayName);
-        Module1.AddWhereCondition(sqLiteCommand, "@FirstName", item.FirstName);
-        Module1.AddWhereCondition(sqLiteCommand, "@LastName", item.LastName);
-        Module1.AddWhereCondition(sqLiteCommand, "@Organization", item.Organization);
-        Module1.AddWhereCondition(sqLiteCommand, "@Address", item.Address);
-        Module1.AddWhereCondition(sqLiteCommand, "@CompanyItemDisplayName", item.CompanyItemDisplayName);
-        Module1.AddWhereCondition(sqLiteCommand, "@CompanyItemAddress", item.CompanyItemAddress);
+        using System.Data.SQLite.SQLiteCommand sqLiteCommand = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.cm), con);
+        WzRecipientsCacheDB.AddWhereCondition(sqLiteCommand, "@DisplayName", item.DisplayName);
+        WzRecipientsCacheDB.AddWhereCondition(sqLiteCommand, "@FirstName", item.FirstName);
+        WzRecipientsCacheDB.AddWhereCondition(sqLiteCommand, "@LastName", item.LastName);
+        WzRecipientsCacheDB.AddWhereCondition(sqLiteCommand, "@Organization", item.Organization);
+        WzRecipientsCacheDB.AddWhereCondition(sqLiteCommand, "@Address", item.Address);
+        WzRecipientsCacheDB.AddWhereCondition(sqLiteCommand, "@CompanyItemDisplayName", item.CompanyItemDisplayName);
+        WzRecipientsCacheDB.AddWhereCondition(sqLiteCommand, "@CompanyItemAddress", item.CompanyItemAddress);
         object obj = sqLiteCommand.ExecuteScalar();
         if (obj == null) {
-            using System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand(new string(Module1.cd), con);
-            Module1.AddParameter(cmd, "@DisplayName", item.DisplayName);
-            Module1.AddParameter(cmd, "@FirstName", item.FirstName);
-            Module1.AddParameter(cmd, "@LastName", item.LastName);
-            Module1.AddParameter(cmd, "@Organization", item.Organization);
-            Module1.AddParameter(cmd, "@Address", item.Address);
-            Module1.AddParameter(cmd, "@CompanyItemDisplayName", item.CompanyItemDisplayName);
-            Module1.AddParameter(cmd, "@CompanyItemAddress", item.CompanyItemAddress);
+            using System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.cd), con);
+            WzRecipientsCacheDB.AddParameter(cmd, "@DisplayName", item.DisplayName);
+            WzRecipientsCacheDB.AddParameter(cmd, "@FirstName", item.FirstName);
+            WzRecipientsCacheDB.AddParameter(cmd, "@LastName", item.LastName);
+            WzRecipientsCacheDB.AddParameter(cmd, "@Organization", item.Organization);
+            WzRecipientsCacheDB.AddParameter(cmd, "@Address", item.Address);
+            WzRecipientsCacheDB.AddParameter(cmd, "@CompanyItemDisplayName", item.CompanyItemDisplayName);
+            WzRecipientsCacheDB.AddParameter(cmd, "@CompanyItemAddress", item.CompanyItemAddress);
             int num = cmd.ExecuteNonQuery();
             obj = sqLiteCommand.ExecuteScalar();
         }
@@ -201,46 +201,46 @@ internal partial class Module1 {
     }
 
     internal static unsafe int SaveRecipient(RecipientsCache.Recipient item, System.Data.SQLite.SQLiteConnection con, int personId, int sourceId) {
-        using System.Data.SQLite.SQLiteCommand sqLiteCommand1 = new System.Data.SQLite.SQLiteCommand(new string(Module1.ch), con);
-        Module1.AddWhereCondition(sqLiteCommand1, "@PersonId", (object)personId);
-        Module1.AddWhereCondition(sqLiteCommand1, "@SourceId", (object)sourceId);
-        Module1.AddWhereCondition(sqLiteCommand1, "@EmailItemEmail", item.EmailItemEmail);
+        using System.Data.SQLite.SQLiteCommand sqLiteCommand1 = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.ch), con);
+        WzRecipientsCacheDB.AddWhereCondition(sqLiteCommand1, "@PersonId", (object)personId);
+        WzRecipientsCacheDB.AddWhereCondition(sqLiteCommand1, "@SourceId", (object)sourceId);
+        WzRecipientsCacheDB.AddWhereCondition(sqLiteCommand1, "@EmailItemEmail", item.EmailItemEmail);
         object obj = sqLiteCommand1.ExecuteScalar();
         if (obj != null) {
             int int32 = Convert.ToInt32(obj);
-            using System.Data.SQLite.SQLiteCommand sqLiteCommand2 = new System.Data.SQLite.SQLiteCommand(new string(Module1.cr), con);
-            Module1.AddParameter(sqLiteCommand2, "@PersonId", (object)personId);
-            Module1.AddParameter(sqLiteCommand2, "@SourceId", (object)sourceId);
-            Module1.AddParameter(sqLiteCommand2, "@RecipientsSourceType", (object)item.RecipientsSourceType);
-            Module1.AddParameter(sqLiteCommand2, "@EmailItemDisplayName", item.EmailItemDisplayName);
-            Module1.AddParameter(sqLiteCommand2, "@EmailItemEmail", item.EmailItemEmail);
-            Module1.AddParameter(sqLiteCommand2, "@EmailItemCategory", (object)item.EmailItemCategory);
-            Module1.AddParameter(sqLiteCommand2, "@IMItemDisplayName", item.IMItemDisplayName);
-            Module1.AddParameter(sqLiteCommand2, "@IMItemEmail", item.IMItemEmail);
-            Module1.AddParameter(sqLiteCommand2, "@PhoneItemPhoneNumber", item.PhoneItemPhoneNumber);
-            Module1.AddParameter(sqLiteCommand2, "@PhoneItemCategory", (object)item.PhoneItemCategory);
-            Module1.AddParameter(sqLiteCommand2, "@fIsSelected", (object)item.fIsSelected);
-            Module1.AddParameter(sqLiteCommand2, "@fIsGroup", (object)item.fIsGroup);
-            Module1.AddParameter(sqLiteCommand2, "@fIsDefault", (object)item.fIsDefault);
-            Module1.AddParameter(sqLiteCommand2, "@Id", item.Id);
-            Module1.AddParameter(sqLiteCommand2, "@RecipientId", (object)int32);
+            using System.Data.SQLite.SQLiteCommand sqLiteCommand2 = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.cr), con);
+            WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@PersonId", (object)personId);
+            WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@SourceId", (object)sourceId);
+            WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@RecipientsSourceType", (object)item.RecipientsSourceType);
+            WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@EmailItemDisplayName", item.EmailItemDisplayName);
+            WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@EmailItemEmail", item.EmailItemEmail);
+            WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@EmailItemCategory", (object)item.EmailItemCategory);
+            WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@IMItemDisplayName", item.IMItemDisplayName);
+            WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@IMItemEmail", item.IMItemEmail);
+            WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@PhoneItemPhoneNumber", item.PhoneItemPhoneNumber);
+            WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@PhoneItemCategory", (object)item.PhoneItemCategory);
+            WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@fIsSelected", (object)item.fIsSelected);
+            WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@fIsGroup", (object)item.fIsGroup);
+            WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@fIsDefault", (object)item.fIsDefault);
+            WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@Id", item.Id);
+            WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@RecipientId", (object)int32);
             sqLiteCommand2.ExecuteNonQuery();
         } else {
-            using System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand(new string(Module1.cl), con);
-            Module1.AddParameter(cmd, "@PersonId", (object)personId);
-            Module1.AddParameter(cmd, "@SourceId", (object)sourceId);
-            Module1.AddParameter(cmd, "@RecipientsSourceType", (object)item.RecipientsSourceType);
-            Module1.AddParameter(cmd, "@EmailItemDisplayName", item.EmailItemDisplayName);
-            Module1.AddParameter(cmd, "@EmailItemEmail", item.EmailItemEmail);
-            Module1.AddParameter(cmd, "@EmailItemCategory", (object)item.EmailItemCategory);
-            Module1.AddParameter(cmd, "@IMItemDisplayName", item.IMItemDisplayName);
-            Module1.AddParameter(cmd, "@IMItemEmail", item.IMItemEmail);
-            Module1.AddParameter(cmd, "@PhoneItemPhoneNumber", item.PhoneItemPhoneNumber);
-            Module1.AddParameter(cmd, "@PhoneItemCategory", (object)item.PhoneItemCategory);
-            Module1.AddParameter(cmd, "@fIsSelected", (object)item.fIsSelected);
-            Module1.AddParameter(cmd, "@fIsGroup", (object)item.fIsGroup);
-            Module1.AddParameter(cmd, "@fIsDefault", (object)item.fIsDefault);
-            Module1.AddParameter(cmd, "@Id", item.Id);
+            using System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.cl), con);
+            WzRecipientsCacheDB.AddParameter(cmd, "@PersonId", (object)personId);
+            WzRecipientsCacheDB.AddParameter(cmd, "@SourceId", (object)sourceId);
+            WzRecipientsCacheDB.AddParameter(cmd, "@RecipientsSourceType", (object)item.RecipientsSourceType);
+            WzRecipientsCacheDB.AddParameter(cmd, "@EmailItemDisplayName", item.EmailItemDisplayName);
+            WzRecipientsCacheDB.AddParameter(cmd, "@EmailItemEmail", item.EmailItemEmail);
+            WzRecipientsCacheDB.AddParameter(cmd, "@EmailItemCategory", (object)item.EmailItemCategory);
+            WzRecipientsCacheDB.AddParameter(cmd, "@IMItemDisplayName", item.IMItemDisplayName);
+            WzRecipientsCacheDB.AddParameter(cmd, "@IMItemEmail", item.IMItemEmail);
+            WzRecipientsCacheDB.AddParameter(cmd, "@PhoneItemPhoneNumber", item.PhoneItemPhoneNumber);
+            WzRecipientsCacheDB.AddParameter(cmd, "@PhoneItemCategory", (object)item.PhoneItemCategory);
+            WzRecipientsCacheDB.AddParameter(cmd, "@fIsSelected", (object)item.fIsSelected);
+            WzRecipientsCacheDB.AddParameter(cmd, "@fIsGroup", (object)item.fIsGroup);
+            WzRecipientsCacheDB.AddParameter(cmd, "@fIsDefault", (object)item.fIsDefault);
+            WzRecipientsCacheDB.AddParameter(cmd, "@Id", item.Id);
             int num = cmd.ExecuteNonQuery();
             obj = sqLiteCommand1.ExecuteScalar();
         }
@@ -248,9 +248,9 @@ internal partial class Module1 {
     }
 
     internal static unsafe void ExecuteProfileCommand(System.Data.SQLite.SQLiteConnection con, int profileId, string profileName) {
-        using System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand(new string(Module1.cs), con);
-        Module1.AddParameter(cmd, "@ProfileId", (object)profileId);
-        Module1.AddParameter(cmd, "@ProfileName", profileName);
+        using System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.cs), con);
+        WzRecipientsCacheDB.AddParameter(cmd, "@ProfileId", (object)profileId);
+        WzRecipientsCacheDB.AddParameter(cmd, "@ProfileName", profileName);
         int num = cmd.ExecuteNonQuery();
     }
 
@@ -271,26 +271,26 @@ internal partial class Module1 {
     }
 
     internal static unsafe void ExecuteRecipientCommand(RecipientsCache.Recipient item, System.Data.SQLite.SQLiteConnection con) {
-        using System.Data.SQLite.SQLiteCommand sqLiteCommand1 = new System.Data.SQLite.SQLiteCommand(new string(Module1.cm), con);
-        Module1.AddWhereCondition(sqLiteCommand1, "@DisplayName", item.DisplayName);
-        Module1.AddWhereCondition(sqLiteCommand1, "@FirstName", item.FirstName);
-        Module1.AddWhereCondition(sqLiteCommand1, "@LastName", item.LastName);
-        Module1.AddWhereCondition(sqLiteCommand1, "@Organization", item.Organization);
-        Module1.AddWhereCondition(sqLiteCommand1, "@Address", item.Address);
-        Module1.AddWhereCondition(sqLiteCommand1, "@CompanyItemDisplayName", item.CompanyItemDisplayName);
-        Module1.AddWhereCondition(sqLiteCommand1, "@CompanyItemAddress", item.CompanyItemAddress);
+        using System.Data.SQLite.SQLiteCommand sqLiteCommand1 = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.cm), con);
+        WzRecipientsCacheDB.AddWhereCondition(sqLiteCommand1, "@DisplayName", item.DisplayName);
+        WzRecipientsCacheDB.AddWhereCondition(sqLiteCommand1, "@FirstName", item.FirstName);
+        WzRecipientsCacheDB.AddWhereCondition(sqLiteCommand1, "@LastName", item.LastName);
+        WzRecipientsCacheDB.AddWhereCondition(sqLiteCommand1, "@Organization", item.Organization);
+        WzRecipientsCacheDB.AddWhereCondition(sqLiteCommand1, "@Address", item.Address);
+        WzRecipientsCacheDB.AddWhereCondition(sqLiteCommand1, "@CompanyItemDisplayName", item.CompanyItemDisplayName);
+        WzRecipientsCacheDB.AddWhereCondition(sqLiteCommand1, "@CompanyItemAddress", item.CompanyItemAddress);
         object obj = sqLiteCommand1.ExecuteScalar();
         if (obj == null)
             return;
         int int32 = Convert.ToInt32(obj);
-        using System.Data.SQLite.SQLiteCommand sqLiteCommand2 = new System.Data.SQLite.SQLiteCommand(new string(Module1.ck), con);
-        Module1.AddParameter(sqLiteCommand2, "@PersonId", (object)int32);
-        Module1.AddParameter(sqLiteCommand2, "@EmailItemEmail", item.EmailItemEmail);
+        using System.Data.SQLite.SQLiteCommand sqLiteCommand2 = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.ck), con);
+        WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@PersonId", (object)int32);
+        WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@EmailItemEmail", item.EmailItemEmail);
         int num = sqLiteCommand2.ExecuteNonQuery();
     }
 
     internal static unsafe void ExecuteIdListCommand(System.Data.SQLite.SQLiteConnection con, List<int> list, int sourceId) {
-        string str = new string(Module1.cb);
+        string str = new string(WzRecipientsCacheDB.cb);
         int num1 = str.IndexOf('(');
         foreach (int num2 in list)
             str = str.Insert(num1 + 1, num2.ToString() + ",");
