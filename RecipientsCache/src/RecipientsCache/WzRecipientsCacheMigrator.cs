@@ -1,7 +1,6 @@
 using System;
 using System.Data.SQLite;
 using WzSDK;
-using WzRecipientsCacheDBMigrations = global::WzRecipientsCacheDB;
 
 namespace RecipientsCache
 {
@@ -65,13 +64,13 @@ namespace RecipientsCache
 				{
 					using var writeCommand = new SQLiteCommand(sqlString, con);
 					writeCommand.Parameters.AddWithValue("@PersonId", reader["PersonId"]);
-					writeCommand.Parameters.AddWithValue("@DisplayName", WzRecipientsCacheDBMigrations.WzRecipientsCacheEncrypt(reader["DisplayName"], "DisplayName"));
-					writeCommand.Parameters.AddWithValue("@FirstName", WzRecipientsCacheDBMigrations.WzRecipientsCacheEncrypt(reader["FirstName"], "FirstName"));
-					writeCommand.Parameters.AddWithValue("@LastName", WzRecipientsCacheDBMigrations.WzRecipientsCacheEncrypt(reader["LastName"], "LastName"));
-					writeCommand.Parameters.AddWithValue("@Organization", WzRecipientsCacheDBMigrations.WzRecipientsCacheEncrypt(reader["Organization"], "Organization"));
-					writeCommand.Parameters.AddWithValue("@Address", WzRecipientsCacheDBMigrations.WzRecipientsCacheEncrypt(reader["Address"], "Address"));
-					writeCommand.Parameters.AddWithValue("@CompanyItemDisplayName", WzRecipientsCacheDBMigrations.WzRecipientsCacheEncrypt(reader["CompanyItemDisplayName"], "CompanyItemDisplayName"));
-					writeCommand.Parameters.AddWithValue("@CompanyItemAddress", WzRecipientsCacheDBMigrations.WzRecipientsCacheEncrypt(reader["CompanyItemAddress"], "CompanyItemAddress"));
+					writeCommand.Parameters.AddWithValue("@DisplayName", WzRecipientsCacheDB.WzRecipientsCacheEncrypt(reader["DisplayName"], "DisplayName"));
+					writeCommand.Parameters.AddWithValue("@FirstName", WzRecipientsCacheDB.WzRecipientsCacheEncrypt(reader["FirstName"], "FirstName"));
+					writeCommand.Parameters.AddWithValue("@LastName", WzRecipientsCacheDB.WzRecipientsCacheEncrypt(reader["LastName"], "LastName"));
+					writeCommand.Parameters.AddWithValue("@Organization", WzRecipientsCacheDB.WzRecipientsCacheEncrypt(reader["Organization"], "Organization"));
+					writeCommand.Parameters.AddWithValue("@Address", WzRecipientsCacheDB.WzRecipientsCacheEncrypt(reader["Address"], "Address"));
+					writeCommand.Parameters.AddWithValue("@CompanyItemDisplayName", WzRecipientsCacheDB.WzRecipientsCacheEncrypt(reader["CompanyItemDisplayName"], "CompanyItemDisplayName"));
+					writeCommand.Parameters.AddWithValue("@CompanyItemAddress", WzRecipientsCacheDB.WzRecipientsCacheEncrypt(reader["CompanyItemAddress"], "CompanyItemAddress"));
 
 					writeCommand.ExecuteNonQuery();
 				} while (reader.Read());
@@ -95,21 +94,21 @@ namespace RecipientsCache
 				{
 					using var writeCommand = new SQLiteCommand(sqlString, con);
 					writeCommand.Parameters.AddWithValue("@RecipientId", reader["RecipientId"]);
-					writeCommand.Parameters.AddWithValue("@PersonId", WzRecipientsCacheDBMigrations.WzRecipientsCacheEncrypt(reader["PersonId"], "PersonId"));
-					writeCommand.Parameters.AddWithValue("@SourceId", WzRecipientsCacheDBMigrations.WzRecipientsCacheEncrypt(reader["SourceId"], "SourceId"));
-					writeCommand.Parameters.AddWithValue("@RecipientsSourceType", WzRecipientsCacheDBMigrations.WzRecipientsCacheEncrypt(reader["RecipientsSourceType"], "RecipientsSourceType"));
-					writeCommand.Parameters.AddWithValue("@EmailItemDisplayName", WzRecipientsCacheDBMigrations.WzRecipientsCacheEncrypt(reader["EmailItemDisplayName"], "EmailItemDisplayName"));
-					writeCommand.Parameters.AddWithValue("@EmailItemEmail", WzRecipientsCacheDBMigrations.WzRecipientsCacheEncrypt(reader["EmailItemEmail"], "EmailItemEmail"));
-					writeCommand.Parameters.AddWithValue("@EmailItemCategory", WzRecipientsCacheDBMigrations.WzRecipientsCacheEncrypt(reader["EmailItemCategory"], "EmailItemCategory"));
-					writeCommand.Parameters.AddWithValue("@IMItemDisplayName", WzRecipientsCacheDBMigrations.WzRecipientsCacheEncrypt(reader["IMItemDisplayName"], "IMItemDisplayName"));
-					writeCommand.Parameters.AddWithValue("@IMItemEmail", WzRecipientsCacheDBMigrations.WzRecipientsCacheEncrypt(reader["IMItemEmail"], "IMItemEmail"));
-					writeCommand.Parameters.AddWithValue("@PhoneItemPhoneNumber", WzRecipientsCacheDBMigrations.WzRecipientsCacheEncrypt(reader["PhoneItemPhoneNumber"], "PhoneItemPhoneNumber"));
-					writeCommand.Parameters.AddWithValue("@PhoneItemCategory", WzRecipientsCacheDBMigrations.WzRecipientsCacheEncrypt(reader["PhoneItemCategory"], "PhoneItemCategory"));
-					writeCommand.Parameters.AddWithValue("@fIsSelected", WzRecipientsCacheDBMigrations.WzRecipientsCacheEncrypt(reader["fIsSelected"], "fIsSelected"));
-					writeCommand.Parameters.AddWithValue("@fIsGroup", WzRecipientsCacheDBMigrations.WzRecipientsCacheEncrypt(reader["fIsGroup"], "fIsGroup"));
-					writeCommand.Parameters.AddWithValue("@fIsDefault", WzRecipientsCacheDBMigrations.WzRecipientsCacheEncrypt(reader["fIsDefault"], "fIsDefault"));
-					writeCommand.Parameters.AddWithValue("@Id", WzRecipientsCacheDBMigrations.WzRecipientsCacheEncrypt(reader["Id"], "Id"));
-					writeCommand.Parameters.AddWithValue("@RecentUsedTime", WzRecipientsCacheDBMigrations.WzRecipientsCacheEncrypt(reader["RecentUsedTime"], "RecentUsedTime"));
+					writeCommand.Parameters.AddWithValue("@PersonId", WzRecipientsCacheDB.WzRecipientsCacheEncrypt(reader["PersonId"], "PersonId"));
+					writeCommand.Parameters.AddWithValue("@SourceId", WzRecipientsCacheDB.WzRecipientsCacheEncrypt(reader["SourceId"], "SourceId"));
+					writeCommand.Parameters.AddWithValue("@RecipientsSourceType", WzRecipientsCacheDB.WzRecipientsCacheEncrypt(reader["RecipientsSourceType"], "RecipientsSourceType"));
+					writeCommand.Parameters.AddWithValue("@EmailItemDisplayName", WzRecipientsCacheDB.WzRecipientsCacheEncrypt(reader["EmailItemDisplayName"], "EmailItemDisplayName"));
+					writeCommand.Parameters.AddWithValue("@EmailItemEmail", WzRecipientsCacheDB.WzRecipientsCacheEncrypt(reader["EmailItemEmail"], "EmailItemEmail"));
+					writeCommand.Parameters.AddWithValue("@EmailItemCategory", WzRecipientsCacheDB.WzRecipientsCacheEncrypt(reader["EmailItemCategory"], "EmailItemCategory"));
+					writeCommand.Parameters.AddWithValue("@IMItemDisplayName", WzRecipientsCacheDB.WzRecipientsCacheEncrypt(reader["IMItemDisplayName"], "IMItemDisplayName"));
+					writeCommand.Parameters.AddWithValue("@IMItemEmail", WzRecipientsCacheDB.WzRecipientsCacheEncrypt(reader["IMItemEmail"], "IMItemEmail"));
+					writeCommand.Parameters.AddWithValue("@PhoneItemPhoneNumber", WzRecipientsCacheDB.WzRecipientsCacheEncrypt(reader["PhoneItemPhoneNumber"], "PhoneItemPhoneNumber"));
+					writeCommand.Parameters.AddWithValue("@PhoneItemCategory", WzRecipientsCacheDB.WzRecipientsCacheEncrypt(reader["PhoneItemCategory"], "PhoneItemCategory"));
+					writeCommand.Parameters.AddWithValue("@fIsSelected", WzRecipientsCacheDB.WzRecipientsCacheEncrypt(reader["fIsSelected"], "fIsSelected"));
+					writeCommand.Parameters.AddWithValue("@fIsGroup", WzRecipientsCacheDB.WzRecipientsCacheEncrypt(reader["fIsGroup"], "fIsGroup"));
+					writeCommand.Parameters.AddWithValue("@fIsDefault", WzRecipientsCacheDB.WzRecipientsCacheEncrypt(reader["fIsDefault"], "fIsDefault"));
+					writeCommand.Parameters.AddWithValue("@Id", WzRecipientsCacheDB.WzRecipientsCacheEncrypt(reader["Id"], "Id"));
+					writeCommand.Parameters.AddWithValue("@RecentUsedTime", WzRecipientsCacheDB.WzRecipientsCacheEncrypt(reader["RecentUsedTime"], "RecentUsedTime"));
 
 					writeCommand.ExecuteNonQuery();
 				} while (reader.Read());
@@ -133,8 +132,8 @@ namespace RecipientsCache
 					// SourceId is copied unchanged so that recipients still point to their source
 					// after the move.
 					writeCommand.Parameters.AddWithValue("@SourceId", reader["SourceId"]);
-					writeCommand.Parameters.AddWithValue("@ProfileId", WzRecipientsCacheDBMigrations.WzRecipientsCacheEncrypt(reader["ProfileId"], "ProfileId"));
-					writeCommand.Parameters.AddWithValue("@ProfileName", WzRecipientsCacheDBMigrations.WzRecipientsCacheEncrypt(reader["ProfileName"], "ProfileName"));
+					writeCommand.Parameters.AddWithValue("@ProfileId", WzRecipientsCacheDB.WzRecipientsCacheEncrypt(reader["ProfileId"], "ProfileId"));
+					writeCommand.Parameters.AddWithValue("@ProfileName", WzRecipientsCacheDB.WzRecipientsCacheEncrypt(reader["ProfileName"], "ProfileName"));
 
 					writeCommand.ExecuteNonQuery();
 				} while (reader.Read());
