@@ -161,12 +161,12 @@ internal partial class WzRecipientsCacheDB {
     }
 
     internal static unsafe int GetSourceId(RecipientsCache.Recipient item, System.Data.SQLite.SQLiteConnection con) {
-        using System.Data.SQLite.SQLiteCommand sqLiteCommand = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.ce), con);
+        using System.Data.SQLite.SQLiteCommand sqLiteCommand = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.SelectSourceIdRequest), con);
         WzRecipientsCacheDB.AddWhereCondition(sqLiteCommand, "@ProfileId", (object)item.ProfileId);
         WzRecipientsCacheDB.AddWhereCondition(sqLiteCommand, "@ProfileName", item.ProfileName);
         object obj = sqLiteCommand.ExecuteScalar();
         if (obj == null) {
-            using System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.cc), con);
+            using System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.InsertSourceRequest), con);
             WzRecipientsCacheDB.AddParameter(cmd, "@ProfileId", (object)item.ProfileId);
             WzRecipientsCacheDB.AddParameter(cmd, "@ProfileName", item.ProfileName);
             int num = cmd.ExecuteNonQuery();
@@ -176,7 +176,7 @@ internal partial class WzRecipientsCacheDB {
     }
 
     internal static unsafe int GetPersonId(RecipientsCache.Recipient item, System.Data.SQLite.SQLiteConnection con) {
-        using System.Data.SQLite.SQLiteCommand sqLiteCommand = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.cm), con);
+        using System.Data.SQLite.SQLiteCommand sqLiteCommand = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.SelectPersonIdRequest), con);
         WzRecipientsCacheDB.AddWhereCondition(sqLiteCommand, "@DisplayName", item.DisplayName);
         WzRecipientsCacheDB.AddWhereCondition(sqLiteCommand, "@FirstName", item.FirstName);
         WzRecipientsCacheDB.AddWhereCondition(sqLiteCommand, "@LastName", item.LastName);
@@ -186,7 +186,7 @@ internal partial class WzRecipientsCacheDB {
         WzRecipientsCacheDB.AddWhereCondition(sqLiteCommand, "@CompanyItemAddress", item.CompanyItemAddress);
         object obj = sqLiteCommand.ExecuteScalar();
         if (obj == null) {
-            using System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.cd), con);
+            using System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.InsertPersonRequest), con);
             WzRecipientsCacheDB.AddParameter(cmd, "@DisplayName", item.DisplayName);
             WzRecipientsCacheDB.AddParameter(cmd, "@FirstName", item.FirstName);
             WzRecipientsCacheDB.AddParameter(cmd, "@LastName", item.LastName);
@@ -201,14 +201,14 @@ internal partial class WzRecipientsCacheDB {
     }
 
     internal static unsafe int SaveRecipient(RecipientsCache.Recipient item, System.Data.SQLite.SQLiteConnection con, int personId, int sourceId) {
-        using System.Data.SQLite.SQLiteCommand sqLiteCommand1 = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.ch), con);
+        using System.Data.SQLite.SQLiteCommand sqLiteCommand1 = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.SelectRecipientIdRequest), con);
         WzRecipientsCacheDB.AddWhereCondition(sqLiteCommand1, "@PersonId", (object)personId);
         WzRecipientsCacheDB.AddWhereCondition(sqLiteCommand1, "@SourceId", (object)sourceId);
         WzRecipientsCacheDB.AddWhereCondition(sqLiteCommand1, "@EmailItemEmail", item.EmailItemEmail);
         object obj = sqLiteCommand1.ExecuteScalar();
         if (obj != null) {
             int int32 = Convert.ToInt32(obj);
-            using System.Data.SQLite.SQLiteCommand sqLiteCommand2 = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.cr), con);
+            using System.Data.SQLite.SQLiteCommand sqLiteCommand2 = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.UpdateRecipientRequest), con);
             WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@PersonId", (object)personId);
             WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@SourceId", (object)sourceId);
             WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@RecipientsSourceType", (object)item.RecipientsSourceType);
@@ -226,7 +226,7 @@ internal partial class WzRecipientsCacheDB {
             WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@RecipientId", (object)int32);
             sqLiteCommand2.ExecuteNonQuery();
         } else {
-            using System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.cl), con);
+            using System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.InsertRecipientRequest), con);
             WzRecipientsCacheDB.AddParameter(cmd, "@PersonId", (object)personId);
             WzRecipientsCacheDB.AddParameter(cmd, "@SourceId", (object)sourceId);
             WzRecipientsCacheDB.AddParameter(cmd, "@RecipientsSourceType", (object)item.RecipientsSourceType);
@@ -248,7 +248,7 @@ internal partial class WzRecipientsCacheDB {
     }
 
     internal static unsafe void ExecuteProfileCommand(System.Data.SQLite.SQLiteConnection con, int profileId, string profileName) {
-        using System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.cs), con);
+        using System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.DeleteSourceRequest), con);
         WzRecipientsCacheDB.AddParameter(cmd, "@ProfileId", (object)profileId);
         WzRecipientsCacheDB.AddParameter(cmd, "@ProfileName", profileName);
         int num = cmd.ExecuteNonQuery();
@@ -271,7 +271,7 @@ internal partial class WzRecipientsCacheDB {
     }
 
     internal static unsafe void ExecuteRecipientCommand(RecipientsCache.Recipient item, System.Data.SQLite.SQLiteConnection con) {
-        using System.Data.SQLite.SQLiteCommand sqLiteCommand1 = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.cm), con);
+        using System.Data.SQLite.SQLiteCommand sqLiteCommand1 = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.SelectPersonIdRequest), con);
         WzRecipientsCacheDB.AddWhereCondition(sqLiteCommand1, "@DisplayName", item.DisplayName);
         WzRecipientsCacheDB.AddWhereCondition(sqLiteCommand1, "@FirstName", item.FirstName);
         WzRecipientsCacheDB.AddWhereCondition(sqLiteCommand1, "@LastName", item.LastName);
@@ -283,14 +283,14 @@ internal partial class WzRecipientsCacheDB {
         if (obj == null)
             return;
         int int32 = Convert.ToInt32(obj);
-        using System.Data.SQLite.SQLiteCommand sqLiteCommand2 = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.ck), con);
+        using System.Data.SQLite.SQLiteCommand sqLiteCommand2 = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.UpdateRecentUsedTimeRequest), con);
         WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@PersonId", (object)int32);
         WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@EmailItemEmail", item.EmailItemEmail);
         int num = sqLiteCommand2.ExecuteNonQuery();
     }
 
     internal static unsafe void ExecuteIdListCommand(System.Data.SQLite.SQLiteConnection con, List<int> list, int sourceId) {
-        string str = new string(WzRecipientsCacheDB.cb);
+        string str = new string(WzRecipientsCacheDB.DeleteRecipientsNotInListRequest);
         int num1 = str.IndexOf('(');
         foreach (int num2 in list)
             str = str.Insert(num1 + 1, num2.ToString() + ",");
