@@ -3,67 +3,67 @@ using System.Collections.Generic;
 
 internal partial class WzRecipientsCacheDB {
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal static bool WzRecipientsCacheIsExclude(string s) {
-        if (s != "RecipientsSourceType" && s != "SourceId" && s != "PersonId" && s != "fIsDefault" && s != "RecipientId" && s != "ProfileId" && s != "Id" && s != "RecentUsedTime" && s != "EmailItemCategory" && s != "PhoneItemCategory" && s != "fIsSelected" && s != "fIsGroup" && s != "fIsDefault")
+    internal static bool WzRecipientsCacheIsExclude(string columnName) {
+        if (columnName != "RecipientsSourceType" && columnName != "SourceId" && columnName != "PersonId" && columnName != "fIsDefault" && columnName != "RecipientId" && columnName != "ProfileId" && columnName != "Id" && columnName != "RecentUsedTime" && columnName != "EmailItemCategory" && columnName != "PhoneItemCategory" && columnName != "fIsSelected" && columnName != "fIsGroup" && columnName != "fIsDefault")
             return false;
         return true;
     }
 
-    internal static object WzRecipientsCacheEncrypt(object @in, string s) {
-        if (WzRecipientsCacheIsExclude(s))
-            return @in;
+    internal static object WzRecipientsCacheEncrypt(object value, string columnName) {
+        if (WzRecipientsCacheIsExclude(columnName))
+            return value;
 
-        if (@in != null && @in != (object)string.Empty && @in != (object)System.DBNull.Value) {
-            byte[] array;
-            byte b;
-            if (@in as string != null) {
-                b = 1;
-                array = new System.Text.UTF8Encoding().GetBytes(@in as string);
-            } else if (@in is int) {
-                b = 2;
-                array = System.BitConverter.GetBytes((int)@in);
+        if (value != null && value != (object)string.Empty && value != (object)System.DBNull.Value) {
+            byte[] data;
+            byte typeTag;
+            if (value as string != null) {
+                typeTag = 1;
+                data = new System.Text.UTF8Encoding().GetBytes(value as string);
+            } else if (value is int) {
+                typeTag = 2;
+                data = System.BitConverter.GetBytes((int)value);
             } else {
-                if (!(@in is bool))
+                if (!(value is bool))
                     throw new System.Exception("Unsupported object type");
-                b = 3;
-                array = System.BitConverter.GetBytes((bool)@in);
+                typeTag = 3;
+                data = System.BitConverter.GetBytes((bool)value);
             }
 
-            System.Security.Cryptography.Rfc2898DeriveBytes Disposee0 = null;
-            System.Security.Cryptography.Aes Disposee1 = null;
-            System.Security.Cryptography.ICryptoTransform Disposee2 = null;
-            System.IO.MemoryStream Disposee3 = null;
-            System.Security.Cryptography.CryptoStream Disposee4 = null;
+            System.Security.Cryptography.Rfc2898DeriveBytes deriveBytes = null;
+            System.Security.Cryptography.Aes aes = null;
+            System.Security.Cryptography.ICryptoTransform transform = null;
+            System.IO.MemoryStream output = null;
+            System.Security.Cryptography.CryptoStream cryptoStream = null;
             try {
-                Disposee0 = new System.Security.Cryptography.Rfc2898DeriveBytes(PassworAndSalt.Password, PassworAndSalt.Salt);
-                byte[] bytes = Disposee0.GetBytes(32), bytes2 = Disposee0.GetBytes(16);
-                Disposee1 = System.Security.Cryptography.Aes.Create();
-                Disposee1.Key = bytes;
-                Disposee1.IV = bytes2;
-                Disposee1.Mode = System.Security.Cryptography.CipherMode.CBC;
-                Disposee1.Padding = System.Security.Cryptography.PaddingMode.PKCS7;
-                Disposee2 = Disposee1.CreateEncryptor();
-                Disposee3 = new System.IO.MemoryStream();
-                Disposee3.WriteByte(b);
-                Disposee4 = new System.Security.Cryptography.CryptoStream(Disposee3, Disposee2, System.Security.Cryptography.CryptoStreamMode.Write);
-                Disposee4.Write(array, 0, array.Length);
-                Disposee4.FlushFinalBlock();
-                return Disposee3.ToArray();
+                deriveBytes = new System.Security.Cryptography.Rfc2898DeriveBytes(PassworAndSalt.Password, PassworAndSalt.Salt);
+                byte[] key = deriveBytes.GetBytes(32), iv = deriveBytes.GetBytes(16);
+                aes = System.Security.Cryptography.Aes.Create();
+                aes.Key = key;
+                aes.IV = iv;
+                aes.Mode = System.Security.Cryptography.CipherMode.CBC;
+                aes.Padding = System.Security.Cryptography.PaddingMode.PKCS7;
+                transform = aes.CreateEncryptor();
+                output = new System.IO.MemoryStream();
+                output.WriteByte(typeTag);
+                cryptoStream = new System.Security.Cryptography.CryptoStream(output, transform, System.Security.Cryptography.CryptoStreamMode.Write);
+                cryptoStream.Write(data, 0, data.Length);
+                cryptoStream.FlushFinalBlock();
+                return output.ToArray();
             }
             finally {
-                System.IDisposable disposable = Disposee4;
+                System.IDisposable disposable = cryptoStream;
                 if (disposable != null)
                     disposable.Dispose();
-                System.IDisposable disposable2 = Disposee3;
+                System.IDisposable disposable2 = output;
                 if (disposable2 != null)
                     disposable2.Dispose();
-                System.IDisposable disposable3 = Disposee2;
+                System.IDisposable disposable3 = transform;
                 if (disposable3 != null)
                     disposable3.Dispose();
-                System.IDisposable disposable4 = Disposee1;
+                System.IDisposable disposable4 = aes;
                 if (disposable4 != null)
                     disposable4.Dispose();
-                System.IDisposable disposable5 = Disposee0;
+                System.IDisposable disposable5 = deriveBytes;
                 if (disposable5 != null)
                     disposable5.Dispose();
             }
@@ -72,39 +72,39 @@ internal partial class WzRecipientsCacheDB {
         return null;
     }
 
-    internal static object WzRecipientsCacheDecrypt(object @in, string s) {
-        if (WzRecipientsCacheIsExclude(s))
-            return @in;
-        if (@in != null && @in != (object)System.DBNull.Value && @in is byte[] && (@in as byte[]).Length != 0) {
-            byte[] array = @in as byte[];
-            byte b = array[0];
-            System.Security.Cryptography.Rfc2898DeriveBytes Disposee0 = null;
-            System.Security.Cryptography.Aes Disposee1 = null;
-            System.Security.Cryptography.ICryptoTransform Disposee2 = null;
-            System.IO.MemoryStream Disposee3 = null;
-            System.Security.Cryptography.CryptoStream Disposee4 = null;
-            System.IO.MemoryStream Disposee5 = null;
+    internal static object WzRecipientsCacheDecrypt(object value, string columnName) {
+        if (WzRecipientsCacheIsExclude(columnName))
+            return value;
+        if (value != null && value != (object)System.DBNull.Value && value is byte[] && (value as byte[]).Length != 0) {
+            byte[] data = value as byte[];
+            byte typeTag = data[0];
+            System.Security.Cryptography.Rfc2898DeriveBytes deriveBytes = null;
+            System.Security.Cryptography.Aes aes = null;
+            System.Security.Cryptography.ICryptoTransform transform = null;
+            System.IO.MemoryStream input = null;
+            System.Security.Cryptography.CryptoStream cryptoStream = null;
+            System.IO.MemoryStream output = null;
             byte[] result;
             try {
-                Disposee0 = new System.Security.Cryptography.Rfc2898DeriveBytes(PassworAndSalt.Password, PassworAndSalt.Salt);
-                byte[] bytes = Disposee0.GetBytes(32), bytes2 = Disposee0.GetBytes(16);
-                Disposee1 = System.Security.Cryptography.Aes.Create();
-                Disposee1.Key = bytes;
-                Disposee1.IV = bytes2;
-                Disposee1.Mode = System.Security.Cryptography.CipherMode.CBC;
-                Disposee1.Padding = System.Security.Cryptography.PaddingMode.PKCS7;
-                Disposee2 = Disposee1.CreateDecryptor();
-                Disposee3 = new System.IO.MemoryStream(array, 1, array.Length - 1);
-                Disposee4 = new System.Security.Cryptography.CryptoStream(Disposee3, Disposee2, System.Security.Cryptography.CryptoStreamMode.Read);
-                Disposee5 = new System.IO.MemoryStream();
+                deriveBytes = new System.Security.Cryptography.Rfc2898DeriveBytes(PassworAndSalt.Password, PassworAndSalt.Salt);
+                byte[] key = deriveBytes.GetBytes(32), iv = deriveBytes.GetBytes(16);
+                aes = System.Security.Cryptography.Aes.Create();
+                aes.Key = key;
+                aes.IV = iv;
+                aes.Mode = System.Security.Cryptography.CipherMode.CBC;
+                aes.Padding = System.Security.Cryptography.PaddingMode.PKCS7;
+                transform = aes.CreateDecryptor();
+                input = new System.IO.MemoryStream(data, 1, data.Length - 1);
+                cryptoStream = new System.Security.Cryptography.CryptoStream(input, transform, System.Security.Cryptography.CryptoStreamMode.Read);
+                output = new System.IO.MemoryStream();
                 while (true) {
-                    int num = Disposee4.ReadByte();
-                    if (num == -1)
+                    int read = cryptoStream.ReadByte();
+                    if (read == -1)
                         break;
-                    Disposee5.WriteByte((byte)num);
+                    output.WriteByte((byte)read);
                 }
-                result = Disposee5.ToArray();
-                switch (b) {
+                result = output.ToArray();
+                switch (typeTag) {
                     case 1:
                         return new System.Text.UTF8Encoding().GetString(result);
                     case 2:
@@ -116,22 +116,22 @@ internal partial class WzRecipientsCacheDB {
                 }
             }
             finally {
-                System.IDisposable disposable = Disposee4;
+                System.IDisposable disposable = cryptoStream;
                 if (disposable != null)
                     disposable.Dispose();
-                System.IDisposable disposable2 = Disposee3;
+                System.IDisposable disposable2 = input;
                 if (disposable2 != null)
                     disposable2.Dispose();
-                System.IDisposable disposable3 = Disposee5;
+                System.IDisposable disposable3 = output;
                 if (disposable3 != null)
                     disposable3.Dispose();
-                System.IDisposable disposable4 = Disposee2;
+                System.IDisposable disposable4 = transform;
                 if (disposable4 != null)
                     disposable4.Dispose();
-                System.IDisposable disposable5 = Disposee1;
+                System.IDisposable disposable5 = aes;
                 if (disposable5 != null)
                     disposable5.Dispose();
-                System.IDisposable disposable6 = Disposee0;
+                System.IDisposable disposable6 = deriveBytes;
                 if (disposable6 != null)
                     disposable6.Dispose();
             }
