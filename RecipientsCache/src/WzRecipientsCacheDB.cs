@@ -51,21 +51,16 @@ internal partial class WzRecipientsCacheDB {
                 return output.ToArray();
             }
             finally {
-                System.IDisposable disposable = cryptoStream;
-                if (disposable != null)
-                    disposable.Dispose();
-                System.IDisposable disposable2 = output;
-                if (disposable2 != null)
-                    disposable2.Dispose();
-                System.IDisposable disposable3 = transform;
-                if (disposable3 != null)
-                    disposable3.Dispose();
-                System.IDisposable disposable4 = aes;
-                if (disposable4 != null)
-                    disposable4.Dispose();
-                System.IDisposable disposable5 = deriveBytes;
-                if (disposable5 != null)
-                    disposable5.Dispose();
+                if (cryptoStream != null)
+                    cryptoStream.Dispose();
+                if (output != null)
+                    output.Dispose();
+                if (transform != null)
+                    transform.Dispose();
+                if (aes != null)
+                    aes.Dispose();
+                if (deriveBytes != null)
+                    deriveBytes.Dispose();
             }
         }
 
@@ -116,24 +111,18 @@ internal partial class WzRecipientsCacheDB {
                 }
             }
             finally {
-                System.IDisposable disposable = cryptoStream;
-                if (disposable != null)
-                    disposable.Dispose();
-                System.IDisposable disposable2 = input;
-                if (disposable2 != null)
-                    disposable2.Dispose();
-                System.IDisposable disposable3 = output;
-                if (disposable3 != null)
-                    disposable3.Dispose();
-                System.IDisposable disposable4 = transform;
-                if (disposable4 != null)
-                    disposable4.Dispose();
-                System.IDisposable disposable5 = aes;
-                if (disposable5 != null)
-                    disposable5.Dispose();
-                System.IDisposable disposable6 = deriveBytes;
-                if (disposable6 != null)
-                    disposable6.Dispose();
+                if (cryptoStream != null)
+                    cryptoStream.Dispose();
+                if (input != null)
+                    input.Dispose();
+                if (output != null)
+                    output.Dispose();
+                if (transform != null)
+                    transform.Dispose();
+                if (aes != null)
+                    aes.Dispose();
+                if (deriveBytes != null)
+                    deriveBytes.Dispose();
             }
         }
 
