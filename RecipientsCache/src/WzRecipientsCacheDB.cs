@@ -158,7 +158,7 @@ internal partial class WzRecipientsCacheDB {
             using System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.InsertSourceRequest), con);
             WzRecipientsCacheDB.AddParameter(cmd, "@ProfileId", (object)item.ProfileId);
             WzRecipientsCacheDB.AddParameter(cmd, "@ProfileName", item.ProfileName);
-            int num = cmd.ExecuteNonQuery();
+            cmd.ExecuteNonQuery();
             obj = sqLiteCommand.ExecuteScalar();
         }
         return Convert.ToInt32(obj);
@@ -183,7 +183,7 @@ internal partial class WzRecipientsCacheDB {
             WzRecipientsCacheDB.AddParameter(cmd, "@Address", item.Address);
             WzRecipientsCacheDB.AddParameter(cmd, "@CompanyItemDisplayName", item.CompanyItemDisplayName);
             WzRecipientsCacheDB.AddParameter(cmd, "@CompanyItemAddress", item.CompanyItemAddress);
-            int num = cmd.ExecuteNonQuery();
+            cmd.ExecuteNonQuery();
             obj = sqLiteCommand.ExecuteScalar();
         }
         return Convert.ToInt32(obj);
@@ -230,7 +230,7 @@ internal partial class WzRecipientsCacheDB {
             WzRecipientsCacheDB.AddParameter(cmd, "@fIsGroup", (object)item.fIsGroup);
             WzRecipientsCacheDB.AddParameter(cmd, "@fIsDefault", (object)item.fIsDefault);
             WzRecipientsCacheDB.AddParameter(cmd, "@Id", item.Id);
-            int num = cmd.ExecuteNonQuery();
+            cmd.ExecuteNonQuery();
             obj = sqLiteCommand1.ExecuteScalar();
         }
         return Convert.ToInt32(obj);
@@ -240,7 +240,7 @@ internal partial class WzRecipientsCacheDB {
         using System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.DeleteSourceRequest), con);
         WzRecipientsCacheDB.AddParameter(cmd, "@ProfileId", (object)profileId);
         WzRecipientsCacheDB.AddParameter(cmd, "@ProfileName", profileName);
-        int num = cmd.ExecuteNonQuery();
+        cmd.ExecuteNonQuery();
     }
 
     internal static System.Collections.Generic.ICollection<RecipientsCache.RecipientList> GroupByProfile(RecipientsCache.RecipientList list) {
@@ -249,8 +249,7 @@ internal partial class WzRecipientsCacheDB {
             KeyValuePair<int, string> key = new KeyValuePair<int, string>(recipient.ProfileId, recipient.ProfileName);
             if (!dictionary.ContainsKey(key)) {
                 RecipientsCache.RecipientList recipientList = new RecipientsCache.RecipientList();
-                KeyValuePair<int, string> keyValuePair = key;
-                dictionary.Add(keyValuePair, recipientList);
+                dictionary.Add(key, recipientList);
             }
 
             dictionary[key].Add(recipient);
@@ -275,7 +274,7 @@ internal partial class WzRecipientsCacheDB {
         using System.Data.SQLite.SQLiteCommand sqLiteCommand2 = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.UpdateRecentUsedTimeRequest), con);
         WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@PersonId", (object)int32);
         WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@EmailItemEmail", item.EmailItemEmail);
-        int num = sqLiteCommand2.ExecuteNonQuery();
+        sqLiteCommand2.ExecuteNonQuery();
     }
 
     internal static unsafe void ExecuteIdListCommand(System.Data.SQLite.SQLiteConnection con, List<int> list, int sourceId) {
@@ -286,11 +285,10 @@ internal partial class WzRecipientsCacheDB {
         int num3 = str.IndexOf(')');
         str = str.Remove(num3 - 1, 1);
         int index = str.IndexOf('?');
-        string oldValue = sourceId.ToString();
-        str = str.Insert(index + 1, oldValue);
+        str = str.Insert(index + 1, sourceId.ToString());
         str = str.Remove(index, 1);
         using System.Data.SQLite.SQLiteCommand command = new System.Data.SQLite.SQLiteCommand(str, con);
-        int num4 = command.ExecuteNonQuery();
+        command.ExecuteNonQuery();
     }
 
     internal static unsafe string GetCreateViewRequest(RecipientsCache.WzEncryptedRecipientsCacheDBRequestsV2* s) => "CREATE VIEW [View_ForAll] AS SELECT \r\n               [PersonsTable].[Address], [PersonsTable].[DisplayName], [PersonsTable].[FirstName], \r\n               [PersonsTable].[LastName], [PersonsTable].[Organization],[PersonsTable].[CompanyItemAddress], [PersonsTable].[CompanyItemDisplayName], \r\n               [SourcesTable].[ProfileId], [SourcesTable].[ProfileName], \r\n               [RecipientsTable].[EmailItemCategory], [RecipientsTable].[EmailItemDisplayName], \r\n               [RecipientsTable].[EmailItemEmail], [RecipientsTable].[fIsGroup], [RecipientsTable].[fIsSelected], [RecipientsTable].[fIsDefault], \r\n               [RecipientsTable].[Id], [RecipientsTable].[IMItemDisplayName], [RecipientsTable].[IMItemEmail], \r\n               [RecipientsTable].[PhoneItemCategory], [RecipientsTable].[PhoneItemPhoneNumber], [RecipientsTable].[RecipientsSourceType], \r\n               [RecipientsTable].[RecentUsedTime]  \r\n                FROM [RecipientsTable]\r\n               INNER JOIN [PersonsTable] ON [PersonsTable].[PersonId] = [RecipientsTable].[PersonId]\r\n               INNER JOIN [SourcesTable] ON [SourcesTable].[SourceId] = [RecipientsTable].[SourceId]\r\n         ";
