@@ -38,9 +38,7 @@ namespace RecipientsCache
 			}
 			catch (Exception ex)
 			{
-				string e = ex.Message;
-
-				Debug.WriteLine("QuavoTor CreateDataBase " + e);
+				Debug.WriteLine("QuavoTor CreateDataBase " + ex.Message);
 				// On failure the message is kept for GetLastError and no tables are created.
 				lastError = ex.Message;
 
@@ -79,10 +77,8 @@ namespace RecipientsCache
 				}
 				catch (Exception ex)
 				{
-					string e = ex.Message;
-
 					lRetVal = false;
-					lastError = e;
+					lastError = ex.Message;
 				}
 			}
 
@@ -133,9 +129,7 @@ namespace RecipientsCache
 
 						// SMS is refused before the connection is opened, and the list stays
 						// empty.
-						string err = "Do not support SMS";
-
-						lastError = err;
+						lastError = "Do not support SMS";
 
 						GC.KeepAlive(this);
 						return false;
@@ -168,8 +162,7 @@ namespace RecipientsCache
 			}
 			catch (Exception ex)
 			{
-				string e = ex.Message;
-				lastError = e;
+				lastError = ex.Message;
 
 				GC.KeepAlive(this);
 
@@ -221,8 +214,7 @@ namespace RecipientsCache
 			}
 			catch (Exception ex)
 			{
-				string err = ex.Message;
-				lastError = err;
+				lastError = ex.Message;
 				return false;
 			}
 			finally
@@ -277,8 +269,7 @@ namespace RecipientsCache
 			}
 			catch (Exception ex)
 			{
-				string err = ex.Message;
-				lastError = err;
+				lastError = ex.Message;
 
 				return false;
 			}
@@ -361,9 +352,7 @@ namespace RecipientsCache
 					ret = 1;
 				}
 
-				bool lRetVal = ret != 0 ? true : false;
-
-				return lRetVal;
+				return ret != 0 ? true : false;
 			}
 			catch (Exception ex)
 			{
@@ -372,8 +361,7 @@ namespace RecipientsCache
 					tran.Rollback();
 				}
 
-				string err = ex.Message;
-				lastError = err;
+				lastError = ex.Message;
 
 				return false;
 			}
@@ -512,8 +500,7 @@ namespace RecipientsCache
 					tran.Rollback();
 				}
 
-				string err = ex.Message;
-				lastError = err;
+				lastError = ex.Message;
 
 				GC.KeepAlive(this);
 
@@ -590,8 +577,7 @@ namespace RecipientsCache
 			}
 			catch (Exception ex)
 			{
-				string err = ex.Message;
-				lastError = err;
+				lastError = ex.Message;
 
 				return false;
 			}
