@@ -196,7 +196,7 @@ internal partial class WzRecipientsCacheDB {
         WzRecipientsCacheDB.AddWhereCondition(sqLiteCommand1, "@EmailItemEmail", item.EmailItemEmail);
         object obj = sqLiteCommand1.ExecuteScalar();
         if (obj != null) {
-            int int32 = Convert.ToInt32(obj);
+            int recipientId = Convert.ToInt32(obj);
             using System.Data.SQLite.SQLiteCommand sqLiteCommand2 = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.UpdateRecipientRequest), con);
             WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@PersonId", (object)personId);
             WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@SourceId", (object)sourceId);
@@ -212,7 +212,7 @@ internal partial class WzRecipientsCacheDB {
             WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@fIsGroup", (object)item.fIsGroup);
             WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@fIsDefault", (object)item.fIsDefault);
             WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@Id", item.Id);
-            WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@RecipientId", (object)int32);
+            WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@RecipientId", (object)recipientId);
             sqLiteCommand2.ExecuteNonQuery();
         } else {
             using System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.InsertRecipientRequest), con);
@@ -270,20 +270,20 @@ internal partial class WzRecipientsCacheDB {
         object obj = sqLiteCommand1.ExecuteScalar();
         if (obj == null)
             return;
-        int int32 = Convert.ToInt32(obj);
+        int personId = Convert.ToInt32(obj);
         using System.Data.SQLite.SQLiteCommand sqLiteCommand2 = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.UpdateRecentUsedTimeRequest), con);
-        WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@PersonId", (object)int32);
+        WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@PersonId", (object)personId);
         WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@EmailItemEmail", item.EmailItemEmail);
         sqLiteCommand2.ExecuteNonQuery();
     }
 
     internal static unsafe void ExecuteIdListCommand(System.Data.SQLite.SQLiteConnection con, List<int> list, int sourceId) {
         string str = new string(WzRecipientsCacheDB.DeleteRecipientsNotInListRequest);
-        int num1 = str.IndexOf('(');
-        foreach (int num2 in list)
-            str = str.Insert(num1 + 1, num2.ToString() + ",");
-        int num3 = str.IndexOf(')');
-        str = str.Remove(num3 - 1, 1);
+        int open = str.IndexOf('(');
+        foreach (int recipientId in list)
+            str = str.Insert(open + 1, recipientId.ToString() + ",");
+        int close = str.IndexOf(')');
+        str = str.Remove(close - 1, 1);
         int index = str.IndexOf('?');
         str = str.Insert(index + 1, sourceId.ToString());
         str = str.Remove(index, 1);
