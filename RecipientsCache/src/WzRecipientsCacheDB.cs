@@ -13,7 +13,7 @@ internal partial class WzRecipientsCacheDB {
         if (WzRecipientsCacheIsExclude(columnName))
             return value;
 
-        if (value != null && value != (object)string.Empty && value != (object)System.DBNull.Value) {
+        if (value != null && value != (object)string.Empty && value != System.DBNull.Value) {
             byte[] data;
             byte typeTag;
             if (value as string != null) {
@@ -70,7 +70,7 @@ internal partial class WzRecipientsCacheDB {
     internal static object WzRecipientsCacheDecrypt(object value, string columnName) {
         if (WzRecipientsCacheIsExclude(columnName))
             return value;
-        if (value != null && value != (object)System.DBNull.Value && value is byte[] && (value as byte[]).Length != 0) {
+        if (value != null && value != System.DBNull.Value && value is byte[] && (value as byte[]).Length != 0) {
             byte[] data = value as byte[];
             byte typeTag = data[0];
             System.Security.Cryptography.Rfc2898DeriveBytes deriveBytes = null;
@@ -146,17 +146,17 @@ internal partial class WzRecipientsCacheDB {
         value = WzRecipientsCacheEncrypt(value, paramName.Substring(1));
         if ((object)string.Empty == value)
             value = System.DBNull.Value;
-        return cmd.Parameters.AddWithValue(paramName, value == null ? (object)System.DBNull.Value : value);
+        return cmd.Parameters.AddWithValue(paramName, value == null ? System.DBNull.Value : value);
     }
 
     internal static unsafe int GetSourceId(RecipientsCache.Recipient item, System.Data.SQLite.SQLiteConnection con) {
         using System.Data.SQLite.SQLiteCommand sqLiteCommand = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.SelectSourceIdRequest), con);
-        WzRecipientsCacheDB.AddWhereCondition(sqLiteCommand, "@ProfileId", (object)item.ProfileId);
+        WzRecipientsCacheDB.AddWhereCondition(sqLiteCommand, "@ProfileId", item.ProfileId);
         WzRecipientsCacheDB.AddWhereCondition(sqLiteCommand, "@ProfileName", item.ProfileName);
         object obj = sqLiteCommand.ExecuteScalar();
         if (obj == null) {
             using System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.InsertSourceRequest), con);
-            WzRecipientsCacheDB.AddParameter(cmd, "@ProfileId", (object)item.ProfileId);
+            WzRecipientsCacheDB.AddParameter(cmd, "@ProfileId", item.ProfileId);
             WzRecipientsCacheDB.AddParameter(cmd, "@ProfileName", item.ProfileName);
             cmd.ExecuteNonQuery();
             obj = sqLiteCommand.ExecuteScalar();
@@ -191,44 +191,44 @@ internal partial class WzRecipientsCacheDB {
 
     internal static unsafe int SaveRecipient(RecipientsCache.Recipient item, System.Data.SQLite.SQLiteConnection con, int personId, int sourceId) {
         using System.Data.SQLite.SQLiteCommand sqLiteCommand1 = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.SelectRecipientIdRequest), con);
-        WzRecipientsCacheDB.AddWhereCondition(sqLiteCommand1, "@PersonId", (object)personId);
-        WzRecipientsCacheDB.AddWhereCondition(sqLiteCommand1, "@SourceId", (object)sourceId);
+        WzRecipientsCacheDB.AddWhereCondition(sqLiteCommand1, "@PersonId", personId);
+        WzRecipientsCacheDB.AddWhereCondition(sqLiteCommand1, "@SourceId", sourceId);
         WzRecipientsCacheDB.AddWhereCondition(sqLiteCommand1, "@EmailItemEmail", item.EmailItemEmail);
         object obj = sqLiteCommand1.ExecuteScalar();
         if (obj != null) {
             int recipientId = Convert.ToInt32(obj);
             using System.Data.SQLite.SQLiteCommand sqLiteCommand2 = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.UpdateRecipientRequest), con);
-            WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@PersonId", (object)personId);
-            WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@SourceId", (object)sourceId);
-            WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@RecipientsSourceType", (object)item.RecipientsSourceType);
+            WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@PersonId", personId);
+            WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@SourceId", sourceId);
+            WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@RecipientsSourceType", item.RecipientsSourceType);
             WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@EmailItemDisplayName", item.EmailItemDisplayName);
             WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@EmailItemEmail", item.EmailItemEmail);
-            WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@EmailItemCategory", (object)item.EmailItemCategory);
+            WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@EmailItemCategory", item.EmailItemCategory);
             WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@IMItemDisplayName", item.IMItemDisplayName);
             WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@IMItemEmail", item.IMItemEmail);
             WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@PhoneItemPhoneNumber", item.PhoneItemPhoneNumber);
-            WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@PhoneItemCategory", (object)item.PhoneItemCategory);
-            WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@fIsSelected", (object)item.fIsSelected);
-            WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@fIsGroup", (object)item.fIsGroup);
-            WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@fIsDefault", (object)item.fIsDefault);
+            WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@PhoneItemCategory", item.PhoneItemCategory);
+            WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@fIsSelected", item.fIsSelected);
+            WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@fIsGroup", item.fIsGroup);
+            WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@fIsDefault", item.fIsDefault);
             WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@Id", item.Id);
-            WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@RecipientId", (object)recipientId);
+            WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@RecipientId", recipientId);
             sqLiteCommand2.ExecuteNonQuery();
         } else {
             using System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.InsertRecipientRequest), con);
-            WzRecipientsCacheDB.AddParameter(cmd, "@PersonId", (object)personId);
-            WzRecipientsCacheDB.AddParameter(cmd, "@SourceId", (object)sourceId);
-            WzRecipientsCacheDB.AddParameter(cmd, "@RecipientsSourceType", (object)item.RecipientsSourceType);
+            WzRecipientsCacheDB.AddParameter(cmd, "@PersonId", personId);
+            WzRecipientsCacheDB.AddParameter(cmd, "@SourceId", sourceId);
+            WzRecipientsCacheDB.AddParameter(cmd, "@RecipientsSourceType", item.RecipientsSourceType);
             WzRecipientsCacheDB.AddParameter(cmd, "@EmailItemDisplayName", item.EmailItemDisplayName);
             WzRecipientsCacheDB.AddParameter(cmd, "@EmailItemEmail", item.EmailItemEmail);
-            WzRecipientsCacheDB.AddParameter(cmd, "@EmailItemCategory", (object)item.EmailItemCategory);
+            WzRecipientsCacheDB.AddParameter(cmd, "@EmailItemCategory", item.EmailItemCategory);
             WzRecipientsCacheDB.AddParameter(cmd, "@IMItemDisplayName", item.IMItemDisplayName);
             WzRecipientsCacheDB.AddParameter(cmd, "@IMItemEmail", item.IMItemEmail);
             WzRecipientsCacheDB.AddParameter(cmd, "@PhoneItemPhoneNumber", item.PhoneItemPhoneNumber);
-            WzRecipientsCacheDB.AddParameter(cmd, "@PhoneItemCategory", (object)item.PhoneItemCategory);
-            WzRecipientsCacheDB.AddParameter(cmd, "@fIsSelected", (object)item.fIsSelected);
-            WzRecipientsCacheDB.AddParameter(cmd, "@fIsGroup", (object)item.fIsGroup);
-            WzRecipientsCacheDB.AddParameter(cmd, "@fIsDefault", (object)item.fIsDefault);
+            WzRecipientsCacheDB.AddParameter(cmd, "@PhoneItemCategory", item.PhoneItemCategory);
+            WzRecipientsCacheDB.AddParameter(cmd, "@fIsSelected", item.fIsSelected);
+            WzRecipientsCacheDB.AddParameter(cmd, "@fIsGroup", item.fIsGroup);
+            WzRecipientsCacheDB.AddParameter(cmd, "@fIsDefault", item.fIsDefault);
             WzRecipientsCacheDB.AddParameter(cmd, "@Id", item.Id);
             cmd.ExecuteNonQuery();
             obj = sqLiteCommand1.ExecuteScalar();
@@ -238,14 +238,14 @@ internal partial class WzRecipientsCacheDB {
 
     internal static unsafe void ExecuteProfileCommand(System.Data.SQLite.SQLiteConnection con, int profileId, string profileName) {
         using System.Data.SQLite.SQLiteCommand cmd = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.DeleteSourceRequest), con);
-        WzRecipientsCacheDB.AddParameter(cmd, "@ProfileId", (object)profileId);
+        WzRecipientsCacheDB.AddParameter(cmd, "@ProfileId", profileId);
         WzRecipientsCacheDB.AddParameter(cmd, "@ProfileName", profileName);
         cmd.ExecuteNonQuery();
     }
 
     internal static System.Collections.Generic.ICollection<RecipientsCache.RecipientList> GroupByProfile(RecipientsCache.RecipientList list) {
         Dictionary<KeyValuePair<int, string>, RecipientsCache.RecipientList> dictionary = new Dictionary<KeyValuePair<int, string>, RecipientsCache.RecipientList>();
-        foreach (RecipientsCache.Recipient recipient in (List<RecipientsCache.Recipient>)list) {
+        foreach (RecipientsCache.Recipient recipient in list) {
             KeyValuePair<int, string> key = new KeyValuePair<int, string>(recipient.ProfileId, recipient.ProfileName);
             if (!dictionary.ContainsKey(key)) {
                 RecipientsCache.RecipientList recipientList = new RecipientsCache.RecipientList();
@@ -255,7 +255,7 @@ internal partial class WzRecipientsCacheDB {
             dictionary[key].Add(recipient);
         }
 
-        return (System.Collections.Generic.ICollection<RecipientsCache.RecipientList>)dictionary.Values;
+        return dictionary.Values;
     }
 
     internal static unsafe void ExecuteRecipientCommand(RecipientsCache.Recipient item, System.Data.SQLite.SQLiteConnection con) {
@@ -272,7 +272,7 @@ internal partial class WzRecipientsCacheDB {
             return;
         int personId = Convert.ToInt32(obj);
         using System.Data.SQLite.SQLiteCommand sqLiteCommand2 = new System.Data.SQLite.SQLiteCommand(new string(WzRecipientsCacheDB.UpdateRecentUsedTimeRequest), con);
-        WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@PersonId", (object)personId);
+        WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@PersonId", personId);
         WzRecipientsCacheDB.AddParameter(sqLiteCommand2, "@EmailItemEmail", item.EmailItemEmail);
         sqLiteCommand2.ExecuteNonQuery();
     }
@@ -293,9 +293,9 @@ internal partial class WzRecipientsCacheDB {
 
     internal static unsafe string GetCreateViewRequest(RecipientsCache.WzEncryptedRecipientsCacheDBRequestsV2* s) => "CREATE VIEW [View_ForAll] AS SELECT \r\n               [PersonsTable].[Address], [PersonsTable].[DisplayName], [PersonsTable].[FirstName], \r\n               [PersonsTable].[LastName], [PersonsTable].[Organization],[PersonsTable].[CompanyItemAddress], [PersonsTable].[CompanyItemDisplayName], \r\n               [SourcesTable].[ProfileId], [SourcesTable].[ProfileName], \r\n               [RecipientsTable].[EmailItemCategory], [RecipientsTable].[EmailItemDisplayName], \r\n               [RecipientsTable].[EmailItemEmail], [RecipientsTable].[fIsGroup], [RecipientsTable].[fIsSelected], [RecipientsTable].[fIsDefault], \r\n               [RecipientsTable].[Id], [RecipientsTable].[IMItemDisplayName], [RecipientsTable].[IMItemEmail], \r\n               [RecipientsTable].[PhoneItemCategory], [RecipientsTable].[PhoneItemPhoneNumber], [RecipientsTable].[RecipientsSourceType], \r\n               [RecipientsTable].[RecentUsedTime]  \r\n                FROM [RecipientsTable]\r\n               INNER JOIN [PersonsTable] ON [PersonsTable].[PersonId] = [RecipientsTable].[PersonId]\r\n               INNER JOIN [SourcesTable] ON [SourcesTable].[SourceId] = [RecipientsTable].[SourceId]\r\n         ";
 
-    internal static unsafe string GetCreatePersonsTableRequest(RecipientsCache.WzEncryptedRecipientsCacheDBRequestsV2* s, char* tableName) => string.Format("CREATE TABLE [{0}] ([PersonId] INTEGER UNIQUE PRIMARY KEY, [DisplayName] BLOB NULL, [FirstName] BLOB NULL, [LastName] BLOB NULL, [Organization] BLOB NULL, [Address] BLOB NULL, [CompanyItemDisplayName] BLOB NULL, [CompanyItemAddress] BLOB NULL );", (object)new string(tableName));
+    internal static unsafe string GetCreatePersonsTableRequest(RecipientsCache.WzEncryptedRecipientsCacheDBRequestsV2* s, char* tableName) => string.Format("CREATE TABLE [{0}] ([PersonId] INTEGER UNIQUE PRIMARY KEY, [DisplayName] BLOB NULL, [FirstName] BLOB NULL, [LastName] BLOB NULL, [Organization] BLOB NULL, [Address] BLOB NULL, [CompanyItemDisplayName] BLOB NULL, [CompanyItemAddress] BLOB NULL );", new string(tableName));
 
-    internal static unsafe string GetCreateSourcesTableRequest(RecipientsCache.WzEncryptedRecipientsCacheDBRequestsV2* s, char* tableName) => string.Format("CREATE TABLE [{0}] ([SourceId] INTEGER PRIMARY KEY, [ProfileId] INT NOT NULL, [ProfileName] BLOB NULL);", (object)new string(tableName));
+    internal static unsafe string GetCreateSourcesTableRequest(RecipientsCache.WzEncryptedRecipientsCacheDBRequestsV2* s, char* tableName) => string.Format("CREATE TABLE [{0}] ([SourceId] INTEGER PRIMARY KEY, [ProfileId] INT NOT NULL, [ProfileName] BLOB NULL);", new string(tableName));
 
-    internal static unsafe string GetCreateRecipientsTableRequest(RecipientsCache.WzEncryptedRecipientsCacheDBRequestsV2* s, char* tableName) => string.Format("CREATE TABLE [{0}] ([RecipientId] INTEGER UNIQUE PRIMARY KEY, [PersonId] INTEGER NOT NULL, [SourceId] INTEGER NOT NULL, [RecipientsSourceType] INT NOT NULL, [EmailItemDisplayName] BLOB NULL, [EmailItemEmail] BLOB NULL, [EmailItemCategory] INT NULL, [IMItemDisplayName] BLOB NULL, [IMItemEmail] BLOB NULL, [PhoneItemPhoneNumber] BLOB NULL, [PhoneItemCategory] INT  NULL, [fIsSelected] BIT  NULL, [fIsGroup] BIT  NULL, [fIsDefault] BIT  NULL, [Id] NVARCHAR NULL, [RecentUsedTime] TEXT NULL, FOREIGN KEY ([PersonId]) REFERENCES [PersonsTable] ([PersonId]) ON DELETE CASCADE, FOREIGN KEY ([SourceId]) REFERENCES [SourcesTable] ([SourceId]) ON DELETE CASCADE);", (object)new string(tableName));
+    internal static unsafe string GetCreateRecipientsTableRequest(RecipientsCache.WzEncryptedRecipientsCacheDBRequestsV2* s, char* tableName) => string.Format("CREATE TABLE [{0}] ([RecipientId] INTEGER UNIQUE PRIMARY KEY, [PersonId] INTEGER NOT NULL, [SourceId] INTEGER NOT NULL, [RecipientsSourceType] INT NOT NULL, [EmailItemDisplayName] BLOB NULL, [EmailItemEmail] BLOB NULL, [EmailItemCategory] INT NULL, [IMItemDisplayName] BLOB NULL, [IMItemEmail] BLOB NULL, [PhoneItemPhoneNumber] BLOB NULL, [PhoneItemCategory] INT  NULL, [fIsSelected] BIT  NULL, [fIsGroup] BIT  NULL, [fIsDefault] BIT  NULL, [Id] NVARCHAR NULL, [RecentUsedTime] TEXT NULL, FOREIGN KEY ([PersonId]) REFERENCES [PersonsTable] ([PersonId]) ON DELETE CASCADE, FOREIGN KEY ([SourceId]) REFERENCES [SourcesTable] ([SourceId]) ON DELETE CASCADE);", new string(tableName));
 }
