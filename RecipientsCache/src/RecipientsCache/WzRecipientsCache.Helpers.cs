@@ -62,7 +62,7 @@ namespace RecipientsCache
 		/// Finds the item's source (profile id and name), adding it when it is new, and returns
 		/// its id.
 		/// </summary>
-		private int QueryIfExistsInRecipientTableByValueAndCategory(Recipient item, SQLiteConnection con)
+		private int GetSourceIdWithDataOrInsert(Recipient item, SQLiteConnection con)
 		{
 			return WzRecipientsCacheDB.GetSourceId(item, con);
 		}

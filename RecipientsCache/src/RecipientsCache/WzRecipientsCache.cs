@@ -388,7 +388,7 @@ namespace RecipientsCache
 			SQLiteConnection con = null;
 			SQLiteTransaction tran = null;
 			List<int> newRecipientIds = new List<int>(list.Count);
-			int recipientId = 0;
+			int sourceId = 0;
 			bool aborted = false;
 
 			try
@@ -452,12 +452,12 @@ namespace RecipientsCache
 							// create personsTable and insert if not exist
 							var personId = GetPersonIdWithDataOrInsert(item, con);
 
-							// create recipientsTable and insert if not exist
-							recipientId = QueryIfExistsInRecipientTableByValueAndCategory(item, con);
+							// create sourcesTable and insert if not exist
+							sourceId = GetSourceIdWithDataOrInsert(item, con);
 
 							// Returns the id that was inserted or found; these ids mark which rows
 							// survive the cleanup of a save.
-							int nextRecipientId = InsertRecipientTableIfNotExisted(item, con, personId, recipientId);
+							int nextRecipientId = InsertRecipientTableIfNotExisted(item, con, personId, sourceId);
 
 							newRecipientIds.Add(nextRecipientId);
 							SpinMainMsgLoop();
@@ -474,7 +474,7 @@ namespace RecipientsCache
 						// list are removed.
 						if (!isInsert)
 						{
-							CleanRecipientsTableForProfileIdExceptRecipientIdList(con, newRecipientIds, recipientId);
+							CleanRecipientsTableForProfileIdExceptRecipientIdList(con, newRecipientIds, sourceId);
 						}
 					}
 				}
