@@ -35,7 +35,7 @@ internal partial class WzRecipientsCacheDB {
             System.IO.MemoryStream output = null;
             System.Security.Cryptography.CryptoStream cryptoStream = null;
             try {
-                deriveBytes = new System.Security.Cryptography.Rfc2898DeriveBytes(PassworAndSalt.Password, PassworAndSalt.Salt);
+                deriveBytes = new System.Security.Cryptography.Rfc2898DeriveBytes(PasswordAndSalt.Password, PasswordAndSalt.Salt);
                 byte[] key = deriveBytes.GetBytes(32), iv = deriveBytes.GetBytes(16);
                 aes = System.Security.Cryptography.Aes.Create();
                 aes.Key = key;
@@ -81,7 +81,7 @@ internal partial class WzRecipientsCacheDB {
             System.IO.MemoryStream output = null;
             byte[] result;
             try {
-                deriveBytes = new System.Security.Cryptography.Rfc2898DeriveBytes(PassworAndSalt.Password, PassworAndSalt.Salt);
+                deriveBytes = new System.Security.Cryptography.Rfc2898DeriveBytes(PasswordAndSalt.Password, PasswordAndSalt.Salt);
                 byte[] key = deriveBytes.GetBytes(32), iv = deriveBytes.GetBytes(16);
                 aes = System.Security.Cryptography.Aes.Create();
                 aes.Key = key;
